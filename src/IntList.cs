@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+public class IntList
+{
+	public List<int> list;
+}

@@ -1,0 +1,6 @@
+using System;
+
+public sealed class NoGenLua : Attribute
+{
+    public NoGenLua() { }
+}
