@@ -6,7 +6,6 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.Networking;
 using LuaInterface;
-using JsonFx.Json;
 
 public class AssetBundleManager
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CM;
 using UnityEngine;
 /// <summary>
 /// 角色素质投影

@@ -3,7 +3,6 @@ using System;
 using System.Text;
 using UnityEngine;
 using System.Linq;
-using UnityProject;
 public static class Extensions
 {
     public static int getRenderOrder(this Transform trans)

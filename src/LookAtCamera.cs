@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum RotaType
-{
-    RotaByMainCamera,
-    parentLocalRotation,
-}
-
 public class LookAtCamera : MonoBehaviour {
     RotaType roteType;
     bool start;

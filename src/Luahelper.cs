@@ -13,8 +13,6 @@ using Object = UnityEngine.Object;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
-using UnityEngine.UI.Extensions.ColorPicker;
 using UnityEngine.U2D;
 using System.Linq;
 using DG.Tweening;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using JsonFx.Json;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,7 +4,6 @@ using UnityEngine.Networking;
 using System.Collections;
 using System.Text;
 #if !LoginScene
-using ZyGames.Framework.Sick.SLing;
 #endif
 
 //更方便的代替unity debug工具类
@@ -77,7 +76,7 @@ public class SLog
         {
             return;
         }
-        ulong uid = GameConfig.userId;
+        ulong uid = (ulong)GameConfig.userId;
         StringBuilder url = new StringBuilder();
         url.Append(GameConfig.catrack);
         url.Append("?version=");

@@ -17,7 +17,6 @@ using System.Text;
 using LuaInterface;
 using DG.Tweening;
 using UnityEngine.UI;
-using JsonFx.Json;
 
 /// <summary>
 /// All members are static, so every callback shares one saved Lua state and one translator.

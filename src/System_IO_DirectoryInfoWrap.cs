@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using LuaInterface;
 
 public class System_IO_DirectoryInfoWrap
@@ -199,7 +200,8 @@ public class System_IO_DirectoryInfoWrap
 			System.IO.DirectoryInfo obj = (System.IO.DirectoryInfo)LuaScriptMgr.GetNetObjectSelf(L, 1, "System.IO.DirectoryInfo");
 			string arg0 = LuaScriptMgr.GetLuaString(L, 2);
 			System.Security.AccessControl.DirectorySecurity arg1 = (System.Security.AccessControl.DirectorySecurity)LuaScriptMgr.GetNetObject(L, 3, typeof(System.Security.AccessControl.DirectorySecurity));
-			System.IO.DirectoryInfo o = obj.CreateSubdirectory(arg0, arg1);
+			System.IO.DirectoryInfo o = obj.CreateSubdirectory(arg0);
+			o.SetAccessControl(arg1);
 			LuaScriptMgr.PushObject(L, o);
 			return 1;
 		}

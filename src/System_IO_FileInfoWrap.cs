@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using LuaInterface;
 
 public class System_IO_FileInfoWrap

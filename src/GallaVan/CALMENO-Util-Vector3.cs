@@ -64,7 +64,7 @@ namespace GallaVan
         /// <returns></returns>
         public static Vector3 S_顶点的周围点(Vector3 core, float radius)
         {
-            return S_圆形_平面旋转(core, radius, radius, Random.Range(0, 360));
+            return S_圆形_平面旋转(core, radius, radius, Random.Range(0f, 360f));
         }
 
 
@@ -707,7 +707,7 @@ namespace GallaVan
 
         public static Vector3 S_AroundPoint(this Vector3 vv, float radius)
         {
-            return C_Vector3.S_圆形_平面旋转(vv, radius, radius, Random.Range(0, 360));
+            return C_Vector3.S_圆形_平面旋转(vv, radius, radius, Random.Range(0f, 360f));
         }
 
         #region 防止计算距离时 为0

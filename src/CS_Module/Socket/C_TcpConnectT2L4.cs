@@ -8,7 +8,6 @@ using UnityEngine;
 using System.Net.Sockets;
 using CS_Module.Socket;
 using System.Text;
-using JsonFx.Json;
 using CS_Util;
 namespace CS_Module.Socket
 {

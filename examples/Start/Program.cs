@@ -1,0 +1,58 @@
+// The start: plays the host's part that Unity plays for the game's scene. It builds the objects the
+// scene holds (GameMain with FpsCounter, the cameras, the UI root, the blood and drop parents, an
+// object named AudioListener, an EventSystem), installs its short Lua entry and runs the player
+// loop of the engine stand-in. Settings: see README.
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+static class Program
+{
+    static int Main(string[] args)
+    {
+        int frames = int.Parse(Environment.GetEnvironmentVariable("UNITY_FRAMES") ?? "600");
+        InstallLua();
+        BuildScene();
+        Host.RunUntilQuit(frames);
+        return 0;
+    }
+
+    // The start's Lua entry (input, not game logic) goes where LocalMode reads Lua: <cache>/Lua/.
+    static void InstallLua()
+    {
+        string from = Path.Combine(AppContext.BaseDirectory, "Lua");
+        string to = Path.Combine(GameConfig.cachePath, "Lua");
+        Directory.CreateDirectory(to);
+        foreach (string file in Directory.GetFiles(from, "*.lua"))
+        {
+            File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+        }
+    }
+
+    public static GameMain BuildScene()
+    {
+        Camera mainCamera = new GameObject("Main Camera", typeof(Camera)).GetComponent<Camera>();
+        mainCamera.tag = "MainCamera";
+        Camera uiCamera = new GameObject("UICamera", typeof(Camera)).GetComponent<Camera>();
+        Camera miniMapCamera = new GameObject("MiniMapCamera", typeof(Camera)).GetComponent<Camera>();
+        Transform uiRoot = new GameObject("UIRoot", typeof(RectTransform), typeof(Canvas)).transform;
+        Transform bloodParent = new GameObject("BloodParent").transform;
+        Transform dropItemParent = new GameObject("DropItemParent").transform;
+        new GameObject("AudioListener", typeof(AudioListener));
+        new GameObject("EventSystem", typeof(EventSystem));
+
+        GameObject go = new GameObject("GameMain");
+        go.SetActive(false);
+        go.AddComponent<FpsCounter>();
+        GameMain main = go.AddComponent<GameMain>();
+        main.mainCamera = mainCamera;
+        main._uiCamera = uiCamera;
+        main.miniMapCamera = miniMapCamera;
+        main._uiRoot = uiRoot;
+        main._bloodParent = bloodParent;
+        main._dropItemParent = dropItemParent;
+        go.SetActive(true);
+        return main;
+    }
+}

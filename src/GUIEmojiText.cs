@@ -1,0 +1,98 @@
+/*
+ * A Text with emoji faces and links. A face is written [#key]; it is drawn as a blank of the text's
+ * size, and Faces lists where each one stands, with its entry of LuaHelper.getEmojiText (the
+ * frames of that face in the emoji sheet). A link <a href=N>T</a> shows T, and a click on it raises
+ * onClick with N; Attach is free data that the owner keeps with the text.
+ */
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class GUIEmojiText : Text, IPointerClickHandler
+{
+    [Serializable]
+    public class GUIEmojiTextClickedEvent : UnityEvent<string> { }
+
+    public static readonly Regex s_FaceId = new Regex(@"\[#(\d+)\]", RegexOptions.Singleline);
+    public static readonly Regex s_HrefRegex = new Regex(@"<a href=([^>\n\s]+)>(.*?)(</a>)", RegexOptions.Singleline);
+
+    public GUIEmojiTextClickedEvent onClick = new GUIEmojiTextClickedEvent();
+    public string Attach;
+
+    public struct Face
+    {
+        public int index;
+        public EmojiText emoji;
+    }
+
+    public readonly List<Face> Faces = new List<Face>();
+    private readonly List<KeyValuePair<string, Vector2Int>> hrefs = new List<KeyValuePair<string, Vector2Int>>();
+
+    private string GetOutputText()
+    {
+        Faces.Clear();
+        hrefs.Clear();
+        Dictionary<int, EmojiText> emojis = LuaHelper.getEmojiText();
+        StringBuilder sb = new StringBuilder();
+        string source = s_HrefRegex.Replace(text, m => "\u0001" + m.Groups[1].Value + "\u0002" + m.Groups[2].Value + "\u0003");
+        for (int i = 0; i < source.Length; i++)
+        {
+            Match face = s_FaceId.Match(source, i);
+            if (face.Success && face.Index == i)
+            {
+                EmojiText emoji;
+                if (emojis != null && emojis.TryGetValue(int.Parse(face.Groups[1].Value), out emoji))
+                {
+                    Faces.Add(new Face { index = sb.Length, emoji = emoji });
+                    sb.Append('\u3000');
+                    i += face.Length - 1;
+                    continue;
+                }
+            }
+            if (source[i] == '\u0001')
+            {
+                int nameEnd = source.IndexOf('\u0002', i);
+                int end = source.IndexOf('\u0003', nameEnd);
+                string name = source.Substring(i + 1, nameEnd - i - 1);
+                hrefs.Add(new KeyValuePair<string, Vector2Int>(name, new Vector2Int(sb.Length, sb.Length + end - nameEnd - 1)));
+                sb.Append(source, nameEnd + 1, end - nameEnd - 1);
+                i = end;
+                continue;
+            }
+            sb.Append(source[i]);
+        }
+        return sb.ToString();
+    }
+
+    protected override void OnPopulateMesh(VertexHelper toFill)
+    {
+        string original = m_Text;
+        m_Text = GetOutputText();
+        base.OnPopulateMesh(toFill);
+        m_Text = original;
+    }
+
+    public virtual void OnPointerClick(PointerEventData eventData)
+    {
+        Vector2 lp;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform, eventData.position, eventData.pressEventCamera, out lp);
+        IList<UICharInfo> chars = cachedTextGenerator.characters;
+        foreach (KeyValuePair<string, Vector2Int> href in hrefs)
+        {
+            for (int i = href.Value.x; i < href.Value.y && i < chars.Count; i++)
+            {
+                Vector2 pos = chars[i].cursorPos / pixelsPerUnit;
+                if (new Rect(pos.x, pos.y - fontSize, chars[i].charWidth / pixelsPerUnit, fontSize).Contains(lp))
+                {
+                    onClick.Invoke(href.Key);
+                    return;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,63 @@
+// Stand-in for UnityEngine.AndroidJavaObject, AndroidJavaClass and AndroidJavaProxy (engine
+// stand-in; see README): Java calls are answered by AndroidDevice's table of Java classes.
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject
+    {
+        internal readonly string className;
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            this.className = className;
+        }
+
+        public void Call(string methodName, params object[] args)
+        {
+            AndroidDevice.Answer(this, methodName, args);
+        }
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+            AndroidDevice.Answer(this, methodName, args);
+        }
+
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            return Convert<T>(AndroidDevice.Answer(this, methodName, args));
+        }
+
+        static T Convert<T>(object value)
+        {
+            if (value == null)
+            {
+                return default(T);
+            }
+            return value is T t ? t : (T)System.Convert.ChangeType(value, typeof(T));
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className)
+        {
+        }
+    }
+
+    public class AndroidJavaProxy
+    {
+        public AndroidJavaProxy(string javaInterface)
+        {
+        }
+
+        // The Java side calls an interface method: run the C# method of that name.
+        public virtual AndroidJavaObject Invoke(string methodName, object[] args)
+        {
+            MethodInfo m = GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+                .First(x => x.Name == methodName && x.GetParameters().Length == args.Length);
+            return m.Invoke(this, args) as AndroidJavaObject;
+        }
+    }
+}

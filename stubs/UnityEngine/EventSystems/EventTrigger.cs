@@ -1,0 +1,29 @@
+// Stand-in for UnityEngine.EventSystems.EventTrigger (engine stand-in; see README): a component that
+// receives the pointer, drag and selection events; subclasses override the handlers they need.
+namespace UnityEngine.EventSystems
+{
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler,
+        IPointerUpHandler, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler,
+        ISelectHandler, IUpdateSelectedHandler
+    {
+        public virtual void OnPointerEnter(PointerEventData eventData) { }
+
+        public virtual void OnPointerExit(PointerEventData eventData) { }
+
+        public virtual void OnPointerDown(PointerEventData eventData) { }
+
+        public virtual void OnPointerUp(PointerEventData eventData) { }
+
+        public virtual void OnPointerClick(PointerEventData eventData) { }
+
+        public virtual void OnBeginDrag(PointerEventData eventData) { }
+
+        public virtual void OnDrag(PointerEventData eventData) { }
+
+        public virtual void OnEndDrag(PointerEventData eventData) { }
+
+        public virtual void OnSelect(BaseEventData eventData) { }
+
+        public virtual void OnUpdateSelected(BaseEventData eventData) { }
+    }
+}

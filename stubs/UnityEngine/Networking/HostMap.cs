@@ -1,0 +1,70 @@
+// Stand-in helper for the engine's networking (engine stand-in; see README): the UNITY_HOST_MAP
+// setting, `name[:port]=host[:port];...`, points a host name or fixed IP that the code names at
+// another host (this machine). Every web request passes through it; other stand-ins may use it.
+using System;
+
+namespace UnityEngine.Networking
+{
+    public static class HostMap
+    {
+        public static bool Rewrite(ref string host, ref int port)
+        {
+            string map = Environment.GetEnvironmentVariable("UNITY_HOST_MAP");
+            if (string.IsNullOrEmpty(map) || host == null)
+            {
+                return false;
+            }
+            foreach (string entry in map.Split(';', StringSplitOptions.RemoveEmptyEntries))
+            {
+                int eq = entry.IndexOf('=');
+                if (eq < 0)
+                {
+                    continue;
+                }
+                Split(entry.Substring(0, eq), out string fromHost, out int fromPort);
+                if (!string.Equals(fromHost, host, StringComparison.OrdinalIgnoreCase) || (fromPort >= 0 && fromPort != port))
+                {
+                    continue;
+                }
+                Split(entry.Substring(eq + 1), out string toHost, out int toPort);
+                host = toHost;
+                if (toPort >= 0)
+                {
+                    port = toPort;
+                }
+                return true;
+            }
+            return false;
+        }
+
+        public static Uri Rewrite(Uri uri)
+        {
+            if (uri == null || !uri.IsAbsoluteUri || uri.IsFile)
+            {
+                return uri;
+            }
+            string host = uri.Host;
+            int port = uri.Port;
+            if (!Rewrite(ref host, ref port))
+            {
+                return uri;
+            }
+            return new UriBuilder(uri) { Host = host, Port = port }.Uri;
+        }
+
+        // "host", "host:port", "[v6]" or "[v6]:port"; port -1 when absent.
+        static void Split(string s, out string host, out int port)
+        {
+            s = s.Trim();
+            host = s;
+            port = -1;
+            int colon = s.LastIndexOf(':');
+            bool v6 = s.StartsWith("[");
+            if (colon > 0 && (v6 ? colon == s.IndexOf(']') + 1 : colon == s.IndexOf(':')))
+            {
+                host = s.Substring(0, colon);
+                port = int.Parse(s.Substring(colon + 1));
+            }
+        }
+    }
+}
