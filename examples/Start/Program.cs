@@ -1,13 +1,13 @@
 // The start: plays the host's part that Unity plays for the game's scene. It builds the objects the
 // scene holds (GameMain with FpsCounter, the cameras, the UI root, the blood and drop parents, an
-// object named AudioListener, an EventSystem), installs its short Lua entry and runs the player
-// loop of the engine stand-in. Settings: see README.
+// object named AudioListener, an EventSystem), installs its short Lua entry, runs the player
+// loop of the engine stand-in and quits. Settings: see README.
 using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-static class Program
+public static class Program
 {
     static int Main(string[] args)
     {
@@ -15,11 +15,12 @@ static class Program
         InstallLua();
         BuildScene();
         Host.RunUntilQuit(frames);
+        Application.Quit();
         return 0;
     }
 
     // The start's Lua entry (input, not game logic) goes where LocalMode reads Lua: <cache>/Lua/.
-    static void InstallLua()
+    public static void InstallLua()
     {
         string from = Path.Combine(AppContext.BaseDirectory, "Lua");
         string to = Path.Combine(GameConfig.cachePath, "Lua");

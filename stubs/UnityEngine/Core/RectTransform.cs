@@ -93,24 +93,29 @@ namespace UnityEngine
 
         public Vector2 offsetMin
         {
-            get { return anchored - Vector2.Scale(delta, piv); }
+            get { return anchored - Mul(delta, piv); }
             set
             {
                 Vector2 offset = value - offsetMin;
-                anchored += Vector2.Scale(offset, Vector2.one - piv);
+                anchored += Mul(offset, Vector2.one - piv);
                 sizeDelta = delta - offset;
             }
         }
 
         public Vector2 offsetMax
         {
-            get { return anchored + Vector2.Scale(delta, Vector2.one - piv); }
+            get { return anchored + Mul(delta, Vector2.one - piv); }
             set
             {
                 Vector2 offset = value - offsetMax;
-                anchored += Vector2.Scale(offset, piv);
+                anchored += Mul(offset, piv);
                 sizeDelta = delta + offset;
             }
+        }
+
+        static Vector2 Mul(Vector2 a, Vector2 b)
+        {
+            return new Vector2(a.x * b.x, a.y * b.y);
         }
 
         Vector2 ParentSize()
@@ -120,7 +125,7 @@ namespace UnityEngine
 
         Vector2 Size()
         {
-            return Vector2.Scale(ParentSize(), aMax - aMin) + delta;
+            return Mul(ParentSize(), aMax - aMin) + delta;
         }
 
         Vector2 AnchorReference()
@@ -130,7 +135,7 @@ namespace UnityEngine
                 return Vector2.zero;
             }
             Rect pr = p.rect;
-            Vector2 a = aMin + Vector2.Scale(aMax - aMin, piv);
+            Vector2 a = aMin + Mul(aMax - aMin, piv);
             return new Vector2(pr.x + pr.width * a.x, pr.y + pr.height * a.y);
         }
 

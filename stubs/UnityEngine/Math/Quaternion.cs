@@ -103,7 +103,7 @@ namespace UnityEngine
         }
 
         // Quaternion from an orthonormal basis given as the columns (right, up, forward).
-        internal static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
+        static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
         {
             float trace = r.x + u.y + f.z;
             Quaternion q;

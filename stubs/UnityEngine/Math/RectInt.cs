@@ -22,8 +22,6 @@ namespace UnityEngine
         public int yMin { get { return Math.Min(y, y + height); } }
         public int xMax { get { return Math.Max(x, x + width); } }
         public int yMax { get { return Math.Max(y, y + height); } }
-        public Vector2Int position { get { return new Vector2Int(x, y); } }
-        public Vector2Int size { get { return new Vector2Int(width, height); } }
 
         public bool Contains(Vector2Int p)
         {

@@ -147,58 +147,19 @@ namespace UnityEngine
 
     public class PolygonCollider2D : Collider2D
     {
-        List<Vector2[]> m_Paths = new List<Vector2[]>
-        {
-            new[] { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) }
-        };
+        Vector2[] m_Points = { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
 
         public Vector2[] points
         {
-            get { return m_Paths.Count > 0 ? (Vector2[])m_Paths[0].Clone() : new Vector2[0]; }
-            set
-            {
-                m_Paths = new List<Vector2[]> { (Vector2[])value.Clone() };
-            }
-        }
-
-        public int pathCount
-        {
-            get { return m_Paths.Count; }
-            set
-            {
-                while (m_Paths.Count < value) m_Paths.Add(new Vector2[0]);
-                if (m_Paths.Count > value) m_Paths.RemoveRange(value, m_Paths.Count - value);
-            }
-        }
-
-        public Vector2[] GetPath(int index) { return (Vector2[])m_Paths[index].Clone(); }
-
-        public void SetPath(int index, Vector2[] points)
-        {
-            if (index >= m_Paths.Count)
-            {
-                pathCount = index + 1;
-            }
-            m_Paths[index] = (Vector2[])points.Clone();
-        }
-
-        public int GetTotalPointCount()
-        {
-            int n = 0;
-            foreach (Vector2[] p in m_Paths) n += p.Length;
-            return n;
+            get { return (Vector2[])m_Points.Clone(); }
+            set { m_Points = (Vector2[])value.Clone(); }
         }
 
         internal override List<Vector2[]> WorldPaths()
         {
-            List<Vector2[]> list = new List<Vector2[]>();
-            foreach (Vector2[] path in m_Paths)
-            {
-                Vector2[] w = new Vector2[path.Length];
-                for (int i = 0; i < path.Length; i++) w[i] = ToWorld(path[i]);
-                list.Add(w);
-            }
-            return list;
+            Vector2[] w = new Vector2[m_Points.Length];
+            for (int i = 0; i < w.Length; i++) w[i] = ToWorld(m_Points[i]);
+            return new List<Vector2[]> { w };
         }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
         public Vector2 point { get; set; }
         public Vector2 normal { get; set; }
         public float distance { get; set; }
-        public float fraction { get; set; }
         public Collider2D collider { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
 
@@ -20,17 +19,13 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-
-        public static bool queriesHitTriggers { get; set; } = true;
-        public static bool queriesStartInColliders { get; set; } = true;
 
         static List<Collider2D> Candidates(int layerMask)
         {
             List<Collider2D> list = new List<Collider2D>();
             foreach (Collider2D c in Object.FindObjectsOfType<Collider2D>())
             {
-                if (c != null && c.isActiveAndEnabled && (layerMask & (1 << c.gameObject.layer)) != 0 && (queriesHitTriggers || !c.isTrigger))
+                if (c != null && c.isActiveAndEnabled && (layerMask & (1 << c.gameObject.layer)) != 0)
                 {
                     list.Add(c);
                 }
@@ -38,7 +33,7 @@ namespace UnityEngine
             return list;
         }
 
-        // A ray starting inside a collider hits it at the origin (fraction 0), as Unity does by default.
+        // A ray starting inside a collider hits it at the origin (distance 0), as Unity does by default.
         static List<RaycastHit2D> Cast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             Vector2 dir = direction.normalized;
@@ -46,7 +41,7 @@ namespace UnityEngine
             foreach (Collider2D c in Candidates(layerMask))
             {
                 RaycastHit2D hit = new RaycastHit2D();
-                if (queriesStartInColliders && c.OverlapPoint(origin))
+                if (c.OverlapPoint(origin))
                 {
                     hit.point = origin;
                     hit.normal = -dir;
@@ -56,7 +51,6 @@ namespace UnityEngine
                     hit.point = origin + dir * d;
                     hit.normal = n;
                     hit.distance = d;
-                    hit.fraction = float.IsInfinity(distance) ? 0f : d / distance;
                 }
                 else
                 {
@@ -75,24 +69,6 @@ namespace UnityEngine
             return hits.Count > 0 ? hits[0] : new RaycastHit2D();
         }
 
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Cast(origin, direction, distance, layerMask).ToArray();
-        }
-
-        public static int RaycastNonAlloc(Vector2 origin, Vector2 direction, RaycastHit2D[] results, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            List<RaycastHit2D> hits = Cast(origin, direction, distance, layerMask);
-            int n = Math.Min(hits.Count, results.Length);
-            hits.CopyTo(0, results, 0, n);
-            return n;
-        }
-
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(start, end - start, (end - start).magnitude, layerMask);
-        }
-
         public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
         {
             foreach (Collider2D c in Candidates(layerMask))
@@ -103,11 +79,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers)
-        {
-            return Candidates(layerMask).FindAll(c => c.OverlapPoint(point)).ToArray();
         }
     }
 }

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.UI.VertexHelper (engine stand-in; see README): the vertices and triangle
 // indices a Graphic builds in OnPopulateMesh and its mesh modifiers change.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.UI
 {
-    public class VertexHelper : IDisposable
+    public class VertexHelper
     {
         private readonly List<UIVertex> m_Verts = new List<UIVertex>();
         private readonly List<int> m_Indices = new List<int>();
@@ -24,16 +23,6 @@ namespace UnityEngine.UI
         {
             m_Verts.Clear();
             m_Indices.Clear();
-        }
-
-        public void Dispose()
-        {
-            Clear();
-        }
-
-        public void PopulateUIVertex(ref UIVertex vertex, int i)
-        {
-            vertex = m_Verts[i];
         }
 
         public void SetUIVertex(UIVertex vertex, int i)

@@ -1,0 +1,80 @@
+// Test helpers: every test process runs in its own copy of Assets (UNITY_DATA_PATH), tests run one
+// at a time (the engine stand-in is static), and Boot starts GameMain as examples/Start joins it,
+// with a test's own Lua entry.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class TestGame
+{
+    public static readonly string Root;
+
+    static TestGame()
+    {
+        Root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        CopyDir(Path.Combine(AppContext.BaseDirectory, "Assets"), Path.Combine(Root, "Assets"));
+        Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(Root, "Assets"));
+    }
+
+    public static string DataPath
+    {
+        get { return Path.Combine(Root, "Assets"); }
+    }
+
+    static void CopyDir(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (string file in Directory.GetFiles(from))
+            File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
+        foreach (string dir in Directory.GetDirectories(from))
+            CopyDir(dir, Path.Combine(to, Path.GetFileName(dir)));
+    }
+
+    /// <summary>Clears the engine and the Lua state.</summary>
+    public static void Reset()
+    {
+        Host.Reset();
+        if (LuaScriptMgr.lua != null)
+            LuaScriptMgr.lua.Close();
+        LuaScriptMgr.lua = null;
+        LuaScriptMgr.Instance = null;
+        LuaScriptMgr.LuaSendEvent = LuaScriptMgr.LuaError = LuaScriptMgr.LuaApplicationQuit = null;
+        // AssetBundleManager.Init runs once in a game's process; each boot of a test runs it again.
+        AssetBundleManager.low2OriRes.Clear();
+    }
+
+    /// <summary>Writes the Lua entry module main.lua where LocalMode reads Lua (cache/Lua).</summary>
+    public static void WriteLua(string name, string code)
+    {
+        string dir = Path.Combine(GameConfig.cachePath, "Lua");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, name + ".lua"), code);
+    }
+
+    /// <summary>
+    /// Resets, writes main.lua, builds the start's scene and runs frames until the start view is
+    /// loaded (after the 2 s splash); returns GameMain.
+    /// </summary>
+    public static GameMain Boot(string mainLua)
+    {
+        Reset();
+        WriteLua("main", mainLua);
+        GameMain main = Program.BuildScene();
+        RunUntil(() => main._lastViewFile == "GameStart/UI_GameStart", 10);
+        return main;
+    }
+
+    /// <summary>Runs frames until the condition holds; fails after the given seconds.</summary>
+    public static void RunUntil(Func<bool> condition, float seconds)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        while (!condition())
+        {
+            Assert.True(DateTime.Now < end, "condition not reached in time");
+            Host.RunFrames(1);
+        }
+    }
+}
