@@ -1,8 +1,13 @@
 // Test helpers: every test process runs in its own copy of Assets (UNITY_DATA_PATH), tests run one
 // at a time (the engine stand-in is static), and Boot starts GameMain as examples/Start joins it,
-// with a test's own Lua entry.
+// with a test's own Lua entry. UNITY_ABSOLUTE_URL names a log collector on this machine that keeps
+// the frames C_LogCat sends (C_LogCat starts once a process, at the first boot).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +22,33 @@ public static class TestGame
         Root = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         CopyDir(Path.Combine(AppContext.BaseDirectory, "Assets"), Path.Combine(Root, "Assets"));
         Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(Root, "Assets"));
+        TcpListener collector = new TcpListener(IPAddress.Loopback, 0);
+        collector.Start();
+        Environment.SetEnvironmentVariable("UNITY_ABSOLUTE_URL", "http://127.0.0.1:" + ((IPEndPoint)collector.LocalEndpoint).Port + "/");
+        new Thread(() => Collect(collector)) { IsBackground = true }.Start();
+    }
+
+    /// <summary>The bytes each connection to the log collector sent.</summary>
+    public static readonly List<MemoryStream> CollectedLogs = new List<MemoryStream>();
+
+    static void Collect(TcpListener collector)
+    {
+        while (true)
+        {
+            TcpClient client = collector.AcceptTcpClient();
+            MemoryStream received = new MemoryStream();
+            lock (CollectedLogs)
+                CollectedLogs.Add(received);
+            new Thread(() =>
+            {
+                byte[] buffer = new byte[4096];
+                int n;
+                NetworkStream stream = client.GetStream();
+                while ((n = stream.Read(buffer, 0, buffer.Length)) > 0)
+                    lock (CollectedLogs)
+                        received.Write(buffer, 0, n);
+            }) { IsBackground = true }.Start();
+        }
     }
 
     public static string DataPath

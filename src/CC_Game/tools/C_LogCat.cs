@@ -35,10 +35,11 @@ namespace CC_Game.tools
 
         public void S_Init()
         {
+            Application.logMessageReceivedThreaded -= S_OnLog;
+            Application.logMessageReceivedThreaded += S_OnLog;
             if (localLog != null)
                 return;
             localLog = new C_LogTxtSave(SystemInfo.deviceModel, Application.persistentDataPath);
-            Application.logMessageReceivedThreaded += S_OnLog;
             C_LogCatMono22.GetInstance();
 
             if (!string.IsNullOrEmpty(Application.absoluteURL))
