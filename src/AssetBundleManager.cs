@@ -499,6 +499,7 @@ public class AssetBundleManager
         {
             ab.Unload(true);
         }
+        loadedAssetBundles.Clear();
     }
 
     public static IEnumerator LoadScene(string name)

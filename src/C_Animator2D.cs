@@ -374,7 +374,7 @@ public class C_Animator2D : MonoBehaviour
         public int w_nextAnimNameIndex;
 
         public string o_animName;
-        public string o_nextAnimName;
+        public string o_nextAnimName = "";
 
 
         public string name

@@ -38,8 +38,7 @@ using UnityEngine.UI;
             get { return m_Group; }
             set
             {
-                m_Group = value;
-                SetToggleGroup(m_Group, true);
+                SetToggleGroup(value, true);
                 PlayEffect(true);
             }
         }

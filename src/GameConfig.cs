@@ -400,14 +400,14 @@ public class GameConfig
         while (posi != -1)
         {
             string temp;
+            if (posi >= len - 5)
+            {
+                break;
+            }
             if (posi > i)
             {
                 temp = str.Substring(i, posi - i);
                 sb.Append(temp);
-            }
-            if (posi >= len - 5)
-            {
-                break;
             }
             int ts = StrToInt(str.Substring(posi, 6));
             string tss = "";

@@ -18,7 +18,8 @@
  * a LuaTable and a function a LuaFunction. Other C# objects are userdata (see ObjectTranslator); a
  * destroyed UnityEngine.Object is pushed as nil. A class registered by RegisterLib is a global
  * table: its methods, `.get`/`.set` accessors for fields and properties, and `.base`, the class of
- * the base type when a wrap registers it.
+ * the base type it names. A type that no wrap registers (an engine type, or a base type that a wrap
+ * names) gets a reflected class: its public members are found by name (see ObjectTranslator).
  */
 using System;
 using System.Linq.Expressions;
@@ -49,6 +50,7 @@ public class LuaScriptMgr
         lua = new LuaState();
         IntPtr L = lua.L;
         LuaBinder.Bind(L);
+        lua.translator.LinkBases(L);
         SysCall.registerFunc(L, lua.translator);
         LuaDLL.lua_pushstdcallcfunction(L, LoadModule);
         LuaDLL.lua_setfield(L, LuaDLL.LUA_REGISTRYINDEX, "luanet.loader");
@@ -615,6 +617,13 @@ public class LuaScriptMgr
     #region writers
 
     public static void Push(IntPtr L, object o)
+    {
+        PushVarObject(L, o);
+    }
+
+    // Without it a UnityEngine.Object would pick Push(bool) through its implicit bool conversion
+    // (generic, so that Push(L, null) still means Push(object)).
+    public static void Push<T>(IntPtr L, T o) where T : UnityEngine.Object
     {
         PushVarObject(L, o);
     }

@@ -24,6 +24,15 @@ public class MapPolySphere : MonoBehaviour
         polyCount = sphereCount;
         polyRange = range;
         SetText(polyType);
+        if (vector3s == null)
+        {
+            vector3s = new List<Vector3>();
+            for (int i = 0; i < sphereCount; i++)
+            {
+                float a = 2 * Mathf.PI * i / sphereCount;
+                vector3s.Add(new Vector3(transform.position.x + Mathf.Cos(a) * range, transform.position.y + Mathf.Sin(a) * range, 0));
+            }
+        }
         CreatePosSphere(vector3s);
     }
     //初始化阻挡群名字
@@ -200,7 +209,7 @@ public class MapPolySphere : MonoBehaviour
      
             }
             Vector3 v2 = vector3s[i];//自己
-
+            mag.Add(Vector3.Distance(v2, vector) + Vector3.Distance(vector, v) - Vector3.Distance(v2, v));
         }
         List<float> mag2 = new List<float>();
         for (int i = 0; i < mag.Count; i++)

@@ -299,7 +299,8 @@ public class ResourceManager
 
         if (atlasDic.ContainsKey(atlasName))
         {
-            return atlasDic[atlasName].getSprite(spriteName);
+            Sprite cached = atlasDic[atlasName].getSprite(spriteName);
+            return cached ? cached : PatchAtlas.GetSprite(spriteName);
         }
 
         SpriteAtlas atlas = Load(atlasName) as SpriteAtlas;

@@ -21,7 +21,10 @@ public class ScreenCaptureToPhoto
     {
         try
         {
-            S_SavePicAndroid(texture2D, name);
+            if (Application.platform == RuntimePlatform.Android)
+                S_SavePicAndroid(texture2D, name);
+            else
+                S_SavePicPC(texture2D, name);
         }
         catch (Exception e)
         {

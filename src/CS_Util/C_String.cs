@@ -394,7 +394,6 @@ namespace CS_Util
 				}
 			}
 			var s = sb.ToString();
-			if (array.Length > 1) s = s.Substring(0, s.Length - 1);
 			return s;
 		}
 
@@ -445,7 +444,6 @@ namespace CS_Util
 				}
 			}
 			var s = sb.ToString();
-			if (list.Count > 1) s = s.Substring(0, s.Length - 1);
 			return s;
 		}
 
@@ -617,7 +615,7 @@ namespace CS_Util
 				{
 					d_ObjDestroyEvent(onlyId, ssssss[i]);
 				}
-				deathDic.Remove(onlyId);
+				if (ssssss.Count > maxNumber) ssssss.RemoveRange(maxNumber, ssssss.Count - maxNumber);
 			}
 		}
 		public virtual void Clear(params TCategory[] onlyIds)

@@ -33,7 +33,7 @@ namespace GallaVan
         {
             var arr = new Vector3[skillNumber];
             var distance = Vector3.Distance(skillTargetPoint, core);
-            var startAngle = S_向量的世界角度(skillTargetPoint - core) - skillNumber / 2f * z单个度数;
+            var startAngle = S_向量的世界角度(skillTargetPoint - core) - (skillNumber - 1) / 2f * z单个度数;
             for (int i = 0; i < skillNumber; i++)
             {
                 arr[i] = S_圆形_平面旋转(core, distance, distance, startAngle + z单个度数 * i);

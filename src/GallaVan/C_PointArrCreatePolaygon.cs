@@ -26,7 +26,7 @@ namespace GallaVan
             var triangles = S_CreateTriangle(polygon, _是否顺时针);
 
             //生成Mesh
-            S_CreateMesh(polygon, triangles.ToArray(),mesh,!_是否顺时针);
+            S_CreateMesh(polygon, triangles.ToArray(),mesh,_是否顺时针);
             return _是否顺时针;
         }
 

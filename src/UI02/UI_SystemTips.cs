@@ -22,11 +22,6 @@ namespace UI02
     public class UI_SystemTips : UI_Base
     {
         /// <summary>
-        /// 静态对象
-        /// </summary>
-        private static UI_SystemTips instance;
-
-        /// <summary>
         /// When set, S_GetPrefabPath returns this instead of the built-in prefab path.
         /// </summary>
         public static string prefabPath;
@@ -39,9 +34,9 @@ namespace UI02
         /// </summary>
         public static void S_DestroyInstance()
         {
-            if(instance!=null&&instance.rectTransform!=null)
+            if(_instance!=null&&_instance.rectTransform!=null)
             {
-                GameObject.Destroy(instance.rectTransform.gameObject);
+                GameObject.Destroy(_instance.rectTransform.gameObject);
             }
         }
         #region override

@@ -136,18 +136,23 @@ static int64_t offtin(const uint8_t *b)
     return (b[7] & 0x80) ? -y : y;
 }
 
-/* Decompresses one bzip2 block of the patch into a new buffer of at most max bytes. */
-static uint8_t *bunzip(const uint8_t *in, int64_t inlen, uint32_t max, uint32_t *outlen)
+/* Decompresses one bzip2 block of the patch into a new buffer (grown until it fits). */
+static uint8_t *bunzip(const uint8_t *in, int64_t inlen, uint32_t size, uint32_t *outlen)
 {
-    uint8_t *out = malloc(max ? max : 1);
-    unsigned int n = max;
-    if (BZ2_bzBuffToBuffDecompress((char *)out, &n, (char *)in, (unsigned int)inlen, 0, 0) != BZ_OK)
+    for (size = size ? size : 1024;; size *= 2)
     {
+        uint8_t *out = malloc(size);
+        unsigned int n = size;
+        int r = out ? BZ2_bzBuffToBuffDecompress((char *)out, &n, (char *)in, (unsigned int)inlen, 0, 0) : BZ_MEM_ERROR;
+        if (r == BZ_OK)
+        {
+            *outlen = n;
+            return out;
+        }
         free(out);
-        return NULL;
+        if (r != BZ_OUTBUFF_FULL || size > 0x40000000u)
+            return NULL;
     }
-    *outlen = n;
-    return out;
 }
 
 int bspatch(const char *oldfile, const char *patchfile, const char *newfile)
@@ -159,7 +164,7 @@ int bspatch(const char *oldfile, const char *patchfile, const char *newfile)
     if (!old || !patch || plen < 32 || memcmp(patch, "BSDIFF40", 8)) goto done;
     int64_t cl = offtin(patch + 8), dl = offtin(patch + 16), newlen = offtin(patch + 24);
     if (cl < 0 || dl < 0 || newlen < 0 || 32 + cl + dl > plen) goto done;
-    ctrl = bunzip(patch + 32, cl, (uint32_t)(newlen * 3 + 1024), &clen);
+    ctrl = bunzip(patch + 32, cl, (uint32_t)(newlen / 4 + 1024), &clen);
     diff = bunzip(patch + 32 + cl, dl, (uint32_t)newlen, &dlen);
     extra = bunzip(patch + 32 + cl + dl, plen - 32 - cl - dl, (uint32_t)newlen, &elen);
     out = malloc(newlen ? newlen : 1);

@@ -55,13 +55,20 @@ GameMain.DoStart()");
     }
 
     [Fact]
-    public void A_repeated_lua_error_reaches_LuaError_once_and_quit_reaches_lua()
+    public void A_repeated_lua_error_reaches_LuaError_once_pause_and_quit_reach_lua()
     {
         TestGame.Boot(EntryLua);
         LuaScriptMgr.lua.DoString("function Update() error('broken') end", "=test");
         Host.RunFrames(3);
         Assert.Equal(1.0, Lua("#errors"));
         Assert.Contains("broken", (string)Lua("errors[1]"));
+
+        // Pauses in the first five seconds are not sent; later ones are event 1230.
+        Host.ApplicationPause(true);
+        Assert.Equal(0.0, Lua("#events"));
+        TestGame.RunUntil(() => Time.time > 5, 8);
+        Host.ApplicationPause(true);
+        Assert.Equal(1230.0, Lua("events[1]"));
 
         Application.Quit();
         Assert.Equal(true, Lua("quitCalled"));

@@ -130,7 +130,7 @@ namespace CS_Module.Socket
 			if (o_Listener != null)
 			{
 				o_Listener.Stop();
-				o_ListenerThread.Abort();
+				o_ListenerThread.Join();
 			}
 		}
 		#endregion
@@ -141,9 +141,10 @@ namespace CS_Module.Socket
 		private C_TcpConnectT2L4(TcpClient zObj)
 		{
 			tcpClient = zObj;
-			string[] temString = tcpClient.Client.RemoteEndPoint.ToString().Split(':');
-			RemoteIp = temString[0];
-			RemotePort = ushort.Parse(temString[1]);
+			IPEndPoint temEndPoint = (IPEndPoint)tcpClient.Client.RemoteEndPoint;
+			RemoteIp = temEndPoint.Address.ToString();
+			RemotePort = (ushort)temEndPoint.Port;
+			parameter = new C_Parameter(RemoteIp, RemotePort, temEndPoint.AddressFamily == AddressFamily.InterNetworkV6);
 			
 			receiveBufferSize = new byte[tcpClient.ReceiveBufferSize];
 			tcpClient.GetStream().BeginRead(receiveBufferSize, 0, Convert.ToInt32(tcpClient.ReceiveBufferSize), S_ReceiveMessage, null);
@@ -189,10 +190,10 @@ namespace CS_Module.Socket
 				{
 					receiveBufferSize = new byte[tcpClient.ReceiveBufferSize];
 					tcpClient.GetStream().BeginRead(receiveBufferSize, 0, Convert.ToInt32(tcpClient.ReceiveBufferSize), S_ReceiveMessage, null);
+					IPEndPoint temEndPoint = (IPEndPoint)tcpClient.Client.RemoteEndPoint;
+					RemoteIp = temEndPoint.Address.ToString();
+					RemotePort = (ushort)temEndPoint.Port;
 					connectState = E_ConnectState.e02_Success;
-					string[] temString = tcpClient.Client.RemoteEndPoint.ToString().Split(':');
-					RemoteIp = temString[0];
-					RemotePort = ushort.Parse(temString[1]);
 				}
 				catch
 				{
@@ -261,7 +262,7 @@ namespace CS_Module.Socket
 				{
 					readNum = tcpClient.GetStream().EndRead(ar);
 				}
-				if (readNum < 2)
+				if (readNum < 1)
 				{
 					tcpClient.Close();
 				}
@@ -400,7 +401,7 @@ namespace CS_Module.Socket
 			}
 			if (o_Thread != null)
 			{
-				o_Thread.Abort();
+				o_Thread.Join();
 			}
 			o_开始接收循环 = false;
 		}
@@ -420,10 +421,13 @@ namespace CS_Module.Socket
 				Array.Resize(ref o_长数据, temLength);
 			}
 		}
+		byte[] o_半头;
 		private void S_分包(byte[] z新数据)
 		{
 			if (o_起始开关)
 			{
+				if (o_半头 != null) { z新数据 = o_半头.S_Add(z新数据); o_半头 = null; }
+				if (z新数据.Length < 6) { o_半头 = z新数据; return; }
 				try
 				{
 					zModuleType = z新数据[0];

@@ -45,7 +45,10 @@ namespace CS_Module.Socket
 				IPEndPoint remote = new IPEndPoint(IPAddress.Any, 0); //端口号为0，表示任意        
 				while (isReceiveMsg)
 				{
-					byte[] recvMessage = o_udp.Receive(ref remote);
+					byte[] recvMessage;
+					try { recvMessage = o_udp.Receive(ref remote); }
+					catch (Exception) { break; } //S_CloseListener 关闭 o_udp
+					if (!isReceiveMsg) { break; }
 					lock (o_TempMessageQueue)
 					{
 						o_TempMessageQueue.Add(recvMessage);
@@ -111,7 +114,7 @@ namespace CS_Module.Socket
 			{
 				isReceiveMsg = false;
 				o_udp.Close();
-				receiveThread.Abort();
+				receiveThread.Join();
 			}
 		}
 		public static List<byte[]> o_TempMessageQueue = new List<byte[]>();//临时消息队列

@@ -70,14 +70,14 @@ namespace DG.Tweening
         }
     }
 
-    // Builds tweeners that go from the value read at startup to an end value.
+    // Builds tweeners that go from the value read at startup to an end value (reached exactly).
     internal static class Tw
     {
         internal static Tweener Float(object target, Func<float> get, Action<float> set, float end, float duration, bool snap)
         {
             float from = 0f;
             return DOTweenDriver.Add(new Tweener(target, duration, () => from = get(),
-                e => { float v = from + (end - from) * e; set(snap ? Mathf.Round(v) : v); }));
+                e => { float v = from * (1f - e) + end * e; set(snap ? Mathf.Round(v) : v); }));
         }
 
         internal static Tweener V2(object target, Func<Vector2> get, Action<Vector2> set, Vector2 end, float duration, bool snap)
@@ -86,7 +86,7 @@ namespace DG.Tweening
             return DOTweenDriver.Add(new Tweener(target, duration, () => from = get(),
                 e =>
                 {
-                    Vector2 v = from + (end - from) * e;
+                    Vector2 v = from * (1f - e) + end * e;
                     set(snap ? new Vector2(Mathf.Round(v.x), Mathf.Round(v.y)) : v);
                 }));
         }
@@ -97,7 +97,7 @@ namespace DG.Tweening
             return DOTweenDriver.Add(new Tweener(target, duration, () => from = get(),
                 e =>
                 {
-                    Vector3 v = from + (end - from) * e;
+                    Vector3 v = from * (1f - e) + end * e;
                     set(snap ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v);
                 }));
         }
@@ -106,8 +106,8 @@ namespace DG.Tweening
         {
             Color from = default(Color);
             return DOTweenDriver.Add(new Tweener(target, duration, () => from = get(),
-                e => set(new Color(from.r + (end.r - from.r) * e, from.g + (end.g - from.g) * e,
-                    from.b + (end.b - from.b) * e, from.a + (end.a - from.a) * e))));
+                e => set(new Color(from.r * (1f - e) + end.r * e, from.g * (1f - e) + end.g * e,
+                    from.b * (1f - e) + end.b * e, from.a * (1f - e) + end.a * e))));
         }
 
         // Moves through start + offsets[i] at even steps (punch and shake), back to the start at the end.

@@ -2,8 +2,8 @@
 // state. C# objects reach Lua as 4-byte userdata holding an id; `objects` maps the id to the object
 // and keeps it alive until the userdata's __gc. Pushing the same object again gives the same
 // userdata while Lua still holds it (a weak table id -> userdata). A userdata's metatable is the
-// class table of the nearest type that a wrap registered (LuaScriptMgr.RegisterLib), else the array
-// metatable or the generic one (hold, pass, compare, print).
+// class table of its type: the one a wrap registered (LuaScriptMgr.RegisterLib), else a reflected
+// class (see ObjectTranslator.Reflect.cs); arrays get the array metatable.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -11,7 +11,7 @@ using System.Text;
 
 namespace LuaInterface
 {
-    public class ObjectTranslator
+    public partial class ObjectTranslator
     {
         public static ObjectTranslator translator;
         // Light userdata key that marks the metatables of object userdata (see luanet_rawnetobj).
@@ -43,6 +43,11 @@ local function index(o, k)
         local g = rawget(c, '.get')
         g = g and g[k]
         if g then return g(o, k) end
+        local r = rawget(c, '.reflect')
+        if r then
+            local found, rv = r(c, o, k)
+            if found then return rv end
+        end
         c = rawget(c, '.base')
     end
 end
@@ -52,9 +57,13 @@ local function newindex(o, k, v)
         local s = rawget(c, '.set')
         s = s and s[k]
         if s then return s(o, k, v) end
+        local g = rawget(c, '.get')
+        if g and g[k] then break end
+        s = rawget(c, '.reflectset')
+        if s and s(c, o, k, v) then return end
         c = rawget(c, '.base')
     end
-    if type(o) == 'table' then return rawset(o, k, v) end
+    if type(o) == 'table' and not c then return rawset(o, k, v) end
     error('field or property ' .. tostring(k) .. ' does not exist or is read-only', 2)
 end
 local function handler(m)
@@ -67,8 +76,7 @@ return wrap, MARK, index, newindex, handler, setmetatable({}, {__mode = 'v'})";
         readonly Dictionary<object, int> ids = new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
         readonly Dictionary<Type, int> classRefs = new Dictionary<Type, int>();
         readonly Dictionary<Type, Type> unlinkedBases = new Dictionary<Type, Type>();
-        readonly Dictionary<Type, int> metaCache = new Dictionary<Type, int>();
-        readonly int indexRef, newindexRef, cacheRef, genericMetaRef, arrayMetaRef;
+        readonly int indexRef, newindexRef, cacheRef, arrayMetaRef;
         internal readonly int tracebackRef;
 
         public ObjectTranslator(LuaState interpreter, IntPtr L)
@@ -87,8 +95,6 @@ return wrap, MARK, index, newindex, handler, setmetatable({}, {__mode = 'v'})";
             LuaDLL.lua_setfield(L, LuaDLL.LUA_REGISTRYINDEX, "luanet.mark");
             LuaDLL.lua_setfield(L, LuaDLL.LUA_REGISTRYINDEX, "luanet.wrap");
 
-            NewMetatable(L);
-            genericMetaRef = Ref(L);
             NewMetatable(L);
             PushFunction(L, "__index", ArrayIndex);
             PushFunction(L, "__len", ArrayLength);
@@ -125,8 +131,47 @@ return wrap, MARK, index, newindex, handler, setmetatable({}, {__mode = 'v'})";
         }
 
         // Leaves a new class table on the stack and makes it the global `name`. The table is its own
-        // metatable (static members) and the metatable of instances of `t` and of its subclasses.
+        // metatable (static members) and the metatable of instances of `t` and of its subclasses
+        // that no wrap registers.
         internal void NewClass(IntPtr L, string name, Type t, Type baseType)
+        {
+            ClassTable(L, name, t);
+            LuaDLL.lua_pushstring(L, name);
+            LuaDLL.lua_pushvalue(L, -2);
+            LuaDLL.lua_rawset(L, (int)LuaIndexes.LUA_GLOBALSINDEX);
+            if (baseType != null)
+            {
+                unlinkedBases[t] = baseType;
+            }
+            // A base type may be registered before or after its subclasses.
+            foreach (KeyValuePair<Type, Type> link in new List<KeyValuePair<Type, Type>>(unlinkedBases))
+            {
+                if (classRefs.ContainsKey(link.Value))
+                {
+                    SetBase(L, link.Key, classRefs[link.Value]);
+                }
+            }
+        }
+
+        // After all wraps are registered: a base type that no wrap registers gets a reflected class.
+        internal void LinkBases(IntPtr L)
+        {
+            foreach (KeyValuePair<Type, Type> link in new List<KeyValuePair<Type, Type>>(unlinkedBases))
+            {
+                SetBase(L, link.Key, MetaRef(L, link.Value));
+            }
+        }
+
+        void SetBase(IntPtr L, Type derived, int parent)
+        {
+            LuaDLL.lua_getref(L, classRefs[derived]);
+            LuaDLL.lua_getref(L, parent);
+            RawSetField(L, ".base");
+            LuaDLL.lua_pop(L, 1);
+            unlinkedBases.Remove(derived);
+        }
+
+        void ClassTable(IntPtr L, string name, Type t)
         {
             NewMetatable(L);
             LuaDLL.lua_getref(L, indexRef);
@@ -137,50 +182,24 @@ return wrap, MARK, index, newindex, handler, setmetatable({}, {__mode = 'v'})";
             RawSetField(L, ".name");
             LuaDLL.lua_pushvalue(L, -1);
             LuaDLL.lua_setmetatable(L, -2);
-            LuaDLL.lua_pushstring(L, name);
-            LuaDLL.lua_pushvalue(L, -2);
-            LuaDLL.lua_rawset(L, (int)LuaIndexes.LUA_GLOBALSINDEX);
             LuaDLL.lua_pushvalue(L, -1);
             classRefs[t] = Ref(L);
-            metaCache.Clear();
-            if (baseType != null)
-            {
-                unlinkedBases[t] = baseType;
-            }
-            // A base type may be registered before or after its subclasses.
-            foreach (KeyValuePair<Type, Type> link in new List<KeyValuePair<Type, Type>>(unlinkedBases))
-            {
-                int derived, parent;
-                if (classRefs.TryGetValue(link.Key, out derived) && classRefs.TryGetValue(link.Value, out parent))
-                {
-                    LuaDLL.lua_getref(L, derived);
-                    LuaDLL.lua_getref(L, parent);
-                    RawSetField(L, ".base");
-                    LuaDLL.lua_pop(L, 1);
-                    unlinkedBases.Remove(link.Key);
-                }
-            }
         }
 
-        int MetaRef(Type t)
+        int MetaRef(IntPtr L, Type t)
         {
             int r;
-            if (metaCache.TryGetValue(t, out r))
+            if (classRefs.TryGetValue(t, out r))
             {
                 return r;
             }
-            r = t.IsArray ? arrayMetaRef : genericMetaRef;
-            for (Type b = t; b != null && !t.IsArray; b = b.BaseType)
+            if (t.IsArray)
             {
-                int c;
-                if (classRefs.TryGetValue(b, out c))
-                {
-                    r = c;
-                    break;
-                }
+                return arrayMetaRef;
             }
-            metaCache[t] = r;
-            return r;
+            ReflectedClass(L, t);
+            LuaDLL.lua_pop(L, 1);
+            return classRefs[t];
         }
 
         internal void PushObject(IntPtr L, object o)
@@ -205,7 +224,7 @@ return wrap, MARK, index, newindex, handler, setmetatable({}, {__mode = 'v'})";
                 ids[o] = id;
             }
             Marshal.WriteInt32(LuaDLL.lua_newuserdatauv(L, (UIntPtr)4, 0), id);
-            LuaDLL.lua_getref(L, MetaRef(o.GetType()));
+            LuaDLL.lua_getref(L, MetaRef(L, o.GetType()));
             LuaDLL.lua_setmetatable(L, -2);
             LuaDLL.lua_getref(L, cacheRef);
             LuaDLL.lua_pushvalue(L, -2);

@@ -120,6 +120,7 @@ public class PolyNav2D : MonoBehaviour
 
     public void GenerateMap(bool generateMaster = true)
     {
+        dirty = false;
         if (generateMaster || master == null)
         {
             var col = GetComponent<PolygonCollider2D>();
@@ -175,7 +176,6 @@ public class PolyNav2D : MonoBehaviour
                 }
             }
         }
-        dirty = false;
     }
 
     private static Vector2[] WorldPoints(Transform t, PolygonCollider2D col)
@@ -199,6 +199,7 @@ public class PolyNav2D : MonoBehaviour
 
     public bool PointIsValid(Vector2 point)
     {
+        EnsureMap();
         if (master == null || !master.isIn(point))
         {
             return false;

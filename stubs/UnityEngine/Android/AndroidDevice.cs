@@ -21,6 +21,9 @@ namespace UnityEngine
         static readonly List<(Func<bool> ready, Action then)> pending = new List<(Func<bool>, Action)>();
         const string NoAnswer = "\0";
 
+        // The user's answer to the storage permission request (granted unless a run says otherwise).
+        public static bool StoragePermission = true;
+
         delegate object Table(AndroidJavaObject self, string method, object[] args);
 
         static readonly Dictionary<string, Table> classes = new Dictionary<string, Table>
@@ -46,8 +49,7 @@ namespace UnityEngine
             },
             ["com.zenveren.common.PhotoAlbum.C_PhotoTools"] = (self, m, a) => m switch
             {
-                // Storage permission is granted on this device.
-                "S_init" => ((AndroidJavaProxy)a[0]).Invoke("onCallback", new object[] { 1, "permit", new[] { "1" } }),
+                "S_init" => ((AndroidJavaProxy)a[0]).Invoke("onCallback", new object[] { 1, "permit", new[] { StoragePermission ? "1" : "0" } }),
                 "S_getAlbumStorageDir" => Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "DCIM", "Album")).FullName,
                 "S_refreshImagePath" => null,
                 _ => NoAnswer
@@ -72,10 +74,10 @@ namespace UnityEngine
             ["com.zenveren.xiguSDKAgent"] = (self, m, a) => m switch
             {
                 "S_init" => proxies[self.className] = (AndroidJavaProxy)a[0],
-                "S_login" => Callback(self, 1, "login", Guid.NewGuid().ToString("N"), Guid.NewGuid().ToString("N"), ""),
-                "S_CancelLogin" => Callback(self, 2, "logout", "", "", ""),
+                "S_login" => Callback(self, "onCallback", 1, "login", Guid.NewGuid().ToString("N"), Guid.NewGuid().ToString("N"), ""),
+                "S_CancelLogin" => Callback(self, "onCallback", 2, "logout", "", "", ""),
                 "S_UploadRole" => null,
-                "S_AndroidPay" or "S_IosPay" => Callback(self, 3, "pay", "-1", (string)a[3], ""),
+                "S_AndroidPay" or "S_IosPay" => Callback(self, "onCallback", 3, "pay", "-1", (string)a[3], ""),
                 _ => NoAnswer
             },
             ["com.zenveren.Zenveren_WebViewAgent"] = (self, m, a) => m switch
@@ -93,6 +95,7 @@ namespace UnityEngine
             unknown.Clear();
             proxies.Clear();
             pending.Clear();
+            StoragePermission = true;
         }
 
         internal static object Answer(AndroidJavaObject self, string method, object[] args)
@@ -134,6 +137,9 @@ namespace UnityEngine
                     return UnitySendMessage("SDKMgr", "PayCallBack", "-1");
                 case "QuitGame":
                     return UnitySendMessage("SDKMgr", "QuitGame", null);
+                case "SaveQGOrderInfo":
+                    // The channel SDK's order is not paid; its result comes through the registered callback.
+                    return Callback(self, "SendMessage", 3, "pay", "-1", (string)a[1], "");
                 case "UpdateGame":
                 case "Share":
                 case "SendRoleInfo":
@@ -143,7 +149,6 @@ namespace UnityEngine
                 case "LogOut":
                 case "UMEventReport":
                 case "SaveQGRoleInfo":
-                case "SaveQGOrderInfo":
                 case "CreteRoleFinish":
                     return null;
             }
@@ -168,11 +173,11 @@ namespace UnityEngine
             return null;
         }
 
-        static object Callback(AndroidJavaObject self, int type, string msg1, string msg2, string msg3, string msg4)
+        static object Callback(AndroidJavaObject self, string method, int type, string msg1, string msg2, string msg3, string msg4)
         {
             if (proxies.TryGetValue(self.className, out AndroidJavaProxy proxy))
             {
-                proxy.Invoke("onCallback", new object[] { type, msg1, msg2, msg3, msg4 });
+                proxy.Invoke(method, new object[] { type, msg1, msg2, msg3, msg4 });
             }
             return null;
         }
@@ -184,7 +189,7 @@ namespace UnityEngine
             req.SendWebRequest();
             pending.Add((() => req.isDone, () =>
             {
-                Callback(self, req.error == null ? 1 : -1, url, req.responseCode.ToString(), req.error ?? "", "");
+                Callback(self, "onCallback", req.error == null ? 1 : -1, url, req.responseCode.ToString(), req.error ?? "", "");
                 req.Dispose();
             }));
             Host.BeforeUpdate -= Step;

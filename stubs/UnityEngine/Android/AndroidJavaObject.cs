@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.AndroidJavaObject, AndroidJavaClass and AndroidJavaProxy (engine
-// stand-in; see README): Java calls are answered by AndroidDevice's table of Java classes.
+// stand-in; see README): Java calls are answered by AndroidDevice's table of Java classes. As in
+// Unity, JNI exists only on the Android platform: elsewhere a call reaches no device and returns
+// the default value.
 using System.Linq;
 using System.Reflection;
 
@@ -16,17 +18,22 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
-            AndroidDevice.Answer(this, methodName, args);
+            Send(methodName, args);
         }
 
         public void CallStatic(string methodName, params object[] args)
         {
-            AndroidDevice.Answer(this, methodName, args);
+            Send(methodName, args);
         }
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            return Convert<T>(AndroidDevice.Answer(this, methodName, args));
+            return Convert<T>(Send(methodName, args));
+        }
+
+        object Send(string methodName, object[] args)
+        {
+            return Application.platform == RuntimePlatform.Android ? AndroidDevice.Answer(this, methodName, args) : null;
         }
 
         static T Convert<T>(object value)

@@ -11,12 +11,15 @@
 //                                               be left out when the caller asks for a type)
 // View format: one object a line, two spaces of indent per depth, "Name : Comp1 Comp2{f=v;g=w}".
 // Components are found by type name in all loaded assemblies; Transform is implicit, RectTransform
-// is used when listed. Values: strings (\n for a line break), numbers, bool, enums, Vector2/3/4 and
-// Color as "x,y[,z[,w]]", and assets by path (Resources path, or entry name inside a bundle).
+// is used when listed. Values: strings (\n for a line break), numbers, bool, enums, Vector2/3/4,
+// Color and Color32 as "x,y[,z[,w]]", assets by path (Resources path, or entry name inside a
+// bundle), a shader by path or by name (Shader.Find), arrays as comma-separated items, and in a
+// view "@path" for an object of the same view (path from its root; "@" alone is the root).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine.U2D;
@@ -33,6 +36,9 @@ namespace UnityEngine
 
         readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         readonly Func<string, Type, Object> resolve;
+        // While a view is read: the "@path" references to set once it is built, and its root.
+        List<Action> links;
+        Transform linkRoot;
 
         // resolve: finds an asset named in a field value (path, wanted type).
         internal AssetReader(Func<string, Type, Object> resolve)
@@ -234,15 +240,15 @@ namespace UnityEngine
             {
                 return null;
             }
-            Object obj;
-            try
-            {
-                obj = (Object)Activator.CreateInstance(type, true);
-            }
-            catch (MissingMethodException)
+            // A type without a parameterless constructor (Material, Shader) gets its first
+            // constructor with default arguments; the fields listed then set its values.
+            ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)
+                ?? type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault();
+            if (ctor == null)
             {
                 return null;
             }
+            Object obj = (Object)ctor.Invoke(Array.ConvertAll(ctor.GetParameters(), p => p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null));
             if (brace >= 0)
             {
                 SetValues(obj, text.Substring(brace + 1).TrimEnd('}'));
@@ -270,6 +276,8 @@ namespace UnityEngine
         {
             List<GameObject> roots = new List<GameObject>();
             List<Transform> stack = new List<Transform>();
+            List<Action> outer = links;
+            links = new List<Action>();
             foreach (string raw in text.Split('\n'))
             {
                 string line = raw.TrimEnd('\r', ' ', '\t');
@@ -301,6 +309,7 @@ namespace UnityEngine
                 }
                 stack.RemoveRange(depth, stack.Count - depth);
                 stack.Add(go.transform);
+                linkRoot = stack[0];
                 List<Component> added = new List<Component>();
                 for (int i = 0; i < comps.Count; i++)
                 {
@@ -320,6 +329,12 @@ namespace UnityEngine
                         SetValues(comp, comps[i].Substring(brace + 1).TrimEnd('}'));
                     }
                 }
+            }
+            List<Action> built = links;
+            links = outer;
+            foreach (Action link in built)
+            {
+                link();
             }
             return roots;
         }
@@ -369,12 +384,12 @@ namespace UnityEngine
                     PropertyInfo p = f == null ? t.GetProperty(key, flags) : null;
                     if (f != null)
                     {
-                        f.SetValue(target, Convert(value, f.FieldType));
+                        Assign(value, f.FieldType, v => f.SetValue(target, v));
                         done = true;
                     }
                     else if (p != null && p.CanWrite)
                     {
-                        p.SetValue(target, Convert(value, p.PropertyType));
+                        Assign(value, p.PropertyType, v => p.SetValue(target, v));
                         done = true;
                     }
                 }
@@ -383,6 +398,24 @@ namespace UnityEngine
                     Debug.LogError(target.GetType().Name + " has no field " + key);
                 }
             }
+        }
+
+        // "@path" in a view: the component of the member's type (or the GameObject) at that path,
+        // set once the whole view is built.
+        void Assign(string value, Type type, Action<object> set)
+        {
+            if (links != null && value.StartsWith("@") && typeof(Object).IsAssignableFrom(type))
+            {
+                Transform root = linkRoot;
+                string path = value.Substring(1).Trim();
+                links.Add(() =>
+                {
+                    Transform found = path.Length == 0 ? root : root.Find(path);
+                    set(found == null ? null : type == typeof(GameObject) ? found.gameObject : (object)found.GetComponent(type));
+                });
+                return;
+            }
+            set(Convert(value, type));
         }
 
         object Convert(string s, Type t)
@@ -400,9 +433,27 @@ namespace UnityEngine
             {
                 return bool.Parse(s);
             }
+            if (t.IsArray)
+            {
+                string[] items = s.Length == 0 ? new string[0] : s.Split(',');
+                Array arr = Array.CreateInstance(t.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++)
+                {
+                    arr.SetValue(Convert(items[i], t.GetElementType()), i);
+                }
+                return arr;
+            }
+            if (t == typeof(Shader))
+            {
+                return s.Length == 0 ? null : resolve(s, t) ?? Shader.Find(s);
+            }
             if (typeof(Object).IsAssignableFrom(t))
             {
                 return s.Length == 0 ? null : resolve(s, t);
+            }
+            if (t == typeof(Color32))
+            {
+                return (Color32)(Color)Convert(s, typeof(Color));
             }
             if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Vector4) || t == typeof(Color))
             {

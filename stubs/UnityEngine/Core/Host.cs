@@ -1,10 +1,11 @@
 // The engine stand-in's player loop (engine stand-in; see README): the start and the tests call
 // RunFrames / RunUntilQuit to run frames and Reset between runs. A frame: Time and Input advance,
 // BeforeUpdate, pending Start, OnMouseDown/OnMouseUp, FixedUpdate steps (with WaitForFixedUpdate
-// coroutines), Update, Invoke calls, coroutines, LateUpdate, OnGUI, WaitForEndOfFrame coroutines,
-// due Destroy calls, OnApplicationQuit after Application.Quit. Messages are found by reflection
-// (private and inherited methods too), cached per type; an exception in one is logged, as Unity
-// does. When Application.targetFrameRate > 0 a frame lasts at least 1/targetFrameRate seconds.
+// coroutines), Update, Invoke calls, coroutines, LateUpdate, rendering (Graphics.Render), OnGUI,
+// WaitForEndOfFrame coroutines, due Destroy calls, OnApplicationQuit after Application.Quit.
+// Messages are found by reflection (private and inherited methods too), cached per type; an
+// exception in one is logged, as Unity does. When Application.targetFrameRate > 0 a frame lasts
+// at least 1/targetFrameRate seconds.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -154,6 +155,7 @@ namespace UnityEngine
             RunInvokes();
             Coroutine.Run(Coroutine.Phase.Next);
             Broadcast("LateUpdate");
+            Graphics.Render();
             Broadcast("OnGUI");
             Coroutine.Run(Coroutine.Phase.EndOfFrame);
             RunDestroys();

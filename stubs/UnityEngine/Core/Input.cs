@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.Input, Touch, TouchPhase and KeyCode (engine stand-in; see README).
 // A scripted source that the start and the tests feed: SetMouse (position, left button),
-// SetTouches, SetKey and SetAxis. Host takes a snapshot at the start of each frame: mouse button
-// down/up are derived frame to frame; a scripted touch that Began or Moved is Stationary on the
-// following frames, and one that Ended or was Canceled is gone after its frame. The axes
-// "Mouse X"/"Mouse Y" follow the mouse movement unless set.
+// SetMouseButton (buttons 0-2), SetTouches, SetKey and SetAxis. Host takes a snapshot at the
+// start of each frame: mouse button down/up are derived frame to frame; a scripted touch that
+// Began or Moved is Stationary on the following frames, and one that Ended or was Canceled is
+// gone after its frame. The axes "Mouse X"/"Mouse Y" follow the mouse movement unless set.
 using System;
 using System.Collections.Generic;
 
@@ -49,12 +49,17 @@ namespace UnityEngine
         static Touch[] scripted = new Touch[0];
         static Touch[] frameTouches = new Touch[0];
         static Vector3 mouse, frameMouse, lastMouse;
-        static bool button, frameButton, buttonDown, buttonUp;
+        static readonly bool[] button = new bool[3], frameButton = new bool[3], buttonDown = new bool[3], buttonUp = new bool[3];
 
         public static void SetMouse(Vector3 position, bool button0Down)
         {
             mouse = position;
-            button = button0Down;
+            button[0] = button0Down;
+        }
+
+        public static void SetMouseButton(int index, bool down)
+        {
+            button[index] = down;
         }
 
         public static void SetTouches(params Touch[] touches)
@@ -83,9 +88,12 @@ namespace UnityEngine
         {
             lastMouse = frameMouse;
             frameMouse = mouse;
-            buttonDown = button && !frameButton;
-            buttonUp = !button && frameButton;
-            frameButton = button;
+            for (int i = 0; i < 3; i++)
+            {
+                buttonDown[i] = button[i] && !frameButton[i];
+                buttonUp[i] = !button[i] && frameButton[i];
+                frameButton[i] = button[i];
+            }
             frameTouches = scripted;
             var next = new List<Touch>();
             foreach (Touch t in scripted)
@@ -108,7 +116,10 @@ namespace UnityEngine
             axes.Clear();
             scripted = frameTouches = new Touch[0];
             mouse = frameMouse = lastMouse = Vector3.zero;
-            button = frameButton = buttonDown = buttonUp = false;
+            Array.Clear(button);
+            Array.Clear(frameButton);
+            Array.Clear(buttonDown);
+            Array.Clear(buttonUp);
         }
 
         public static Vector3 mousePosition
@@ -118,17 +129,17 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return button == 0 && frameButton;
+            return frameButton[button];
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return button == 0 && buttonDown;
+            return buttonDown[button];
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return button == 0 && buttonUp;
+            return buttonUp[button];
         }
 
         public static int touchCount

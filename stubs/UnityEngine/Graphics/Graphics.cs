@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.Graphics, RenderSettings, ScreenCapture and UnityEngine.Rendering
 // enums (engine stand-in; see README): the screen is a plain blank pixel buffer of Screen size;
-// Blit copies pixels, screenshots write a real PNG of that buffer.
+// Blit copies pixels, screenshots write a real PNG of that buffer; Render is the frame's render step.
+using System;
 using System.IO;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -24,6 +26,36 @@ namespace UnityEngine
         public static void Blit(Texture source, RenderTexture dest, Material mat)
         {
             Blit(source, dest);
+        }
+
+        // Unity's rendering after LateUpdate (Host calls this each frame): trails take the positions
+        // of their objects, and each camera's behaviours get OnRenderImage(source, destination)
+        // with the camera's image (blank, of its size) and its target (null: the screen).
+        internal static void Render()
+        {
+            foreach (TrailRenderer trail in Object.FindObjectsOfType<TrailRenderer>())
+            {
+                if (trail.enabled)
+                {
+                    trail.Sample();
+                }
+            }
+            Type[] args = { typeof(RenderTexture), typeof(RenderTexture) };
+            foreach (Camera cam in Camera.allCameras)
+            {
+                foreach (MonoBehaviour b in cam.GetComponents<MonoBehaviour>())
+                {
+                    MethodInfo m = b.isActiveAndEnabled ? b.GetType().GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null) : null;
+                    try
+                    {
+                        m?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, new object[] { new RenderTexture(cam.pixelWidth, cam.pixelHeight, 24), cam.targetTexture }, null);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e, b);
+                    }
+                }
+            }
         }
 
         // Clears the static state of the graphics stand-ins (Host.Reset calls this between runs).

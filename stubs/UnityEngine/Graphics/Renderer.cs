@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Renderer and its kinds (MeshRenderer, SkinnedMeshRenderer,
 // SpriteRenderer, LineRenderer, TrailRenderer) (engine stand-in; see README): renderers keep
 // their materials (instanced on first access to `material`/`materials`, as Unity does), sorting
-// and shape data, and compute world bounds from their mesh or sprite; nothing is drawn.
+// and shape data (a trail the recent positions of its object), and compute world bounds from
+// their mesh or sprite; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -161,9 +162,39 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        // No trail points are recorded (nothing moves a trail here), so there is nothing to clear.
+        readonly List<Vector3> points = new List<Vector3>();
+        readonly List<float> times = new List<float>();
+
+        public float time { get; set; } = 5f;
+
+        public float minVertexDistance { get; set; } = 0.1f;
+
+        public int positionCount
+        {
+            get { return points.Count; }
+        }
+
         public void Clear()
         {
+            points.Clear();
+            times.Clear();
+        }
+
+        // Each rendered frame (Graphics.Render): points older than `time` fade out, and the
+        // object's position becomes a new point once it is minVertexDistance from the last one.
+        internal void Sample()
+        {
+            while (times.Count > 0 && Time.time - times[0] > time)
+            {
+                points.RemoveAt(0);
+                times.RemoveAt(0);
+            }
+            Vector3 p = transform.position;
+            if (points.Count == 0 || Vector3.Distance(points[points.Count - 1], p) >= minVertexDistance)
+            {
+                points.Add(p);
+                times.Add(Time.time);
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in helper for the engine's networking (engine stand-in; see README): the UNITY_HOST_MAP
-// setting, `name[:port]=host[:port];...`, points a host name or fixed IP that the code names at
-// another host (this machine). Every web request passes through it; other stand-ins may use it.
+// setting, `name[:port]=[scheme://]host[:port];...`, points a host name or fixed IP that the code
+// names at another host (this machine); a scheme on the right (`http://`) lets a plain server on
+// this machine answer an https name. Every web request passes through it; other stand-ins may use it.
 using System;
 
 namespace UnityEngine.Networking
@@ -9,6 +10,12 @@ namespace UnityEngine.Networking
     {
         public static bool Rewrite(ref string host, ref int port)
         {
+            return Rewrite(ref host, ref port, out _);
+        }
+
+        static bool Rewrite(ref string host, ref int port, out string scheme)
+        {
+            scheme = null;
             string map = Environment.GetEnvironmentVariable("UNITY_HOST_MAP");
             if (string.IsNullOrEmpty(map) || host == null)
             {
@@ -26,7 +33,14 @@ namespace UnityEngine.Networking
                 {
                     continue;
                 }
-                Split(entry.Substring(eq + 1), out string toHost, out int toPort);
+                string to = entry.Substring(eq + 1).Trim();
+                int sep = to.IndexOf("://");
+                if (sep > 0)
+                {
+                    scheme = to.Substring(0, sep);
+                    to = to.Substring(sep + 3);
+                }
+                Split(to, out string toHost, out int toPort);
                 host = toHost;
                 if (toPort >= 0)
                 {
@@ -45,11 +59,11 @@ namespace UnityEngine.Networking
             }
             string host = uri.Host;
             int port = uri.Port;
-            if (!Rewrite(ref host, ref port))
+            if (!Rewrite(ref host, ref port, out string scheme))
             {
                 return uri;
             }
-            return new UriBuilder(uri) { Host = host, Port = port }.Uri;
+            return new UriBuilder(uri) { Scheme = scheme ?? uri.Scheme, Host = host, Port = port }.Uri;
         }
 
         // "host", "host:port", "[v6]" or "[v6]:port"; port -1 when absent.

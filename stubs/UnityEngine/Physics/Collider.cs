@@ -55,14 +55,17 @@ namespace UnityEngine
             return b;
         }
 
-        // Slab test in the collider's local space; the ray parameter is the same in both spaces.
+        // Slab test in the collider's rotated frame with its scale folded into the box, so that a box
+        // flattened by a zero scale (a quad's) is still hit; the ray parameter is the world distance.
         internal bool RaycastBox(Bounds box, Ray ray, out float distance, out Vector3 normal)
         {
             distance = 0f;
             normal = Vector3.zero;
-            Vector3 o = transform.InverseTransformPoint(ray.origin);
-            Vector3 d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
-            Vector3 min = box.min, max = box.max;
+            Quaternion inverse = Quaternion.Inverse(transform.rotation);
+            Vector3 o = inverse * (ray.origin - transform.position);
+            Vector3 d = inverse * ray.direction;
+            Vector3 a = Vector3.Scale(box.min, transform.lossyScale), b = Vector3.Scale(box.max, transform.lossyScale);
+            Vector3 min = Vector3.Min(a, b), max = Vector3.Max(a, b);
             float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
             int axis = -1;
             float side = 0f;
@@ -78,13 +81,12 @@ namespace UnityEngine
                 }
                 float t1 = (min[i] - o[i]) / d[i];
                 float t2 = (max[i] - o[i]) / d[i];
-                float s = -1f;
+                float s = d[i] > 0f ? -1f : 1f;
                 if (t1 > t2)
                 {
                     float t = t1;
                     t1 = t2;
                     t2 = t;
-                    s = 1f;
                 }
                 if (t1 > tMin)
                 {

@@ -207,7 +207,8 @@ namespace UnityEngine
             str = str ?? "";
             float scale = settings.scaleFactor > 0f ? settings.scaleFactor : 1f;
             int size = settings.fontSize > 0 || settings.font == null ? settings.fontSize : settings.font.fontSize;
-            if (settings.resizeTextForBestFit)
+            // Best fit needs extents to fit into: preferred sizes (measured without) use fontSize.
+            if (settings.resizeTextForBestFit && settings.generationExtents.x > 0f && settings.generationExtents.y > 0f)
             {
                 size = settings.resizeTextMinSize;
                 for (int s = settings.resizeTextMaxSize; s > settings.resizeTextMinSize; s--)

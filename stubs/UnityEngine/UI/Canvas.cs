@@ -146,6 +146,7 @@ namespace UnityEngine
         private Color m_Color = Color.white;
         private Material m_Material;
         private Texture m_Texture;
+        private Mesh m_Mesh;
 
         public void SetColor(Color color)
         {
@@ -166,6 +167,17 @@ namespace UnityEngine
         public Material GetMaterial()
         {
             return m_Material;
+        }
+
+        // The mesh a script hands over for drawing; kept so that it can be read back.
+        public void SetMesh(Mesh mesh)
+        {
+            m_Mesh = mesh;
+        }
+
+        public Mesh GetMesh()
+        {
+            return m_Mesh;
         }
     }
 

@@ -14,6 +14,7 @@ namespace com.zenveren.common {
             if (instance == null) {
                 instance = new C_PhotoAlbumActivity();
                 instance.S_Init();
+                instance.S_Init_OpenPhoto();
             }
             return instance;
         }
