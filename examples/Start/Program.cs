@@ -1,6 +1,6 @@
 // The start: plays the host's part that Unity plays for the game's scene. It builds the objects the
-// scene holds (GameMain with FpsCounter, the cameras, the UI root, the blood and drop parents, an
-// object named AudioListener, an EventSystem), installs its short Lua entry, runs the player
+// scene holds (GameMain with FpsCounter, the cameras, the UI root drawn by the UI camera, the blood
+// and drop parents, an object named AudioListener, an EventSystem, SDKMgr), installs its short Lua entry, runs the player
 // loop of the engine stand-in and quits. Settings: see README.
 using System;
 using System.IO;
@@ -38,10 +38,14 @@ public static class Program
         Camera uiCamera = new GameObject("UICamera", typeof(Camera)).GetComponent<Camera>();
         Camera miniMapCamera = new GameObject("MiniMapCamera", typeof(Camera)).GetComponent<Camera>();
         Transform uiRoot = new GameObject("UIRoot", typeof(RectTransform), typeof(Canvas)).transform;
+        Canvas canvas = uiRoot.GetComponent<Canvas>();
+        canvas.renderMode = RenderMode.ScreenSpaceCamera;
+        canvas.worldCamera = uiCamera;
         Transform bloodParent = new GameObject("BloodParent").transform;
         Transform dropItemParent = new GameObject("DropItemParent").transform;
         new GameObject("AudioListener", typeof(AudioListener));
         new GameObject("EventSystem", typeof(EventSystem));
+        new GameObject("SDKMgr", typeof(SDKMgr));
 
         GameObject go = new GameObject("GameMain");
         go.SetActive(false);

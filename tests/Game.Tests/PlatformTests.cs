@@ -36,10 +36,13 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
     }
 
     // The scene object that com.sdk.API answers through UnitySendMessage.
+    // The scene's SDKMgr picked its SDK in Awake on the desktop; the device's one wakes on Android.
     static SDKMgr SceneSdkMgr()
     {
         GameObject go = GameObject.Find("SDKMgr");
-        return go != null ? go.GetComponent<SDKMgr>() : new GameObject("SDKMgr", typeof(SDKMgr)).GetComponent<SDKMgr>();
+        if (go != null)
+            UnityEngine.Object.DestroyImmediate(go);
+        return new GameObject("SDKMgr", typeof(SDKMgr)).GetComponent<SDKMgr>();
     }
 
     static List<string> CaptureLogs()
@@ -111,7 +114,7 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
                     c.Response.Close();
                 }
             }
-            catch (HttpListenerException)
+            catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException)
             {
             }
         }

@@ -44,9 +44,16 @@ public static class TestGame
                 byte[] buffer = new byte[4096];
                 int n;
                 NetworkStream stream = client.GetStream();
-                while ((n = stream.Read(buffer, 0, buffer.Length)) > 0)
-                    lock (CollectedLogs)
-                        received.Write(buffer, 0, n);
+                try
+                {
+                    while ((n = stream.Read(buffer, 0, buffer.Length)) > 0)
+                        lock (CollectedLogs)
+                            received.Write(buffer, 0, n);
+                }
+                catch (IOException)
+                {
+                    // The game closed the connection.
+                }
             }) { IsBackground = true }.Start();
         }
     }
