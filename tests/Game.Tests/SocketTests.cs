@@ -238,6 +238,7 @@ public class SocketTests
         Assert.True(bound > takenPort);
 
         UdpClient peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+        peer.Client.ReceiveTimeout = 5000;
         IPEndPoint peerEnd = (IPEndPoint)peer.Client.LocalEndPoint;
         udp.S_SendMessage(1, 2, "hi", "127.0.0.1:" + peerEnd.Port);
         udp.S_SendMessage(1, 3, "", "127.0.0.1", peerEnd.Port);

@@ -74,7 +74,7 @@ namespace UnityEngine
             clock = Stopwatch.StartNew();
             lastFrame = 0;
             time = unscaledTime = unscaledDeltaTime = smoothDeltaTime = fixedTime = frameDelta = 0f;
-            frameCount = 0;
+            // frameCount keeps counting, as it does for the whole of a process.
             inFixedStep = false;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
