@@ -744,4 +744,29 @@ end", "=test");
         Assert.Equal(5 * 10 * 6, stream.Count);
         Assert.Equal(new Vector3(2, 3, 0), stream[0].position - stream[240].position);
     }
+
+    [Fact]
+    public void A_loop_list_filled_from_Lua_makes_only_the_visible_rows_and_reuses_them_when_dragged()
+    {
+        TestGame.Reset();
+        StartLua();
+        string cell = WriteView("ListCell", "ListCell : RectTransform{sizeDelta=100,40}");
+        GameObject list = new GameObject("List", typeof(RectTransform));
+        ((RectTransform)list.transform).sizeDelta = new Vector2(100, 100);
+        LoopVerticalScrollRect scroll = list.AddComponent<LoopVerticalScrollRect>();
+        scroll.content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
+        scroll.content.SetParent(list.transform, false);
+        scroll.prefabSource.prefabName = cell;
+
+        LuaScriptMgr.lua.DoString("function fill(list, n) list:RefillCells(n) end", "=test");
+        LuaScriptMgr.lua.GetFunction("fill").Call(scroll, 20);
+        Assert.Equal(4, scroll.content.childCount);
+        Assert.Equal(800, scroll.content.sizeDelta.y);
+
+        scroll.OnDrag(new PointerEventData(EventSystem.current) { delta = new Vector2(0, 100) });
+        Host.RunFrames(1);
+        Assert.Equal(4, scroll.content.childCount);
+        float[] rows = scroll.content.Cast<Transform>().Select(t => -((RectTransform)t).anchoredPosition.y / 40).OrderBy(y => y).ToArray();
+        Assert.Equal(new float[] { 2, 3, 4, 5 }, rows);
+    }
 }
