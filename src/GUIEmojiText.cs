@@ -79,19 +79,13 @@ public class GUIEmojiText : Text, IPointerClickHandler
 
     public virtual void OnPointerClick(PointerEventData eventData)
     {
-        Vector2 lp;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform, eventData.position, eventData.pressEventCamera, out lp);
-        IList<UICharInfo> chars = cachedTextGenerator.characters;
+        int index = InlineText.CharAt(this, eventData);
         foreach (KeyValuePair<string, Vector2Int> href in hrefs)
         {
-            for (int i = href.Value.x; i < href.Value.y && i < chars.Count; i++)
+            if (index >= href.Value.x && index < href.Value.y)
             {
-                Vector2 pos = chars[i].cursorPos / pixelsPerUnit;
-                if (new Rect(pos.x, pos.y - fontSize, chars[i].charWidth / pixelsPerUnit, fontSize).Contains(lp))
-                {
-                    onClick.Invoke(href.Key);
-                    return;
-                }
+                onClick.Invoke(href.Key);
+                return;
             }
         }
     }

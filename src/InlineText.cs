@@ -117,22 +117,32 @@ public class InlineText : Text, IPointerClickHandler
 
     public virtual void OnPointerClick(PointerEventData eventData)
     {
-        Vector2 lp;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform, eventData.position, eventData.pressEventCamera, out lp);
-        IList<UICharInfo> chars = cachedTextGenerator.characters;
+        int index = CharAt(this, eventData);
         foreach (HrefInfo href in hrefs)
         {
-            for (int i = href.startIndex; i < href.endIndex && i < chars.Count; i++)
+            if (index >= href.startIndex && index < href.endIndex)
             {
-                Vector2 pos = chars[i].cursorPos / pixelsPerUnit;
-                Rect box = new Rect(pos.x, pos.y - fontSize, chars[i].charWidth / pixelsPerUnit, fontSize);
-                if (box.Contains(lp))
-                {
-                    OnHrefClick.Invoke(href.name);
-                    return;
-                }
+                OnHrefClick.Invoke(href.name);
+                return;
             }
         }
+    }
+
+    /// <summary>
+    /// The index of the character of the text's last layout under the pointer, or -1.
+    /// </summary>
+    internal static int CharAt(Text text, PointerEventData eventData)
+    {
+        Vector2 lp;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(text.rectTransform, eventData.position, eventData.pressEventCamera, out lp);
+        IList<UICharInfo> chars = text.cachedTextGenerator.characters;
+        for (int i = 0; i < chars.Count; i++)
+        {
+            Vector2 pos = chars[i].cursorPos / text.pixelsPerUnit;
+            if (new Rect(pos.x, pos.y - text.fontSize, chars[i].charWidth / text.pixelsPerUnit, text.fontSize).Contains(lp))
+                return i;
+        }
+        return -1;
     }
 
     protected override void OnDestroy()
