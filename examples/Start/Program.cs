@@ -1,9 +1,11 @@
 // The start: plays the host's part that Unity plays for the game's scene. It builds the objects the
 // scene holds (GameMain with FpsCounter, the cameras, the UI root drawn by the UI camera, the blood
 // and drop parents, an object named AudioListener, an EventSystem, SDKMgr), installs its short Lua entry, runs the player
-// loop of the engine stand-in and quits. Settings: see README.
+// loop of the engine stand-in and quits. On Android it first packs the Assets folder into the APK that
+// the game reads its built-in files from. Settings: see README.
 using System;
 using System.IO;
+using System.IO.Compression;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -12,6 +14,10 @@ public static class Program
     static int Main(string[] args)
     {
         int frames = int.Parse(Environment.GetEnvironmentVariable("UNITY_FRAMES") ?? "600");
+        if (Application.platform == RuntimePlatform.Android && !File.Exists(Application.dataPath))
+        {
+            Environment.SetEnvironmentVariable("UNITY_DATA_PATH", PackApk(Application.dataPath));
+        }
         InstallLua();
         BuildScene();
         Host.RunUntilQuit(frames);
@@ -29,6 +35,26 @@ public static class Program
         {
             File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
         }
+    }
+
+    // Packs <assets>/StreamingAssets as the APK's assets/ and <assets>/Resources as its
+    // assets/bin/Data/Resources/ into <assets>/../game.apk; returns its path.
+    public static string PackApk(string assets)
+    {
+        string apk = Path.GetFullPath(Path.Combine(assets, "..", "game.apk"));
+        File.Delete(apk);
+        using (ZipArchive zip = ZipFile.Open(apk, ZipArchiveMode.Create))
+        {
+            foreach ((string folder, string entry) in new[] { ("StreamingAssets", "assets/"), ("Resources", "assets/bin/Data/Resources/") })
+            {
+                string from = Path.Combine(assets, folder);
+                foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+                {
+                    zip.CreateEntryFromFile(file, entry + Path.GetRelativePath(from, file).Replace('\\', '/'));
+                }
+            }
+        }
+        return apk;
     }
 
     public static GameMain BuildScene()

@@ -63,6 +63,34 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
         WithEnv("UNITY_PLATFORM", "Android", action);
     }
 
+    // The start on Android: the test's Assets packed into the APK as the start packs them, GameConfig's
+    // paths read anew on the device, GameMain booted through the start's scene with the given Lua.
+    static void StartOnAndroid(string lua, Action action)
+    {
+        string apk = Program.PackApk(TestGame.DataPath);
+        OnAndroid(() => WithEnv("UNITY_DATA_PATH", apk, () =>
+        {
+            ReadPathsAnew();
+            try
+            {
+                TestGame.Boot(EntryLua + lua);
+                Assert.Equal(apk, GameConfig.dataPath);
+                action();
+            }
+            finally
+            {
+                ReadPathsAnew();
+            }
+        }));
+    }
+
+    static void ReadPathsAnew()
+    {
+        foreach (string name in new[] { "_luapath", "_dataPath", "_dataPathWWW", "_cachePath" })
+            typeof(GameConfig).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(GameConfig).GetField("inited", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+    }
+
     static void WithEnv(string name, string value, Action action)
     {
         string old = Environment.GetEnvironmentVariable(name);
@@ -153,18 +181,18 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
         using Server signIn = SignIn(0);
         WithEnv("UNITY_HOST_MAP", WeChatMap(signIn), () =>
         {
-            // The boot reads its files on the desktop (on Android they come from an APK); the SDK runs on the device.
-            TestGame.Boot(EntryLua + "GameMain.DoStart()");
-            OnAndroid(() => SdkOnTheDevice(signIn));
+            StartOnAndroid("GameMain.DoStart()", () => SdkOnTheDevice(signIn));
         });
     }
 
     static void SdkOnTheDevice(Server signIn)
     {
         List<string> logs = CaptureLogs();
+        SDKMgr sdk = SDKMgr.Instance;
+        // The scene's SDKMgr woke on the device and asked for the version.
+        Assert.Equal(new[] { "com.sdk.API.SetCallback(SDKForAndroid+UnityCallback)", "com.sdk.API.GetVersion()" }, AndroidDevice.Calls.Where(c => c.StartsWith("com.sdk.API.")).Take(2));
+        AndroidDevice.Calls.Clear();
         GameConfig.clientVersion = GameConfig.userTocken = GameConfig.openId = "";
-        SDKMgr sdk = SceneSdkMgr();
-        Assert.Same(sdk, SDKMgr.Instance);
 
         LuaScriptMgr.lua.DoString(@"
             messages = {}
@@ -196,7 +224,7 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
         Assert.DoesNotContain(AndroidDevice.Calls, c => c.Contains("charge-1"));
         Assert.Equal(new[]
         {
-            "com.sdk.API.SetCallback(SDKForAndroid+UnityCallback)", "com.sdk.API.GetVersion()", "com.sdk.API.Login()",
+            "com.sdk.API.Login()",
             "com.sdk.API.SaveQGRoleInfo(r1, 12, Hero, S1, 3)", "com.sdk.API.CreteRoleFinish(r1)",
             "com.sdk.API.SaveQGOrderInfo(60 gems, order-7, x, 6, http://pay.example/cb, g60)",
             "com.sdk.API.Pay(prepay-1, nonce, sign)", "com.sdk.API.ZhiFuBaoPay(alipay-order)",
@@ -319,7 +347,7 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
     public void J25_agents_forward_to_the_device_and_its_answers_reach_lua()
     {
         using Server page = new Server(path => path == "/notice.html" ? (200, "<html>notice</html>") : (404, ""));
-        StartLua(@"
+        string lua = @"
             function run(area)
             answers = {}
             local function keep(t, a, b, c, d) answers[#answers + 1] = t .. ' ' .. a .. ' ' .. b .. ' ' .. c end
@@ -339,8 +367,8 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
             web:S_SetCallback(keep)
             web:S_OpenUrl('http://127.0.0.1:" + page.Port + @"/notice.html', area)
             appid = juliang.o_appid
-            end");
-        OnAndroid(() =>
+            end";
+        StartOnAndroid(lua, () =>
         {
             LuaScriptMgr.lua.GetFunction("run").Call(new Rect(0, 0, 640, 360));
             TestGame.RunUntil(() => Lua("#answers").Equals(3.0), 10);
@@ -362,21 +390,21 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
     [Fact]
     public void J26_memory_device_ids_screenshots_and_album_answer_from_the_device()
     {
-        StartLua(@"
+        const string lua = @"
             function run()
             info = Zenveren_Memory.S_GetMemoryInfo()
             total = Zenveren_Memory.getSystemTotalMemory()
             process = Zenveren_Memory.getCurrentProcessMemory()
             ids = LuaCS.cmd('deviceInfo.oaid') .. ' ' .. LuaCS.cmd('deviceInfo android_id') .. ' ' .. LuaCS.cmd('deviceInfo.mac') .. ' [' .. LuaCS.cmd('deviceInfo.imei') .. ']'
             ScreenCaptureToPhoto.S_ScreenCaptureToPhoto()
-            end");
-        new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+            end";
         string mine = Application.persistentDataPath;
         Directory.CreateDirectory(mine);
         string[] before = Directory.GetFiles(mine);
         string album = null;
-        OnAndroid(() =>
+        StartOnAndroid(lua, () =>
         {
+            Assert.Equal(mine, Application.persistentDataPath);
             album = C_PhotoAlbumActivity.GetInstamce().S_getAlbumStorageDir();
             before = before.Concat(Directory.GetFiles(album)).ToArray();
             LuaScriptMgr.lua.GetFunction("run").Call();

@@ -1,16 +1,20 @@
 // Stand-in for UnityEngine.Resources and UnityEngine.ResourceRequest (engine stand-in; see README):
-// assets are read from <Application.dataPath>/Resources/ by AssetReader. A path has no extension;
+// assets are read from <Application.dataPath>/Resources/ by AssetReader; where dataPath is an APK
+// (Android), from its entries under assets/bin/Data/Resources/, unpacked once into the temporary cache. A path has no extension;
 // folder and file names match without regard to case. The same asset loads as the same object
 // (until its file changes).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 
 namespace UnityEngine
 {
     public sealed class Resources
     {
         static readonly AssetReader reader = new AssetReader(Load);
+        const string ApkFolder = "assets/bin/Data/Resources/";
+        static string unpacked;
 
         public static Object Load(string path)
         {
@@ -96,9 +100,41 @@ namespace UnityEngine
             return files;
         }
 
+        static string Root()
+        {
+            string apk = Application.dataPath;
+            if (!File.Exists(apk))
+            {
+                return Path.Combine(apk, "Resources");
+            }
+            string dir = Path.Combine(Application.temporaryCachePath, "apk", "Resources");
+            string stamp = apk + "|" + File.GetLastWriteTimeUtc(apk).Ticks;
+            if (unpacked != stamp)
+            {
+                if (Directory.Exists(dir))
+                {
+                    Directory.Delete(dir, true);
+                }
+                using (ZipArchive zip = ZipFile.OpenRead(apk))
+                {
+                    foreach (ZipArchiveEntry e in zip.Entries)
+                    {
+                        if (e.FullName.StartsWith(ApkFolder, StringComparison.Ordinal) && e.Name != "")
+                        {
+                            string to = Path.Combine(dir, e.FullName.Substring(ApkFolder.Length));
+                            Directory.CreateDirectory(Path.GetDirectoryName(to));
+                            e.ExtractToFile(to);
+                        }
+                    }
+                }
+                unpacked = stamp;
+            }
+            return dir;
+        }
+
         static string FindFolder(string relative)
         {
-            string dir = Path.Combine(Application.dataPath, "Resources");
+            string dir = Root();
             if (!Directory.Exists(dir))
             {
                 return null;

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Application, RuntimePlatform, SystemLanguage and NetworkReachability
 // (engine stand-in; see README). Settings (environment variables): UNITY_DATA_PATH (default
 // <current dir>/Assets), UNITY_PERSISTENT_DATA_PATH (default <dataPath>/../Persistent),
-// UNITY_STREAMING_ASSETS_PATH (default <dataPath>/StreamingAssets), UNITY_TEMPORARY_CACHE_PATH
+// UNITY_STREAMING_ASSETS_PATH (default <dataPath>/StreamingAssets; on Android, where dataPath is
+// the APK, jar:file://<dataPath>!/assets), UNITY_TEMPORARY_CACHE_PATH
 // (default <dataPath>/../TemporaryCache), UNITY_PLATFORM (a RuntimePlatform name, default
 // WindowsPlayer), UNITY_ABSOLUTE_URL (default empty).
 using System;
@@ -116,7 +117,7 @@ namespace UnityEngine
 
         public static string streamingAssetsPath
         {
-            get { return Setting("UNITY_STREAMING_ASSETS_PATH") ?? Path.Combine(dataPath, "StreamingAssets"); }
+            get { return Setting("UNITY_STREAMING_ASSETS_PATH") ?? (platform == RuntimePlatform.Android ? "jar:file://" + dataPath + "!/assets" : Path.Combine(dataPath, "StreamingAssets")); }
         }
 
         public static string temporaryCachePath

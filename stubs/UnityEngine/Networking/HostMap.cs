@@ -1,8 +1,10 @@
 // Stand-in helper for the engine's networking (engine stand-in; see README): the UNITY_HOST_MAP
 // setting, `name[:port]=[scheme://]host[:port];...`, points a host name or fixed IP that the code
 // names at another host (this machine); a scheme on the right (`http://`) lets a plain server on
-// this machine answer an https name. Every web request passes through it; other stand-ins may use it.
+// this machine answer an https name. A fixed IP address that the map does not name points at
+// 127.0.0.1 on its port, so no run calls it. Every web request passes through it; other stand-ins may use it.
 using System;
+using System.Net;
 
 namespace UnityEngine.Networking
 {
@@ -17,11 +19,11 @@ namespace UnityEngine.Networking
         {
             scheme = null;
             string map = Environment.GetEnvironmentVariable("UNITY_HOST_MAP");
-            if (string.IsNullOrEmpty(map) || host == null)
+            if (host == null)
             {
                 return false;
             }
-            foreach (string entry in map.Split(';', StringSplitOptions.RemoveEmptyEntries))
+            foreach (string entry in (map ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
             {
                 int eq = entry.IndexOf('=');
                 if (eq < 0)
@@ -46,6 +48,11 @@ namespace UnityEngine.Networking
                 {
                     port = toPort;
                 }
+                return true;
+            }
+            if (IPAddress.TryParse(host, out IPAddress ip) && !IPAddress.IsLoopback(ip))
+            {
+                host = "127.0.0.1";
                 return true;
             }
             return false;
