@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine.Resources and UnityEngine.ResourceRequest (engine stand-in; see README):
 // assets are read from <Application.dataPath>/Resources/ by AssetReader; where dataPath is an APK
-// (Android), from its entries under assets/bin/Data/Resources/, unpacked once into the temporary cache. A path has no extension;
-// folder and file names match without regard to case. The same asset loads as the same object
-// (until its file changes).
+// (Android), from its entries under assets/bin/Data/Resources/, unpacked once into the temporary
+// cache. A path has no extension; folder and file names match without regard to case. The same
+// asset loads as the same object (until its file changes).
 using System;
 using System.Collections.Generic;
 using System.IO;
