@@ -68,18 +68,12 @@ public class VisualsTests
         return lines;
     }
 
-    // A role as its view holds it: C_Animator2D with its quad child anim2d, under an inactive
-    // holder, so that only its instances wake.
+    // A role from its view: C_Animator2D with its quad child anim2d (a loaded view wakes only in
+    // its instances; o_animator and its clip list are the serializer's).
     static C_Animator2D Template(string name)
     {
-        var holder = new GameObject(name + "Holder");
-        holder.SetActive(false);
-        var role = new GameObject(name);
-        role.transform.SetParent(holder.transform);
-        new GameObject("anim2d", typeof(MeshFilter), typeof(MeshRenderer)).transform.SetParent(role.transform);
-        C_Animator2D anim = role.AddComponent<C_Animator2D>();
-        anim.o_animator = new C_Animator2D.C_Anim2DData { o_clip2Ds = new List<Clip>() };
-        return anim;
+        File.WriteAllText(Path.Combine(Res("VisualsViews"), name + ".prefab"), name + " : C_Animator2D\n  anim2d : MeshFilter MeshRenderer\n");
+        return Resources.Load<GameObject>("VisualsViews/" + name).GetComponent<C_Animator2D>();
     }
 
     static Clip MakeClip(string name, int frames, string next, float speed, Func<int, int, string> sprite = null)

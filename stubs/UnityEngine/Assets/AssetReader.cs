@@ -15,6 +15,7 @@
 // Color and Color32 as "x,y[,z[,w]]", assets by path (Resources path, or entry name inside a
 // bundle), a shader by path or by name (Shader.Find), arrays as comma-separated items, and in a
 // view "@path" for an object of the same view (path from its root; "@" alone is the root).
+// A script's serialized fields that are left null are filled as Unity's serializer does.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -323,6 +324,10 @@ namespace UnityEngine
                         comp = go.AddComponent(types[i]);
                     }
                     added.Add(comp);
+                    if (comp is MonoBehaviour)
+                    {
+                        Cloner.Fill(comp, 0);
+                    }
                     int brace = comps[i].IndexOf('{');
                     if (brace >= 0)
                     {

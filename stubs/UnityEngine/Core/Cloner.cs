@@ -1,4 +1,5 @@
-// Part of the stand-in for UnityEngine.Object.Instantiate (engine stand-in; see README).
+// Part of the stand-in for UnityEngine.Object.Instantiate, and for the serializer filling a loaded
+// script (engine stand-in; see README).
 // A GameObject (or a component's GameObject) is copied with its children and components; the
 // copy gets its messages (Awake, OnEnable) only once the whole tree is built. Fields copied:
 // - scripts (MonoBehaviours, the UI ones too): Unity's serialization rule, i.e. public or
@@ -119,6 +120,35 @@ namespace UnityEngine
                     if (native ? !typeof(Delegate).IsAssignableFrom(f.FieldType) : Serialized(f))
                     {
                         f.SetValue(dst, Copy(f.GetValue(src), map, 0));
+                    }
+                }
+            }
+        }
+
+        // What Unity's serializer does to a script it loads: a serialized field of a class type
+        // that is null gets an instance (filled the same way, 10 levels deep), of an array or list
+        // an empty one.
+        internal static void Fill(object obj, int depth)
+        {
+            for (Type t = obj.GetType(); !CoreBase(t) && depth <= 10; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Fields))
+                {
+                    Type ft = f.FieldType;
+                    if (!Serialized(f) || ft.IsValueType || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft))
+                    {
+                        continue;
+                    }
+                    object v = f.GetValue(obj);
+                    if (v == null)
+                    {
+                        v = ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0)
+                            : ft.GetConstructor(Fields, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(ft, true) : RuntimeHelpers.GetUninitializedObject(ft);
+                        f.SetValue(obj, v);
+                    }
+                    if (ValueClass(ft))
+                    {
+                        Fill(v, depth + 1);
                     }
                 }
             }
