@@ -243,6 +243,35 @@ end
         Assert.NotNull(GameObject.Find("Town/House").GetComponent<BoxCollider>());
         Assert.Null(GameObject.Find("UIRoot"));
         Assert.Null(AssetBundleManager.GetLoadedAssetBundle("scenes/town"));
+
+        // On Android the bundles and their indexes ship inside the APK (outside LocalMode, which
+        // reads Lua from the APK's assets/LuaScripts).
+        string assets = TestGame.DataPath + "/StreamingAssets/";
+        var shipped = new Dictionary<string, byte[]>
+        {
+            ["ui/hero.unz"] = Bundle(("assets/ui/ui_hero.prefab", "UI_Hero : RectTransform")),
+            ["versions.xml"] = LocalVersions(("ui/hero.unz", "v1")),
+            ["depends.xml"] = Depends(new[] { "ui/hero" }, ("UI_Hero", "ui/hero")),
+            ["LuaScripts/main.lua"] = new byte[0],
+        };
+        SetConfig("LocalMode", "0");
+        try
+        {
+            foreach (var f in shipped)
+                Write(assets + f.Key, f.Value);
+            AssetBundleManager.UnloadAll();
+            PlatformTests.StartOnAndroid("", () =>
+            {
+                Run("hero = AssetBundleManager.LoadResourceSync('UI_Hero')");
+                Assert.Equal("UI_Hero", ((GameObject)Lua("hero")).name);
+            });
+        }
+        finally
+        {
+            SetConfig("LocalMode", "1");
+            foreach (var f in shipped)
+                File.Delete(assets + f.Key);
+        }
     }
 
     [Fact]

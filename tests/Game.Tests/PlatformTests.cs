@@ -65,7 +65,7 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
 
     // The start on Android: the test's Assets packed into the APK as the start packs them, GameConfig's
     // paths read anew on the device, GameMain booted through the start's scene with the given Lua.
-    static void StartOnAndroid(string lua, Action action)
+    internal static void StartOnAndroid(string lua, Action action)
     {
         string apk = Program.PackApk(TestGame.DataPath);
         OnAndroid(() => WithEnv("UNITY_DATA_PATH", apk, () =>

@@ -2,7 +2,8 @@
 // stand-in; see README): a bundle file is a zip archive whose entries are its assets, named like
 // "assets/ui/name.prefab", each read the way Resources reads a file (AssetReader). LoadAsset takes
 // the entry name, or the file name with or without its extension (any case). The bundle's name is
-// the archive comment, else the file name. The async requests are done at once.
+// the archive comment, else the file name. LoadFromFile also reads "<apk>/assets/x" from inside the
+// APK, as on Android. The async requests are done at once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,12 +58,39 @@ namespace UnityEngine
 
         public static AssetBundle LoadFromFile(string path)
         {
-            if (!File.Exists(path))
+            byte[] binary = File.Exists(path) ? File.ReadAllBytes(path) : ReadFromApk(path);
+            if (binary == null)
             {
                 Debug.LogError("Unable to open archive file: " + path);
                 return null;
             }
-            return Open(Path.GetFileName(path), File.ReadAllBytes(path));
+            return Open(Path.GetFileName(path), binary);
+        }
+
+        // As Unity's Android player reads "<apk>/assets/x": the entry assets/x of the zip <apk>.
+        static byte[] ReadFromApk(string path)
+        {
+            for (string apk = Path.GetDirectoryName(path); !string.IsNullOrEmpty(apk); apk = Path.GetDirectoryName(apk))
+            {
+                if (File.Exists(apk))
+                {
+                    using (ZipArchive zip = ZipFile.OpenRead(apk))
+                    {
+                        ZipArchiveEntry e = zip.GetEntry(path.Substring(apk.Length + 1));
+                        if (e == null)
+                        {
+                            return null;
+                        }
+                        MemoryStream ms = new MemoryStream();
+                        using (Stream s = e.Open())
+                        {
+                            s.CopyTo(ms);
+                        }
+                        return ms.ToArray();
+                    }
+                }
+            }
+            return null;
         }
 
         public static AssetBundleCreateRequest LoadFromFileAsync(string path)
