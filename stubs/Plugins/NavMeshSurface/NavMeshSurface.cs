@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.AI.NavMeshSurface from Unity's NavMesh Components package (plug-in stand-in; see README).
-// Adds its NavMeshData to the NavMesh while enabled; BuildNavMesh hands the collected sources
-// (collider or renderer boxes) and the bounds to NavMeshBuilder.
+// Adds its NavMeshData to the NavMesh while enabled, and again in its Update when the data is set
+// anew or the transform has moved since; BuildNavMesh hands the collected sources (collider or
+// renderer boxes) and the bounds to NavMeshBuilder.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
@@ -17,6 +18,9 @@ namespace UnityEngine.AI
         public bool overrideVoxelSize;
         public float voxelSize;
         private NavMeshDataInstance instance;
+        private NavMeshData lastData;
+        private Vector3 lastPosition;
+        private Quaternion lastRotation;
 
         public NavMeshData navMeshData { get; set; }
 
@@ -30,14 +34,29 @@ namespace UnityEngine.AI
             RemoveData();
         }
 
+        private void Update()
+        {
+            if (navMeshData != lastData || transform.position != lastPosition || transform.rotation != lastRotation)
+            {
+                RemoveData();
+                AddData();
+            }
+        }
+
         private void AddData()
         {
-            if (instance.valid || navMeshData == null)
+            if (instance.valid)
             {
                 return;
             }
-            instance = NavMesh.AddNavMeshData(navMeshData, transform.position, transform.rotation);
-            instance.owner = this;
+            if (navMeshData != null)
+            {
+                instance = NavMesh.AddNavMeshData(navMeshData, transform.position, transform.rotation);
+                instance.owner = this;
+            }
+            lastData = navMeshData;
+            lastPosition = transform.position;
+            lastRotation = transform.rotation;
         }
 
         private void RemoveData()
