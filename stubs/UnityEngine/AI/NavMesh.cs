@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.AI.NavMesh, NavMeshHit, NavMeshPath, NavMeshData and
 // NavMeshDataInstance (engine stand-in; see README). No baker: the walkable area is the union of
-// the bounds of the added NavMeshData (on the XZ plane), minus the boxes of active carving
-// NavMeshObstacles. Paths are a straight line when clear, else a grid A* around the obstacles.
+// the bounds of the added NavMeshData (on the XZ plane, each holding the points within SnapDistance
+// of its heights), minus the boxes of active carving NavMeshObstacles. Paths are a straight line
+// when clear, else a grid A* around the obstacles.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -106,7 +107,7 @@ namespace UnityEngine.AI
     public static class NavMesh
     {
         public const int AllAreas = -1;
-        // How far a query point may be moved onto the walkable area.
+        // How far a query point may be moved onto the walkable area (and lie above or below it).
         internal const float SnapDistance = 1f;
 
         internal sealed class Entry
@@ -222,9 +223,15 @@ namespace UnityEngine.AI
                 : p.x >= b.min.x && p.x <= b.max.x && p.z >= b.min.z && p.z <= b.max.z;
         }
 
+        // Whether the area holds the point: over it on XZ and within SnapDistance of its heights.
+        static bool Holds(Bounds a, Vector3 p)
+        {
+            return InXZ(a, p, false) && p.y >= a.min.y - NavMesh.SnapDistance && p.y <= a.max.y + NavMesh.SnapDistance;
+        }
+
         bool InArea(Vector3 p)
         {
-            return areas.Any(a => InXZ(a, p, false));
+            return areas.Any(a => Holds(a, p));
         }
 
         bool Walkable(Vector3 p)
@@ -237,7 +244,7 @@ namespace UnityEngine.AI
         {
             foreach (var a in areas)
             {
-                if (InXZ(a, p, false))
+                if (Holds(a, p))
                 {
                     return new Vector3(p.x, Mathf.Clamp(p.y, a.min.y, a.max.y), p.z);
                 }
@@ -251,7 +258,7 @@ namespace UnityEngine.AI
             var candidates = new List<Vector3> { p };
             foreach (var a in areas)
             {
-                candidates.Add(new Vector3(Mathf.Clamp(p.x, a.min.x, a.max.x), p.y, Mathf.Clamp(p.z, a.min.z, a.max.z)));
+                candidates.Add(new Vector3(Mathf.Clamp(p.x, a.min.x, a.max.x), Mathf.Clamp(p.y, a.min.y, a.max.y), Mathf.Clamp(p.z, a.min.z, a.max.z)));
             }
             foreach (var c in candidates.ToList())
             {
@@ -314,7 +321,7 @@ namespace UnityEngine.AI
                         }
                     }
                     Vector3 p = Vector3.Lerp(a, b, i > 0 ? lo : 0f);
-                    Bounds area = areas.Where(x => InXZ(x, p, false)).DefaultIfEmpty(areas.FirstOrDefault()).First();
+                    Bounds area = areas.Where(x => Holds(x, p)).DefaultIfEmpty(areas.FirstOrDefault()).First();
                     float[] gaps = { p.x - area.min.x, area.max.x - p.x, p.z - area.min.z, area.max.z - p.z };
                     int side = Array.IndexOf(gaps, gaps.Min());
                     normal = new Vector3(side == 0 ? 1 : side == 1 ? -1 : 0, 0, side == 2 ? 1 : side == 3 ? -1 : 0);
@@ -384,7 +391,7 @@ namespace UnityEngine.AI
                 return false;
             }
             var edges = new List<(Vector3 at, Vector3 normal)>();
-            foreach (var a in areas.Where(a => InXZ(a, p, false)))
+            foreach (var a in areas.Where(a => Holds(a, p)))
             {
                 edges.Add((new Vector3(a.min.x, 0, p.z), Vector3.right));
                 edges.Add((new Vector3(a.max.x, 0, p.z), Vector3.left));
