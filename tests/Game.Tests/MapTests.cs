@@ -300,22 +300,22 @@ map.lateUpdateCallLua = true
     [Fact]
     public void A_role_finds_its_way_around_an_obstacle_on_the_NavMesh_and_on_the_PolyNav_map()
     {
-        TestGame.Reset();
-        TestGame.WriteLua("main", "");
-        LuaScriptMgr.create();
-        LuaScriptMgr.Instance.Start();
+        using TileServer server = new TileServer();
+        ShowTestMap(server, Vector3.zero);
         Rect wall = new Rect(9, 4, 2, 12);
 
-        // NavMesh backend: the walkable area from the map bounds, the wall a carving obstacle.
+        // NavMesh backend on the map that ShowMap loaded (its mesh 300 down), beside the walkable
+        // area that the bounds build at the ground; the wall a carving obstacle.
         C_NavMeshAgent.S_Init();
         Path_SeekPathMapAdapter.S_SetBounde(new Bounds(new Vector3(10, 0, 10), new Vector3(20, 1, 20)));
+        Host.RunFrames(1);
         GameObject block = new GameObject("Wall");
-        block.transform.position = new Vector3(10, 0, 10);
+        block.transform.position = new Vector3(10, -300, 10);
         Path_SeekPathObstacle.S_GetNewObj(block, E_ObcType.Rectangle, new float[] { 0, 0 }, new float[] { 2, 12 });
         Transform hero = new GameObject("Hero").transform;
-        hero.position = new Vector3(4, 0, 10);
+        hero.position = new Vector3(4, -300, 10);
         C_NavMeshAgent.S_SetFistRole(hero);
-        C_NavMeshAgent.S_StartSeekPath(new Vector3(16, 0, 10));
+        C_NavMeshAgent.S_StartSeekPath(new Vector3(16, -300, 10));
         Assert.Equal(hero.position, GameObject.Find("navMesh..Hero").transform.position);
 
         // The role mover walks the found way frame by frame.
@@ -326,13 +326,13 @@ map.lateUpdateCallLua = true
         bool reached = false;
         mover.parameter.d_PathCalculationComplate += (paths, index) => way = way ?? paths;
         mover.parameter.d_ReachedTarget += () => reached = true;
-        mover.S_StartSeekPath(new Vector3(16, 0, 10));
+        mover.S_StartSeekPath(new Vector3(16, -300, 10));
         Assert.True(mover.IsRuning);
-        Assert.Equal(new Vector3(16, 0, 10), mover.TargetPoint);
+        Assert.Equal(new Vector3(16, -300, 10), mover.TargetPoint);
         Assert.False(Crosses(new Vector2(4, 10), way.Select(p => new Vector2(p.x, p.z)), wall));
         TestGame.RunUntil(() => { mover.S_Update(); return reached; }, 5);
         // The last stage ends on time, within a frame's step of the target.
-        Assert.True(Vector3.Distance(hero.position, new Vector3(16, 0, 10)) < 2f);
+        Assert.True(Vector3.Distance(hero.position, new Vector3(16, -300, 10)) < 2f);
 
         // PolyNav: the map's polygon minus the wall; Lua moves the agent over frames.
         Polygon("PolyNav", new Vector2(0, 0), new Vector2(20, 0), new Vector2(20, 20), new Vector2(0, 20)).AddComponent<PolyNav2D>();
