@@ -22,7 +22,7 @@ public class GameConfig
     public const string versionsFileName = "versions.xml";
 
     private static Dictionary<string, string> config = new Dictionary<string, string>();
-    protected static Dictionary<String, String> translationTable = null;
+    protected static Dictionary<String, String> translationTable = new Dictionary<String, String>();
     protected static Dictionary<String, String> scriptTexts = new Dictionary<String, String>();
 
     public static bool sdk_umeng = true;

@@ -271,6 +271,7 @@ shown = UtilTime.convertTimeShow2(90000) .. '|' .. UtilTime.convertTimeShow2(864
 escaped = GameConfig.encodeASCII('Aé')
 decoded = GameConfig.decodeASCII('a\\u0041\\u4e2d!')
 number = GameConfig.StrToInt('0x1F') + GameConfig.parseInt('-12x', false)
+translated = GameConfig.translate('开始')
 ");
         LuaScriptMgr.create();
         LuaScriptMgr.Instance.Start();
@@ -283,6 +284,7 @@ number = GameConfig.StrToInt('0x1F') + GameConfig.parseInt('-12x', false)
         Assert.Equal("%41%C3%A9", Lua("escaped"));
         Assert.Equal("aA中!", Lua("decoded"));
         Assert.Equal(19L, Convert.ToInt64(Lua("number")));
+        Assert.Equal("开始", Lua("translated"));
     }
 
     [Fact]
