@@ -94,8 +94,6 @@ public class DownLoadBigFile
         catch
         {
             Debug.LogErrorFormat("网络不行.下载请求失败._____{0}", fileURL);
-            downloadThread.Abort();
-            ReDownload();
             return;
         }
         if (File.Exists(tmpFileName))

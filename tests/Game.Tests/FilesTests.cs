@@ -547,6 +547,12 @@ end
         Transform ui = main._uiRoot.Find("DownloadUI(Clone)");
         Assert.Equal(1f, ui.Find("LoadingBar/Fill").GetComponent<Image>().fillAmount);
         Assert.Equal("正在下载  3.00M/3.00M  100.00%", ui.Find("LoadingBar/ProgressText").GetComponent<Text>().text);
+
+        // A bad address ends the download thread where the request fails; the game goes on.
+        Run("LuaHelper.StartUpdateGame('not a url')");
+        var dbf = typeof(SDKMgr).GetField("dbf", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.True(((DownLoadBigFile)dbf.GetValue(SDKMgr.Instance)).downloadThread.Join(10000));
+        Host.RunFrames(1);
     }
 
     [DllImport("libbz2.so.1.0")]
