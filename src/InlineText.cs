@@ -43,7 +43,8 @@ public class InlineText : Text, IPointerClickHandler
     }
 
     /// <summary>
-    /// The text that is drawn: link tags become colour tags, sprite tags one blank each.
+    /// The text that is drawn: link tags become colour tags; sprite tags stay, and the text
+    /// generator keeps a box of their size for each.
     /// </summary>
     private string GetOutputText()
     {
@@ -57,7 +58,7 @@ public class InlineText : Text, IPointerClickHandler
             float size = float.Parse(m.Groups[2].Value);
             tag.Size = new Vector2(size * float.Parse(m.Groups[3].Value), size);
             spriteTags.Add(tag);
-            return "\u3000";
+            return m.Value;
         });
         int index = 0;
         foreach (Match match in s_HrefRegex.Matches(source))
@@ -87,13 +88,12 @@ public class InlineText : Text, IPointerClickHandler
         // Each placeholder's quad, in this text's local space, with the sprite's UVs.
         IList<UICharInfo> chars = cachedTextGenerator.characters;
         int spriteIndex = 0;
-        string output = GetOutputText();
-        for (int i = 0; i < output.Length && i < chars.Count && spriteIndex < spriteTags.Count; i++)
+        foreach (Match match in s_SpriteRegex.Matches(GetOutputText()))
         {
-            if (output[i] != '\u3000')
-                continue;
+            if (match.Index >= chars.Count)
+                break;
             SpriteTagInfo tag = spriteTags[spriteIndex++];
-            Vector3 pos = chars[i].cursorPos / pixelsPerUnit;
+            Vector3 pos = chars[match.Index].cursorPos / pixelsPerUnit;
             tag.Pos = new Vector3[] { pos + new Vector3(0, -tag.Size.y), pos, pos + new Vector3(tag.Size.x, 0), pos + new Vector3(tag.Size.x, -tag.Size.y) };
             tag.Uv = FindUv(tag.Tag);
         }

@@ -442,7 +442,7 @@ Clicks : RectTransform UnitlClickBtn
 Chat : RectTransform InlineManager
   Sprites : RectTransform SpriteGraphic
   Line : RectTransform{anchoredPosition=0,100;sizeDelta=400,100} InlineText{spriteAssetId=1;fontSize=20}
-  Line2 : RectTransform{anchoredPosition=0,-100;sizeDelta=400,100} InlineText{spriteAssetId=1;fontSize=20}
+  Line2 : RectTransform{anchoredPosition=0,-100;sizeDelta=400,100} InlineText{spriteAssetId=1;fontSize=20} UiTests+MeshProbe
   Emoji : RectTransform{anchoredPosition=0,-250;sizeDelta=400,100} GUIEmojiText{fontSize=20}
 ";
 
@@ -481,16 +481,18 @@ end
 function clear(manager) manager:ClearAllSprites() end", "=test");
         InlineText line = chat.Find("Line").GetComponent<InlineText>();
         LuaScriptMgr.lua.GetFunction("show").Call(line, "hi<quad name=smile size=20 width=1 />ok<quad name=cry size=20 width=1 /><a href=shop>Shop</a>");
-        LuaScriptMgr.lua.GetFunction("show").Call(chat.Find("Line2").GetComponent<InlineText>(), "<quad name=wink size=10 width=2 />");
+        LuaScriptMgr.lua.GetFunction("show").Call(chat.Find("Line2").GetComponent<InlineText>(), "<quad name=wink size=20 width=2 />a");
         Host.RunFrames(1);
 
         // Each tag is a quad at its place in the line (in the sprite graphic's space), with the
-        // UVs of its sprite; an unknown sprite takes the whole texture.
+        // UVs of its sprite; an unknown sprite takes the whole texture. The letters after a sprite
+        // start where its box ends.
         Mesh mesh = chat.Find("Sprites").GetComponent<CanvasRenderer>().GetMesh();
         Assert.Equal(12, mesh.vertexCount);
         Assert.Equal(new Vector3[] { new(-180, 130), new(-180, 150), new(-160, 150), new(-160, 130) }, mesh.vertices.Take(4));
         Assert.Equal(new Vector3[] { new(-140, 130), new(-140, 150), new(-120, 150), new(-120, 130) }, mesh.vertices.Skip(4).Take(4));
-        Assert.Equal(new Vector3[] { new(-200, -60), new(-200, -50), new(-180, -50), new(-180, -60) }, mesh.vertices.Skip(8));
+        Assert.Equal(new Vector3[] { new(-200, -70), new(-200, -50), new(-160, -50), new(-160, -70) }, mesh.vertices.Skip(8));
+        Assert.Equal(-160, chat.Find("Line2").GetComponent<MeshProbe>().stream[^1].position.x);
         Assert.Equal(new[] { 0f, 0f, 0.5f, 0.5f, 0.5f, 0.5f, 1f, 1f, 0f, 0f, 1f, 1f }, mesh.uv.Select(v => v.x));
         Assert.Equal(new[] { 0, 1, 2, 2, 3, 0 }, mesh.triangles.Take(6));
 

@@ -2,8 +2,11 @@
 // vertex/char/line records (engine stand-in; see README): lays text out with the fixed advances
 // of Font (half the size for ASCII, the full size otherwise), a line height of size * lineSpacing,
 // word wrapping by width, anchoring in the extents, and one quad (4 vertices) per character
-// (line breaks and rich-text tags included, as zero-width quads).
+// (line breaks and rich-text tags included, as zero-width quads); a <quad size=S width=W /> tag
+// is one box S * W wide (at the tag's first character).
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -90,7 +93,7 @@ namespace UnityEngine
 
     public sealed class TextGenerator
     {
-        static readonly string[] richTags = { "b", "i", "color", "size" };
+        static readonly string[] richTags = { "b", "i", "color", "size", "quad" };
         readonly List<UIVertex> vertList = new List<UIVertex>();
         readonly List<UICharInfo> charList = new List<UICharInfo>();
         readonly List<UILineInfo> lineList = new List<UILineInfo>();
@@ -226,16 +229,17 @@ namespace UnityEngine
         }
 
         // Width of each character: zero for line breaks and, with rich text, for the characters of
-        // <b>, <i>, <color=..>, <size=..> tags and their closing tags.
-        static float[] Widths(string str, bool richText, float size)
+        // <b>, <i>, <color=..>, <size=..> tags and their closing tags; a <quad> tag's box is on its '<'.
+        static float[] Widths(string str, bool richText, float size, float scale)
         {
             var w = new float[str.Length];
             for (int i = 0; i < str.Length; i++)
             {
                 int end = richText && str[i] == '<' ? str.IndexOf('>', i) : -1;
-                string tag = end > i ? str.Substring(i + 1, end - i - 1).TrimStart('/').Split('=')[0] : null;
+                string tag = end > i ? str.Substring(i + 1, end - i - 1).TrimStart('/').Split('=', ' ')[0] : null;
                 if (tag != null && System.Array.IndexOf(richTags, tag) >= 0)
                 {
+                    w[i] = tag == "quad" ? Attr(str.Substring(i, end - i), "size", size / scale) * Attr(str.Substring(i, end - i), "width", 1f) * scale : 0f;
                     i = end;
                     continue;
                 }
@@ -244,11 +248,18 @@ namespace UnityEngine
             return w;
         }
 
+        // The number a tag gives for name=, else value.
+        static float Attr(string tag, string name, float value)
+        {
+            Match m = Regex.Match(tag, " " + name + @"=(\d*\.?\d+)");
+            return m.Success ? float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture) : value;
+        }
+
         // Lays the text out into the lists; returns whether it fits the extents (for best fit).
         bool Layout(string str, TextGenerationSettings s, float size, float scale)
         {
             Invalidate();
-            float[] w = Widths(str, s.richText, size);
+            float[] w = Widths(str, s.richText, size, scale);
             float maxW = s.generationExtents.x * scale, maxH = s.generationExtents.y * scale;
             bool wrap = s.horizontalOverflow == HorizontalWrapMode.Wrap && maxW > 0f;
             var starts = new List<int> { 0 };
