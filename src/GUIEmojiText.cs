@@ -1,8 +1,9 @@
 /*
- * A Text with emoji faces and links. A face is written [#key]; it is drawn as a blank of the text's
- * size, and Faces lists where each one stands, with its entry of LuaHelper.getEmojiText (the
- * frames of that face in the emoji sheet). A link <a href=N>T</a> shows T, and a click on it raises
- * onClick with N; Attach is free data that the owner keeps with the text.
+ * A Text with emoji faces and links. A face is written [#key]; it is laid out as a blank of the
+ * text's size, and Faces lists where each one stands, with its entry of LuaHelper.getEmojiText.
+ * The blank's quad carries that entry for the emoji shader: uv1 holds its corners in the emoji
+ * sheet (from x, y and size), uv2 its size and frames. A link <a href=N>T</a> shows T, and a click
+ * on it raises onClick with N; Attach is free data that the owner keeps with the text.
  */
 using System;
 using System.Collections.Generic;
@@ -75,6 +76,18 @@ public class GUIEmojiText : Text, IPointerClickHandler
         m_Text = GetOutputText();
         base.OnPopulateMesh(toFill);
         m_Text = original;
+
+        UIVertex vertex = new UIVertex();
+        foreach (Face face in Faces)
+        {
+            for (int k = 0; k < 4 && face.index * 4 + 3 < toFill.currentVertCount; k++)
+            {
+                toFill.PopulateUIVertex(ref vertex, face.index * 4 + k);
+                vertex.uv1 = new Vector2(face.emoji.x + (k == 1 || k == 2 ? face.emoji.size : 0), face.emoji.y + (k < 2 ? face.emoji.size : 0));
+                vertex.uv2 = new Vector2(face.emoji.size, face.emoji.frames);
+                toFill.SetUIVertex(vertex, face.index * 4 + k);
+            }
+        }
     }
 
     public virtual void OnPointerClick(PointerEventData eventData)

@@ -443,7 +443,7 @@ Chat : RectTransform InlineManager
   Sprites : RectTransform SpriteGraphic
   Line : RectTransform{anchoredPosition=0,100;sizeDelta=400,100} InlineText{spriteAssetId=1;fontSize=20}
   Line2 : RectTransform{anchoredPosition=0,-100;sizeDelta=400,100} InlineText{spriteAssetId=1;fontSize=20} UiTests+MeshProbe
-  Emoji : RectTransform{anchoredPosition=0,-250;sizeDelta=400,100} GUIEmojiText{fontSize=20}
+  Emoji : RectTransform{anchoredPosition=0,-250;sizeDelta=400,100} GUIEmojiText{fontSize=20} UiTests+MeshProbe
 ";
 
     static SpriteInforGroup Group(string tag, float u)
@@ -508,12 +508,16 @@ function clear(manager) manager:ClearAllSprites() end", "=test");
         LuaScriptMgr.lua.GetFunction("clear").Call(chat.GetComponent<InlineManager>());
         Assert.Equal(0, chat.Find("Sprites").GetComponent<CanvasRenderer>().GetMesh().vertexCount);
 
-        // Emoji faces [#key] known to LuaHelper.emojiText become blanks; links report their name.
+        // Emoji faces [#key] known to LuaHelper.emojiText become blanks whose quad carries the face
+        // for the emoji shader: its corners in the sheet (uv1), its size and frames (uv2). Links
+        // report their name.
         GUIEmojiText emoji = chat.Find("Emoji").GetComponent<GUIEmojiText>();
-        LuaScriptMgr.lua.GetFunction("emoji").Call(emoji, "Hi[#1] <a href=bag>Bag</a> [#9]", "faces;v1;1,4,0,0,32;2,1,32,0,32;");
+        LuaScriptMgr.lua.GetFunction("emoji").Call(emoji, "Hi[#1] <a href=bag>Bag</a> [#9]", "faces;v1;1,4,64,32,32;2,1,32,0,32;");
         Host.RunFrames(1);
-        Assert.Equal(new[] { 2 }, emoji.Faces.Select(f => f.index));
-        Assert.Equal(4, emoji.Faces[0].emoji.frames);
+        List<UIVertex> face = emoji.GetComponent<MeshProbe>().stream.Where(v => v.uv2 != Vector4.zero).ToList();
+        Assert.Equal(new Vector3(-180, 50), face[0].position);
+        Assert.Equal(new Vector4[] { new(64, 64), new(96, 64), new(96, 32), new(96, 32), new(64, 32), new(64, 64) }, face.Select(v => v.uv1));
+        Assert.All(face, v => Assert.Equal(new Vector4(32, 4), v.uv2));
         Pointer(At(emoji.transform) + new Vector2(-200 + 55, 40), true);
         Pointer(At(emoji.transform) + new Vector2(-200 + 55, 40), false);
         Assert.Equal(new[] { "shop", "bag" }, Log());
