@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using CS_Util;
@@ -94,6 +95,8 @@ function endProfile() profile = 'ended' end
         Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "203.0.113.10:8923=127.0.0.1:" + port);
         try
         {
+            // A process of its own: C_LogCat starts with this boot (an earlier test's Reset destroyed its log object).
+            typeof(CC_Game.tools.C_LogCat).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             TestGame.Boot(EventsLua);
             Task<HttpListenerContext> request = catrack.GetContextAsync();
             Debug.LogError("first failure");
@@ -107,12 +110,13 @@ function endProfile() profile = 'ended' end
             Assert.False(next.IsCompleted);
 
             Debug.Log("hello log");
-            C_LogTxtSave.S_SaveData();
+            TestGame.RunUntil(() => Collected().Contains("hello log"), 5);
+
+            // The quit destroys the scene; the log object saves the HTML file.
+            Application.Quit();
             string html = Directory.GetFiles(Application.persistentDataPath + "/logList", "*.html", SearchOption.AllDirectories)
                 .Select(File.ReadAllText).First(t => t.Contains("hello log"));
             Assert.Contains("first failure", html);
-
-            TestGame.RunUntil(() => Collected().Contains("hello log"), 5);
         }
         finally
         {

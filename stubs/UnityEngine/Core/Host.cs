@@ -2,7 +2,8 @@
 // RunFrames / RunUntilQuit to run frames and Reset between runs. A frame: Time and Input advance,
 // BeforeUpdate, pending Start, OnMouseDown/OnMouseUp, FixedUpdate steps (with WaitForFixedUpdate
 // coroutines), Update, Invoke calls, coroutines, LateUpdate, rendering (Graphics.Render), OnGUI,
-// WaitForEndOfFrame coroutines, due Destroy calls, OnApplicationQuit after Application.Quit.
+// WaitForEndOfFrame coroutines, due Destroy calls, OnApplicationQuit after Application.Quit (then
+// the scene is destroyed: OnDisable and OnDestroy on every object, as Unity ends a quit).
 // Messages are found by reflection (private and inherited methods too), cached per type; an
 // exception in one is logged, as Unity does. When Application.targetFrameRate > 0 a frame lasts
 // at least 1/targetFrameRate seconds.
@@ -125,6 +126,10 @@ namespace UnityEngine
             {
                 quitSent = true;
                 SendToAll("OnApplicationQuit", null);
+                foreach (Transform root in Transform.roots.ToArray())
+                {
+                    root.gameObject.DestroyNow();
+                }
             }
         }
 
