@@ -9,7 +9,6 @@ using System.Text;
 using System.Threading.Tasks;
 using CS_Util;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -27,9 +26,14 @@ function endProfile() profile = 'ended' end
         return LuaScriptMgr.lua.DoString("return " + expression, "=test")[0];
     }
 
-    static void Click(GUIButton button)
+    // Presses and releases the mouse over the button, as drawn by the UI camera.
+    static void Click(GameMain main, Transform button)
     {
-        button.OnPointerClick(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
+        Vector2 at = RectTransformUtility.WorldToScreenPoint(main._uiCamera, button.position);
+        Input.SetMouse(at, true);
+        Host.RunFrames(1);
+        Input.SetMouse(at, false);
+        Host.RunFrames(1);
     }
 
     [Fact]
@@ -45,16 +49,16 @@ function endProfile() profile = 'ended' end
         GameMain.showMessage("Other", "", "");
         Assert.Equal("Update ready", box.Find("m_GO_Go/m_Content_Text").GetComponent<Text>().text);
 
-        Click(box.Find("m_GO_Go/Panel/m_Ensure_Btn").GetComponent<GUIButton>());
-        Assert.Equal(-1001.0, Lua("events[1]"));
+        Click(main, box.Find("m_GO_Go/Panel/m_Cancel_Btn"));
+        Assert.Equal(-1000.0, Lua("events[1]"));
         Assert.True(box == null);
 
-        // Without a confirm label only the cancel button shows; cancel sends -1000.
-        GameMain.showMessage("Retry?", "Stop", "");
+        // Without a cancel label only the confirm button shows; confirm sends -1001.
+        GameMain.showMessage("Retry?", "", "Retry");
         box = main._uiRoot.Find("UI_MessageBox(Clone)");
-        Assert.False(box.Find("m_GO_Go/Panel/m_Ensure_Btn").gameObject.activeSelf);
-        Click(box.Find("m_GO_Go/Panel/m_Cancel_Btn").GetComponent<GUIButton>());
-        Assert.Equal(-1000.0, Lua("events[2]"));
+        Assert.False(box.Find("m_GO_Go/Panel/m_Cancel_Btn").gameObject.activeSelf);
+        Click(main, box.Find("m_GO_Go/Panel/m_Ensure_Btn"));
+        Assert.Equal(-1001.0, Lua("events[2]"));
     }
 
     [Fact]
