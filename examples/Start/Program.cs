@@ -71,7 +71,6 @@ public static class Program
         Transform dropItemParent = new GameObject("DropItemParent").transform;
         new GameObject("AudioListener", typeof(AudioListener));
         new GameObject("EventSystem", typeof(EventSystem));
-        new GameObject("SDKMgr", typeof(SDKMgr));
 
         GameObject go = new GameObject("GameMain");
         go.SetActive(false);
@@ -84,6 +83,8 @@ public static class Program
         main._bloodParent = bloodParent;
         main._dropItemParent = dropItemParent;
         go.SetActive(true);
+        // After GameMain, whose Awake loads config.txt that SDKMgr's Awake reads (sdk_umeng).
+        new GameObject("SDKMgr", typeof(SDKMgr));
         return main;
     }
 }

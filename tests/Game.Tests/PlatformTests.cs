@@ -183,6 +183,20 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
         {
             StartOnAndroid("GameMain.DoStart()", () => SdkOnTheDevice(signIn));
         });
+
+        // sdk_umeng=0 in config.txt, read by GameMain's Awake before the scene's SDKMgr wakes: no SDK.
+        string config = Path.Combine(TestGame.DataPath, "StreamingAssets", "config.txt");
+        string text = File.ReadAllText(config);
+        File.WriteAllText(config, text.Replace("sdk_umeng=1", "sdk_umeng=0"));
+        try
+        {
+            StartOnAndroid("", () => Assert.DoesNotContain(AndroidDevice.Calls, c => c.StartsWith("com.sdk.API.")));
+        }
+        finally
+        {
+            File.WriteAllText(config, text);
+            GameConfig.sdk_umeng = true;
+        }
     }
 
     static void SdkOnTheDevice(Server signIn)
