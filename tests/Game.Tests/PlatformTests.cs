@@ -344,12 +344,17 @@ function LuaSendEvent(id, ...) events[#events + 1] = { id, ... } end
             string album = C_PhotoAlbumActivity.GetInstamce().S_getAlbumStorageDir();
             foreach (string f in Directory.GetFiles(album))
                 File.Delete(f);
+            Host.RunFrames(1);
             Assert.False(C_PhotoAlbumActivity.isPermit);
             ScreenCaptureToPhoto.S_SavePic(new Texture2D(8, 4), "denied");
+            Host.RunFrames(1);
             Assert.Empty(Directory.GetFiles(album));
 
+            // The device answers in the next frame, not inside the Java call.
             AndroidDevice.StoragePermission = true;
             ScreenCaptureToPhoto.S_SavePic(new Texture2D(8, 4), "granted");
+            Assert.Empty(Directory.GetFiles(album));
+            Host.RunFrames(1);
             Assert.True(C_PhotoAlbumActivity.isPermit);
             string saved = Assert.Single(Directory.GetFiles(album));
             Assert.StartsWith("granted_", Path.GetFileName(saved));

@@ -1,8 +1,9 @@
 // Stand-in for the Android device behind AndroidJavaClass (engine stand-in; see README): one
 // small table of answers per Java class that the scripts name, with figures read from this
 // machine. Callbacks reach the scripts the way the device's plug-ins send them: through the
-// registered AndroidJavaProxy, or UnitySendMessage to the "SDKMgr" object. Payments answer
-// unpaid. Unknown calls return default values and are logged once. Every call is recorded.
+// registered AndroidJavaProxy, or UnitySendMessage to the "SDKMgr" object, on the main thread in
+// the next frame (not inside the Java call), as Unity delivers them. Payments answer unpaid.
+// Unknown calls return default values and are logged once. Every call is recorded.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -49,7 +50,7 @@ namespace UnityEngine
             },
             ["com.zenveren.common.PhotoAlbum.C_PhotoTools"] = (self, m, a) => m switch
             {
-                "S_init" => ((AndroidJavaProxy)a[0]).Invoke("onCallback", new object[] { 1, "permit", new[] { StoragePermission ? "1" : "0" } }),
+                "S_init" => Later(() => ((AndroidJavaProxy)a[0]).Invoke("onCallback", new object[] { 1, "permit", new[] { StoragePermission ? "1" : "0" } })),
                 "S_getAlbumStorageDir" => Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "DCIM", "Album")).FullName,
                 "S_refreshImagePath" => null,
                 _ => NoAnswer
@@ -158,6 +159,11 @@ namespace UnityEngine
         // com.unity3d.player.UnityPlayer.UnitySendMessage
         static object UnitySendMessage(string objectName, string method, string message)
         {
+            return Later(() => SendMessage(objectName, method, message));
+        }
+
+        static void SendMessage(string objectName, string method, string message)
+        {
             GameObject go = GameObject.Find(objectName);
             if (go != null)
             {
@@ -170,15 +176,23 @@ namespace UnityEngine
                     go.SendMessage(method, message, SendMessageOptions.DontRequireReceiver);
                 }
             }
-            return null;
         }
 
         static object Callback(AndroidJavaObject self, string method, int type, string msg1, string msg2, string msg3, string msg4)
         {
             if (proxies.TryGetValue(self.className, out AndroidJavaProxy proxy))
             {
-                proxy.Invoke(method, new object[] { type, msg1, msg2, msg3, msg4 });
+                Later(() => proxy.Invoke(method, new object[] { type, msg1, msg2, msg3, msg4 }));
             }
+            return null;
+        }
+
+        // Sends the message in the first frame of the player loop when it is ready (the next frame by default).
+        static object Later(Action send, Func<bool> ready = null)
+        {
+            pending.Add((ready ?? (() => true), send));
+            Host.BeforeUpdate -= Step;
+            Host.BeforeUpdate += Step;
             return null;
         }
 
@@ -187,14 +201,11 @@ namespace UnityEngine
         {
             var req = UnityWebRequest.Get(url);
             req.SendWebRequest();
-            pending.Add((() => req.isDone, () =>
+            return Later(() =>
             {
                 Callback(self, "onCallback", req.error == null ? 1 : -1, url, req.responseCode.ToString(), req.error ?? "", "");
                 req.Dispose();
-            }));
-            Host.BeforeUpdate -= Step;
-            Host.BeforeUpdate += Step;
-            return null;
+            }, () => req.isDone);
         }
 
         static void Step()
