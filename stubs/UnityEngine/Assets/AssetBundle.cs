@@ -30,13 +30,8 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    MemoryStream ms = new MemoryStream();
-                    using (Stream s = e.Open())
-                    {
-                        s.CopyTo(ms);
-                    }
                     entries.Add(e.FullName);
-                    files[e.FullName] = ms.ToArray();
+                    files[e.FullName] = Bytes(e);
                 }
             }
         }
@@ -74,23 +69,30 @@ namespace UnityEngine
             {
                 if (File.Exists(apk))
                 {
-                    using (ZipArchive zip = ZipFile.OpenRead(apk))
-                    {
-                        ZipArchiveEntry e = zip.GetEntry(path.Substring(apk.Length + 1));
-                        if (e == null)
-                        {
-                            return null;
-                        }
-                        MemoryStream ms = new MemoryStream();
-                        using (Stream s = e.Open())
-                        {
-                            s.CopyTo(ms);
-                        }
-                        return ms.ToArray();
-                    }
+                    return ReadEntry(apk, path.Substring(apk.Length + 1));
                 }
             }
             return null;
+        }
+
+        // The bytes of an entry of a zip file (an APK), or null when it has none of that name.
+        internal static byte[] ReadEntry(string zipPath, string entryName)
+        {
+            using (ZipArchive zip = ZipFile.OpenRead(zipPath))
+            {
+                ZipArchiveEntry e = zip.GetEntry(entryName);
+                return e == null ? null : Bytes(e);
+            }
+        }
+
+        static byte[] Bytes(ZipArchiveEntry e)
+        {
+            MemoryStream ms = new MemoryStream();
+            using (Stream s = e.Open())
+            {
+                s.CopyTo(ms);
+            }
+            return ms.ToArray();
         }
 
         public static AssetBundleCreateRequest LoadFromFileAsync(string path)

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -438,11 +437,7 @@ namespace UnityEngine.Networking
             if (path.StartsWith("jar:file://"))
             {
                 int bang = path.IndexOf('!');
-                using var zip = ZipFile.OpenRead(path.Substring(11, bang - 11));
-                using var entry = zip.GetEntry(path.Substring(bang + 2)).Open();
-                var ms = new MemoryStream();
-                entry.CopyTo(ms);
-                bytes = ms.ToArray();
+                bytes = AssetBundle.ReadEntry(path.Substring(11, bang - 11), path.Substring(bang + 2));
             }
             else
             {
