@@ -357,7 +357,7 @@ public class AssetBundleUpdator
 				}
 			}else{
 
-				if (retryCount == 0)
+				if (retryCount == 0 && !string.IsNullOrEmpty(url2))
 				{
 					yield return CheckUpdate(url, url2, 1, projectName, model, callback, ret);
 					yield break;
@@ -538,7 +538,7 @@ public class AssetBundleUpdator
 						updateStatus = -2;
 						updateErrorMessage = string.Format(GameConfig.getScriptText("DOWNLOAD_FILE_FAIL") + "_2", url, downData.Length);
 						SLog.error(updateErrorMessage + " " + updateStatus);
-						onUpdateFailed(url, savePath);
+						onUpdateFailed(opPaths[index], savePath);
 					
 						yield break;
 					}
@@ -558,7 +558,7 @@ public class AssetBundleUpdator
 						updateStatus = -2;
 						updateErrorMessage = string.Format(GameConfig.getScriptText("SAVE_FILE_FAIL"), url, downData.Length);
 						SLog.error(updateErrorMessage + " " + updateStatus);
-						onUpdateFailed(url, savePath);
+						onUpdateFailed(opPaths[index], savePath);
 					
 						yield break;
 					}

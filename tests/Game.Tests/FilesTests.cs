@@ -407,6 +407,11 @@ end
         Assert.Equal(-2, AssetBundleUpdator.updateStatus);
         Assert.Equal(-211.0, Lua("events[1][1]"));
         Assert.StartsWith("check failed: HTTP/1.1 404", (string)Lua("events[1][2]"));
+
+        // With no second server the failure reaches Lua too.
+        Run($"events = {{}} AssetBundleUpdator.CheckUpdateAsync2('{main.Url}', '', 'none', 'm')");
+        TestGame.RunUntil(() => (double)Lua("#events") > 0, 5);
+        Assert.Equal(-2, AssetBundleUpdator.updateStatus);
     }
 
     [Fact]
