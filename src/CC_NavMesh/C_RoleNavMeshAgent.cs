@@ -32,6 +32,7 @@ namespace CC_NavMesh {
         public void S_Romove() 
         {
             this.path = null;
+            if (gg != null) GameObject.Destroy(gg);
         }
 
         Action<Vector3[]> d_GetPathsCallback;
@@ -64,7 +65,7 @@ namespace CC_NavMesh {
                 for (int i = 0; i < dd0; i++) {
                     if (NavMesh.FindClosestEdge(Vector3.Lerp(targetPoint, startPoint, (i + 0.7f) / dis0), out this.hit, 1)) {
                         this.navMesh_SetDestination(startPoint, hit.position);
-                        break;
+                        return;
                     }
                 }
                 Debug.LogErrorFormat("navMesh.英雄卡住了.___...目标在墙里,英雄已经贴墙了.......使用圆环搜索获取附近的合法点.__.{0}___.{1}__.{2}", 222, startPoint, targetPoint);
@@ -80,10 +81,12 @@ namespace CC_NavMesh {
                         }
                     }
                     if (isFind) {
-                        break;
+                        return;
                     }
                 }
                 Debug.LogErrorFormat("navMesh.英雄卡住了.___....目标在墙里,英雄已经贴墙了......大量计算也不好使...___.{0}___.{1}__.{2}", 5588, startPoint, targetPoint);
+            } else if (this.hit.position != targetPoint) {
+                this.navMesh_SetDestination(startPoint, this.hit.position);
             }
         }
 
