@@ -250,6 +250,14 @@ public class SocketTests
         Assert.Equal(new byte[] { 1, 4, (byte)'y', (byte)'o' }, peer.Receive(ref from));
         Assert.Equal(new byte[] { 1, 5, 9 }, peer.Receive(ref from));
 
+        // A handler that fails on a one-byte datagram runs once for it, not again every frame.
+        int fails = 0;
+        C_UdpConnectT2L0.d_UdpMessageHandleEvent = (data, end) => { fails++; throw new InvalidOperationException(); };
+        peer.Send(new byte[] { 7 }, 1, new IPEndPoint(IPAddress.Loopback, bound));
+        TestGame.RunUntil(() => fails > 0, 5);
+        Host.RunFrames(3);
+        Assert.Equal(1, fails);
+
         List<string> got = new List<string>();
         C_UdpConnectT2L0.d_UdpMessageHandleEvent = (data, end) =>
             got.Add(data.Length + "@" + end.Port + "#" + Environment.CurrentManagedThreadId);

@@ -28,9 +28,9 @@ namespace CS_Module.Socket
 				S_MessageListener();
 				
 			}
-			catch (System.Exception)
+			catch (System.Exception e)
 			{
-
+				Debug.LogException(e);
 			}
 		}
 
@@ -83,28 +83,34 @@ namespace CS_Module.Socket
 			{
 				lock (C_UdpConnectT2L0.o_TempMessageQueue)
 				{
-					var tempList = C_UdpConnectT2L0.o_TempMessageQueue;
-					var tempAddressList = C_UdpConnectT2L0.o_TempMessageQueueAddress;
-					var tempAction = C_UdpConnectT2L0.d_UdpMessageHandleEvent;
-					for (int i = 0; i < tempList.Count; i++)
+					try
 					{
-						try
+						var tempList = C_UdpConnectT2L0.o_TempMessageQueue;
+						var tempAddressList = C_UdpConnectT2L0.o_TempMessageQueueAddress;
+						var tempAction = C_UdpConnectT2L0.d_UdpMessageHandleEvent;
+						for (int i = 0; i < tempList.Count; i++)
 						{
-							if (tempAction != null)
+							try
 							{
-								tempAction(tempList[i],tempAddressList[i]);
+								if (tempAction != null)
+								{
+									tempAction(tempList[i],tempAddressList[i]);
+								}
 							}
-						}
-						catch (System.Exception e)
-						{
-							Debug.LogErrorFormat("Udp处理消息错误:___{0}-{1}__{2}__{3}_", tempList[i][0], 
-								tempList[i][1], e.Message, e.StackTrace);
-						}
+							catch (System.Exception e)
+							{
+								Debug.LogErrorFormat("Udp处理消息错误:___{0}-{1}__{2}__{3}_", tempList[i][0], 
+									tempList[i][1], e.Message, e.StackTrace);
+							}
 
+						}
+					}
+					finally
+					{
+						C_UdpConnectT2L0.o_TempMessageQueue.Clear();
+						C_UdpConnectT2L0.o_TempMessageQueueAddress.Clear();
 					}
 				}
-				C_UdpConnectT2L0.o_TempMessageQueue.Clear();
-				C_UdpConnectT2L0.o_TempMessageQueueAddress.Clear();
 
 			}
 		}
