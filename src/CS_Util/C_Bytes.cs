@@ -100,7 +100,7 @@ namespace CS_Util
         public static byte[] S_StreamToBytes(this MemoryStream memoryStream)
         {
             byte[] bytes = new byte[memoryStream.Length];
-            System.Array.Copy(memoryStream.GetBuffer(), 0, bytes, 0, (int)memoryStream.Length);
+            System.Array.Copy(memoryStream.ToArray(), 0, bytes, 0, (int)memoryStream.Length);
             return bytes;
         }
 
@@ -112,9 +112,9 @@ namespace CS_Util
         public static void S_StreamToFile(this Stream stream, string fileName)
         {
             byte[] bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
             // 设置当前流的位置为流的开始 
             stream.Seek(0, SeekOrigin.Begin);
+            stream.Read(bytes, 0, bytes.Length);
 
             FileStream fs = new FileStream(fileName, FileMode.Create); //文件流    若不存在 则创建一个
             BinaryWriter bw = new BinaryWriter(fs);
