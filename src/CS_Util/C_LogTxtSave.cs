@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
+using System.Net;
 using System;
 
 namespace CS_Util
@@ -124,9 +125,10 @@ namespace CS_Util
 
             for (int i = 0; i < logList.Count; i++)
             {
-                var log = logList[i].log.Replace("\n", "<br>&ensp;&ensp;&ensp;&ensp;");
+                var log = logList[i].log;
                 string colorStr = null;
                 log = log.S_GetLogColor(out colorStr);
+                log = WebUtility.HtmlEncode(log).Replace("\n", "<br>&ensp;&ensp;&ensp;&ensp;");
 
                 switch (logList[i].msgType)
                 {
@@ -163,7 +165,7 @@ namespace CS_Util
                 }
                 sb.AppendFormat(
                                  "	<font size = '1' color = '#006060' > {0}===>{1}</font><br/>\r\n",
-                                 logList[i].time, logList[i].stackTrace.Replace("\n", "<br>"));
+                                 WebUtility.HtmlEncode(logList[i].time), WebUtility.HtmlEncode(logList[i].stackTrace).Replace("\n", "<br>"));
             }
             using (var writer = new StreamWriter(_saveFullPath, true))
             {
