@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
@@ -297,6 +298,12 @@ public class C_Animator2D : MonoBehaviour
                     }
 
                     int maxLen = action2d[0].Count;
+                    for (int i = 0; i < 8; i++)
+                    {
+                        clip2D.o_uint2Ds[i].o_tex_names = action2d[i].OrderBy(n => n).ToArray();
+                        if (maxLen != action2d[i].Count)
+                            maxLen = -1;
+                    }
                     if (maxLen < 0)
                     {
                         Debug.LogErrorFormat("图片数量不一样.........{0}...{1}...{2}.", name, clipName, clip2D.o_uint2Ds.ToStringLog(n => n.o_tex_names.Length));
@@ -339,8 +346,8 @@ public class C_Animator2D : MonoBehaviour
 
                     try
                     {
-                        Vector2 vector2 = new Vector2(float.Parse(strs[1]),
-                            float.Parse(strs[2]));
+                        Vector2 vector2 = new Vector2(float.Parse(strs[1], CultureInfo.InvariantCulture),
+                            float.Parse(strs[2], CultureInfo.InvariantCulture));
 
                         o_offectDic[strs[0]] = vector2;
                     }
@@ -889,7 +896,7 @@ public class C_Animator2D : MonoBehaviour
     {
         S_Clear();
 
-        if (!o_animator.o_clipDic.ContainsKey(nextAnim))
+        if (nextAnim == null || !o_animator.o_clipDic.ContainsKey(nextAnim))
         {
             lastRefreshTime = float.MaxValue;
             return false;
@@ -1002,7 +1009,7 @@ public class C_Animator2D : MonoBehaviour
             for (int i = 0; i < o_list.Count; i++)
             {
                 var item = o_list[i];
-                if (item.gameObject.activeSelf == false) continue;
+                if (!item.isActiveAndEnabled) continue;
                 item.S_Update();
             }
         }

@@ -55,8 +55,8 @@ public class InlineText : Text, IPointerClickHandler
         {
             SpriteTagInfo tag = new SpriteTagInfo();
             tag.Tag = m.Groups[1].Value;
-            float size = float.Parse(m.Groups[2].Value);
-            tag.Size = new Vector2(size * float.Parse(m.Groups[3].Value), size);
+            float size = float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture);
+            tag.Size = new Vector2(size * float.Parse(m.Groups[3].Value, System.Globalization.CultureInfo.InvariantCulture), size);
             spriteTags.Add(tag);
             return m.Value;
         });

@@ -551,7 +551,7 @@ public class SDKMgr : MonoBehaviour
                 if (result.Length > 0)
                 {
                     isLiuhaiDevice = bool.Parse(result[0]);
-                    liuhaiWidth = float.Parse(result[1]);
+                    liuhaiWidth = float.Parse(result[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             else

@@ -336,6 +336,11 @@ end
         AssertNear(new Vector3(-4 / 16f * 16 * 0.028f, -8 / 32f * 32 * 0.028f, 0), hero.anim2d.localPosition);
         TestGame.RunUntil(() => hero.spriteName == "i0b", 2);
         AssertNear(new Vector3(4 / 16f * 16 * 0.028f, 0, 0), hero.anim2d.localPosition);
+
+        // A clip that only the baked sprite lists name is built from them.
+        C_Animator2D listed = Baked(new Dictionary<string, int>(), MakeClip("idle", 2, "idle", 0.5f));
+        listed.o_animator.o_clip2Ds.Clear();
+        Assert.Equal("idle00", Spawn(listed).spriteName);
     }
 
     const string EffectsLua = @"
