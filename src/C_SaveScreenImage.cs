@@ -26,6 +26,6 @@ public class C_SaveScreenImage : MonoBehaviour
     IEnumerator I_mmm()
     {
         yield return new WaitForSeconds(0);
-        ScreenCapture.CaptureScreenshot(string.Format("{0}/image/ss_{1}.jpg", Application.persistentDataPath, System.DateTime.Now.ToString("yyyy.MM.dd-HH.mm.ss")));
+        ScreenCapture.CaptureScreenshot(string.Format("{0}/image/ss_{1}_{2}.jpg", Application.persistentDataPath, System.DateTime.Now.ToString("yyyy.MM.dd-HH.mm.ss.fff"), Time.frameCount));
     }
 }

@@ -81,7 +81,7 @@ public class ScreenCaptureToPhoto
 
     private static string S_GetFullPath(string path, string name)
     {
-        string dataString = DateTime.Now.ToString("yyyy.MM.dd_HH.mm.ss");
+        string dataString = DateTime.Now.ToString("yyyy.MM.dd_HH.mm.ss.fff");
         string fullPath = string.Format("{0}/{1}_{2}.png", path, name, dataString);
         Debug.LogFormat("相册照片fullPath.........{0}", fullPath);
         return fullPath;
