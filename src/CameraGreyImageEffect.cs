@@ -62,5 +62,10 @@ public class CameraGreyImageEffect : MonoBehaviour
     }
     void OnDisable()
     {
+        if (curMaterial != null)
+        {
+            DestroyImmediate(curMaterial);
+            curMaterial = null;
+        }
     }
 }
