@@ -159,6 +159,7 @@ public class D_SoundManager : MonoBehaviour
             }
 
             audio.loop = loop;
+            audio.volume = volume;
         }
     }
 
