@@ -55,8 +55,10 @@ public class GUIWaiting : MonoBehaviour {
         if(mCurTimeS >= mAnimationSpeed)
         {
             mCurTimeS = 0;
+            int dotCount = Mathf.Min(mDotCount, mDotsGo.Count);
+            if(dotCount <= 0) return;
             mCurDotIndex ++;
-            mCurDotIndex %= mDotCount;
+            mCurDotIndex %= dotCount;
             mDotsGo[mCurDotIndex].SetActive(!mDotsGo[mCurDotIndex].activeSelf);
         }
 	}
