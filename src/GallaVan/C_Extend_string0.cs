@@ -19,12 +19,12 @@ namespace GallaVan
             short r = Convert.ToInt16(colorText.Substring(0, 2), 16);
             int g = Convert.ToInt16(colorText.Substring(2, 2), 16);
             int b = Convert.ToInt16(colorText.Substring(4, 2), 16);
-            int a = 256;
+            int a = 255;
             if (colorText.Length > 6)
             {
                 a = Convert.ToInt16(colorText.Substring(6, 2), 16);
             }
-            return new Color(r / 256f, g / 256f, b / 256f, a / 256f);
+            return new Color(r / 255f, g / 255f, b / 255f, a / 255f);
         }
     }
 }

@@ -383,7 +383,7 @@ translated = GameConfig.translate('开始')
         Assert.False("a_b".S_是否合格());
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", "abc".S_GetMD5());
         Assert.Equal("<size=20><color=#ff0000>x</color></size>", "x".S_SetColor("ff0000", 20));
-        Assert.Equal(new Color(0.5f, 0.25f, 0.125f, 1), new Color().S_SetColor("804020"));
+        Assert.Equal(new Color(128 / 255f, 64 / 255f, 32 / 255f, 1), new Color().S_SetColor("804020"));
 
         Dictionary<int, string[]> table = new Dictionary<int, string[]>();
         "1\ta\tb\rbad\tx\r2\tc".S_解析表格数据(table);
