@@ -28,7 +28,8 @@ namespace GallaVan
             {
                 center += item.bounds.center;
             }
-            center /= renderers.Length;
+            if (renderers.Length > 0)
+                center /= renderers.Length;
             Bounds bounds = new Bounds(center, Vector3.zero);
             foreach (var item in renderers)
             {
