@@ -138,6 +138,7 @@ namespace GallaVan
         /// <param name="updateEvent"></param>      
         public void S_UpdateEventRemove(Action updateEvent)
         {
+            waitAddActionDic.Remove(updateEvent);
             if (updateEventDic.ContainsKey(updateEvent))
             {
                 waitRemoveActionList.Add(updateEvent);

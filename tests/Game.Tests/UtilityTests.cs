@@ -504,6 +504,10 @@ translated = GameConfig.translate('开始')
 
         monitor.S_UpdateEventRemove(quarter);
         monitor.S_UpdateEventRemove(() => { });
+        // Removed in the frame it was added, an event never runs.
+        Action late = () => timed++;
+        monitor.S_UpdateEventAdd(0, late);
+        monitor.S_UpdateEventRemove(late);
         float start = Time.time;
         TestGame.RunUntil(() => Time.time > start + 0.6f, 5);
         Assert.Equal(4, timed);
