@@ -79,6 +79,11 @@ namespace GallaVan
                 Debug.LogError("Error-长度不相等-----");
                 return;
             }
+            if (targetPointArr.Length == 0)
+            {
+                Debug.LogError("Error-数组不能为空-----");
+                return;
+            }
             root.LookAt(targetPointArr[0]);
             currentStateStartPosi = root.position;
             currentStateDistance = Vector3.Distance(root.position, targetPointArr[0]);
@@ -100,6 +105,10 @@ namespace GallaVan
                 yield break;
             }
             yield return new WaitForSeconds(0.0f);
+            if (pathId != o_PathId)
+            {
+                yield break;
+            }
             Vector3 point = targetPointArr[index];
             //预防点击碰撞体导致偏移(只在目标物体是自身时候有效)
             if (offsetObj != null)
