@@ -78,6 +78,11 @@ namespace GallaVan
                 Debug.LogError("Error-长度不相等-----");
                 return;
             }
+            if (targetPoints.Length == 0)
+            {
+                Debug.LogError("Error-数组不能为空-----");
+                return;
+            }
             currentStateStartPosi = root.position;
             currentStateVect = targetPoints[0] - root.position;
             frontStateVect = currentStateVect;
@@ -99,6 +104,10 @@ namespace GallaVan
                 yield break;
             }
             yield return new WaitForSeconds(0.0f);
+            if (pathId != o_PathId)
+            {
+                yield break;
+            }
             float dis = Vector3.Distance(root.position, targetPoints[index]);
             float deltaTime = Mathf.Clamp(Time.deltaTime, 0.02f, 0.04f);
             if (dis > deltaTime * speeds[index] * 1.5f)
