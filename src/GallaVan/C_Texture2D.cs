@@ -124,6 +124,7 @@ namespace GallaVan
             {
                 dd(www.texture,ii);
             }
+            www.Dispose();
         }
 
         public static Sprite S_图片灰度化(Sprite o_贴图2dy)
