@@ -15,7 +15,7 @@ namespace GallaVan
                 if (textArr[i].resizeTextForBestFit && textArr[i].horizontalOverflow == HorizontalWrapMode.Overflow && textArr[i].verticalOverflow == VerticalWrapMode.Overflow)
                 {
                     float maxWidth = textArr[i].rectTransform.rect.width;
-                    while (textArr[i].preferredWidth > maxWidth)
+                    while (textArr[i].preferredWidth > maxWidth && textArr[i].fontSize > textArr[i].resizeTextMinSize)
                     {
                         textArr[i].fontSize--;
                     }

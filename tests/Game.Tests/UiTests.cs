@@ -714,6 +714,7 @@ Fit : RectTransform
   Title : RectTransform{sizeDelta=100,40} Text{text=abcdefghij;fontSize=30;resizeTextForBestFit=true;resizeTextMaxSize=40;horizontalOverflow=Overflow;verticalOverflow=Overflow}
   Tag : RectTransform{sizeDelta=100,40} Text{text=ab;fontSize=10;resizeTextForBestFit=true;resizeTextMaxSize=40;horizontalOverflow=Overflow;verticalOverflow=Overflow}
   Name : RectTransform{sizeDelta=100,40} Text{text=abcdefghij;fontSize=30} ContentSizeFitter Outline UiTests+MeshProbe
+  Empty : RectTransform{sizeDelta=0,40} Text{text=ab;fontSize=30;resizeTextForBestFit=true;resizeTextMinSize=12;horizontalOverflow=Overflow;verticalOverflow=Overflow}
 ";
 
     [Fact]
@@ -727,6 +728,7 @@ Fit : RectTransform
         Assert.Equal(20, view.Find("Title").GetComponent<Text>().fontSize);
         Assert.Equal(40, view.Find("Tag").GetComponent<Text>().fontSize);
         Assert.Equal(30, view.Find("Name").GetComponent<Text>().fontSize);
+        Assert.Equal(12, view.Find("Empty").GetComponent<Text>().fontSize);
 
         LuaScriptMgr.lua.DoString(@"
 function measure(name)
