@@ -216,7 +216,7 @@ public class GameConfig
                 {
                     _cachePath = Application.persistentDataPath;
 
-                    if (File.Exists("/mnt/sdcard/mango/mangodebug.txt"))
+                    if (DebugMode && File.Exists("/mnt/sdcard/mango/mangodebug.txt"))
                     {
                         _cachePath = "/mnt/sdcard/mango";
                     }
@@ -355,6 +355,11 @@ public class GameConfig
                 }
             }
             SLog.info("load config.txt ok.");
+            // cachePath was set (to read config.txt) before DebugMode was known
+            if (DebugMode)
+            {
+                _cachePath = null;
+            }
 
         }
         else
