@@ -40,7 +40,7 @@ public class GameObjAnimtion : MonoBehaviour
             var state = stages[index];
             endTime = Time.time + state.duration;
             if (state.isUseLocalPosition) { transform.DOLocalMove(state.localPosition, state.duration, false).SetEase(state.localPositionEase); }
-            if (state.isUseLocalEulerAngles) { transform.DORotate(state.localEulerAngles, state.duration, RotateMode.Fast).SetEase(state.localEulerAnglesEase); }
+            if (state.isUseLocalEulerAngles) { transform.DOLocalRotate(state.localEulerAngles, state.duration, RotateMode.Fast).SetEase(state.localEulerAnglesEase); }
             if (state.isUseLocalScale) { transform.DOScale(state.localScale, state.duration).SetEase(state.localScaleEase); }
             index++;
             index %= stages.Length;

@@ -59,6 +59,18 @@ namespace DG.Tweening
                 e => target.rotation = Quaternion.Euler(from + delta * e)));
         }
 
+        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        {
+            Vector3 from = Vector3.zero, delta = Vector3.zero;
+            return DOTweenDriver.Add(new Tweener(target, duration,
+                () =>
+                {
+                    from = target.localRotation.eulerAngles;
+                    delta = new Vector3(Mathf.DeltaAngle(from.x, endValue.x), Mathf.DeltaAngle(from.y, endValue.y), Mathf.DeltaAngle(from.z, endValue.z));
+                },
+                e => target.localRotation = Quaternion.Euler(from + delta * e)));
+        }
+
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             return Tw.V3(target, () => target.localScale, v => target.localScale = v, endValue, duration, false);
