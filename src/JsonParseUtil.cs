@@ -45,7 +45,7 @@ public static class JsonParseUtil
         bool result = false;
         if (dict != null && dict.ContainsKey(key))
         {
-            if (!bool.TryParse(dict[key].ToString(), out result))
+            if (!bool.TryParse(Convert.ToString(dict[key]), out result))
             {
                 UnityEngine.Debug.LogError("bool type parse error!" + key + ",value=" + result);
             }
@@ -66,7 +66,7 @@ public static class JsonParseUtil
             {
                 UnityEngine.Debug.LogError("string[] type parse error!" + key + ",value=" + result);
             }
-            result = (string[])dict[key];
+            result = dict[key] as string[];
         }
         return result;
     }
@@ -82,7 +82,7 @@ public static class JsonParseUtil
         if (dict != null && dict.ContainsKey(key))
         {
             object obj = dict[key];
-            if (!int.TryParse(obj.ToString(), out result))
+            if (!int.TryParse(Convert.ToString(obj), out result))
             {
                 result = defaultValue;
                 if (obj is string && string.IsNullOrEmpty(obj.ToString()))
@@ -127,7 +127,7 @@ public static class JsonParseUtil
         if (dict != null && dict.ContainsKey(key))
         {
             object obj = dict[key];
-            if (!uint.TryParse(obj.ToString(), out result))
+            if (!uint.TryParse(Convert.ToString(obj), out result))
             {
                 result = defaultValue;
                 if (obj is string && string.IsNullOrEmpty(obj.ToString()))
@@ -150,7 +150,7 @@ public static class JsonParseUtil
         if (dict != null && dict.ContainsKey(key))
         {
             object obj = dict[key];
-            if (!byte.TryParse(obj.ToString(), out result))
+            if (!byte.TryParse(Convert.ToString(obj), out result))
             {
                 result = defaultValue;
                 if (obj is string && string.IsNullOrEmpty(obj.ToString()))
@@ -173,7 +173,7 @@ public static class JsonParseUtil
         if (dict != null && dict.ContainsKey(key))
         {
             object obj = dict[key];
-            if (!short.TryParse(obj.ToString(), out result))
+            if (!short.TryParse(Convert.ToString(obj), out result))
             {
                 result = defaultValue;
                 if (obj is string && string.IsNullOrEmpty(obj.ToString()))
@@ -224,7 +224,7 @@ public static class JsonParseUtil
         if (dict != null && dict.ContainsKey(key))
         {
             object obj = dict[key];
-            if (!double.TryParse(obj.ToString(), out result))
+            if (!double.TryParse(Convert.ToString(obj), out result))
             {
                 result = defaultValue;
                 if (obj is string && string.IsNullOrEmpty(obj.ToString()))
@@ -247,7 +247,7 @@ public static class JsonParseUtil
         if (dict != null && dict.ContainsKey(key))
         {
             object obj = dict[key];
-            if (!long.TryParse(obj.ToString(), out result))
+            if (!long.TryParse(Convert.ToString(obj), out result))
             {
                 result = defaultValue;
                 if (obj is string && string.IsNullOrEmpty(obj.ToString()))
@@ -672,7 +672,7 @@ public static class JsonParseUtil
                         {
                             if (arr[i] is string && string.IsNullOrEmpty(arr[i].ToString()))
                             {
-                                return result;
+                                continue;
                             }
                             // A row of any other type stays null in the result, and the whole
                             // outer array is written to the log.
@@ -841,28 +841,28 @@ public static class JsonParseUtil
     public static int IntTryParse(this string str, int defaultValue = 0)
     {
         int result = 0;
-        int.TryParse(str, out result);
+        if (!int.TryParse(str, out result)) result = defaultValue;
         return result;
     }
 
     public static long LongTryParse(this string str, long defaultValue = 0)
     {
         long result = 0;
-        long.TryParse(str, out result);
+        if (!long.TryParse(str, out result)) result = defaultValue;
         return result;
     }
 
     public static short ShortTryParse(this string str, short defaultValue = 0)
     {
         short result = 0;
-        short.TryParse(str, out result);
+        if (!short.TryParse(str, out result)) result = defaultValue;
         return result;
     }
 
     public static float FloatTryParse(this string str, float defaultValue = 0.0f)
     {
         float result = 0;
-        float.TryParse(str, out result);
+        if (!float.TryParse(str, out result)) result = defaultValue;
         return result;
     }
 }

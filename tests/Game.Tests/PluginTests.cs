@@ -247,6 +247,13 @@ function bad(t) DOTweenModuleUI.DOFade(t, 0, 1) end");
             Assert.Equal(7, row.TryGetInt("bad", 7));
         });
         Assert.Equal(new[] { "Int type parse error!bad,value=7" }, errors);
+        // A null value, a row of another type or a blank row among rows does not stop the reading.
+        row["none"] = null;
+        row["rows"] = new object[] { new[] { 1 }, "", new[] { 2 } };
+        Assert.Equal(7, row.TryGetInt("none", 7));
+        Assert.Null(row.TryGetStringArray("bag"));
+        Assert.Equal(new[] { new[] { 1f }, null, new[] { 2f } }, row.TryGetFloatDyadicArr("rows"));
+        Assert.Equal(7, "x".IntTryParse(7));
         // Blank or broken text reads as null; "\n" written as two characters is a new line.
         Assert.Null(Jsontext.ReadeData(""));
         Assert.Null(Jsontext.ReadeData("{\"a\":"));
