@@ -63,7 +63,7 @@ public class LockFreeQueue<T>
     {
         // Dequeue returns default(T) when this is true, which callers cannot tell apart from a
         // stored default value.
-        return this.head == this.tail;
+        return this.head == Volatile.Read(ref this.tail);
     }
     public void Clear()
     {
@@ -72,7 +72,7 @@ public class LockFreeQueue<T>
     private bool IsFull()
     {
         // Full once tail has run a whole capacity ahead of head.
-        return this.tail - this.head >= capacity;
+        return this.tail - Volatile.Read(ref this.head) >= capacity;
     }
     /// <summary>  
     /// 入列  
@@ -95,7 +95,7 @@ public class LockFreeQueue<T>
         this.items[p] = item;
 
         //队列长度加1  
-        this.tail = this.tail + 1;
+        Volatile.Write(ref this.tail, this.tail + 1);
     }
     /// <summary>  
     /// 出列  
@@ -111,7 +111,7 @@ public class LockFreeQueue<T>
         //获取当前头位置的值  
         T result = this.items[p];
         //当前队列头加1表示弹出一个值  
-        this.head = this.head + 1;
+        Volatile.Write(ref this.head, this.head + 1);
         return result;
     }
 }
