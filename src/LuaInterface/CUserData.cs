@@ -36,11 +36,12 @@ namespace LuaInterface {
 
         public void Set(string key, object o) {
             IntPtr top = _Interpreter.L;
+            int oldTop = LuaDLL.lua_gettop(top);
             push(top);
             LuaDLL.lua_pushstring(top, key);
             PushArgs(top, o);
             LuaDLL.lua_rawset(top, -3);
-            LuaDLL.lua_settop(top, 0);
+            LuaDLL.lua_settop(top, oldTop);
         }
         
         internal object rawget(string field) {
