@@ -912,8 +912,10 @@ public class LuaHelper
         int signalLevel = levelCount;
         try
         {
-            AndroidJavaClass obj = new AndroidJavaClass("com.pip.Platform");
-            signalLevel = obj.CallStatic<int>("getWifiSignalStrength", levelCount);
+            using (AndroidJavaClass obj = new AndroidJavaClass("com.pip.Platform"))
+            {
+                signalLevel = obj.CallStatic<int>("getWifiSignalStrength", levelCount);
+            }
         }
         catch (Exception e)
         {
@@ -939,8 +941,10 @@ public class LuaHelper
         int batteryLevel = 100;
         try
         {
-            AndroidJavaClass obj = new AndroidJavaClass("com.pip.Platform");
-            batteryLevel = obj.CallStatic<int>("getBatteryLevel");
+            using (AndroidJavaClass obj = new AndroidJavaClass("com.pip.Platform"))
+            {
+                batteryLevel = obj.CallStatic<int>("getBatteryLevel");
+            }
         }
         catch (Exception e)
         {
@@ -958,8 +962,10 @@ public class LuaHelper
         int availMem = 0;
         try
         {
-            AndroidJavaClass obj = new AndroidJavaClass("com.pip.Platform");
-            availMem = obj.CallStatic<int>("getAvailMemory");
+            using (AndroidJavaClass obj = new AndroidJavaClass("com.pip.Platform"))
+            {
+                availMem = obj.CallStatic<int>("getAvailMemory");
+            }
         }
         catch (Exception e)
         {
@@ -977,8 +983,10 @@ public class LuaHelper
         int totalMem = 0;
         try
         {
-            AndroidJavaClass obj = new AndroidJavaClass("com.pip.Platform");
-            totalMem = obj.CallStatic<int>("getTotalMemory");
+            using (AndroidJavaClass obj = new AndroidJavaClass("com.pip.Platform"))
+            {
+                totalMem = obj.CallStatic<int>("getTotalMemory");
+            }
         }
         catch (Exception e)
         {
@@ -996,8 +1004,10 @@ public class LuaHelper
         string path = Application.persistentDataPath;
         try
         {
-            AndroidJavaClass obj = new AndroidJavaClass("com.pip.Platform");
-            path = obj.CallStatic<string>("getStorgePath");
+            using (AndroidJavaClass obj = new AndroidJavaClass("com.pip.Platform"))
+            {
+                path = obj.CallStatic<string>("getStorgePath");
+            }
         }
         catch (Exception e)
         {
@@ -1032,7 +1042,7 @@ public class LuaHelper
     /// </summary>
     public static Color defineColor(string hexARGB)
     {
-        int hex = System.Convert.ToInt32(hexARGB, 16);
+        int hex = System.Convert.ToInt32(hexARGB.TrimStart('#'), 16);
         float a = ((hex >> 24) & 0xFF);
         float r = ((hex >> 16) & 0xFF);
         float g = ((hex >> 8) & 0xFF);
@@ -1147,9 +1157,11 @@ public class LuaHelper
 
     public static List<Dropdown.OptionData> listOptionDataRemove(List<Dropdown.OptionData> list, Dropdown.OptionData od)
     {
-        list.Clear();
+        list.Remove(od);
         return list;
     }
+
+    private static RenderTexture createRoleRT;
 
     public static void SetRenderTexture(RawImage m_image_RawImage
         , Transform Login_Create3DModel
@@ -1175,12 +1187,16 @@ public class LuaHelper
             RightAltar_Image.color = Color.clear;
             LeftAltar_Image.color = Color.clear;
 
-            LeftAltar_SPR.sprite = RightAltar_Image.sprite;
+            LeftAltar_SPR.sprite = LeftAltar_Image.sprite;
             RightAltar_SPR.sprite = RightAltar_Image.sprite;
 
             Camera camera = Login_Create3DModel.Find("modelCamera").GetComponent<Camera>();
             camera.backgroundColor = Color.clear.S_SetColor("6F6F6F00");
-            RenderTexture tempRT = new RenderTexture(1920, 1080, 200);
+            if (createRoleRT == null)
+            {
+                createRoleRT = new RenderTexture(1920, 1080, 200);
+            }
+            RenderTexture tempRT = createRoleRT;
             camera.targetTexture = tempRT;
             camera.clearFlags = CameraClearFlags.SolidColor;
             m_image_RawImage.texture = camera.targetTexture;
@@ -1199,7 +1215,7 @@ public class LuaHelper
 
         string[] myStr1 = null;
         string[] myStr2 = null;
-        table.Replace("/r/n", "");
+        table = table.Replace("\r\n", "");
         myStr2 = table.Split(';');
 
         for (int i = 2; i < myStr2.Length - 1; i++)
@@ -1234,7 +1250,7 @@ public class LuaHelper
     }
     public static SpriteAtlas getAtlas(string atlasName, bool cachePrefab)
     {
-        return ResourceManager.Load(atlasName, typeof(SpriteAsset), cachePrefab) as SpriteAtlas;
+        return ResourceManager.Load(atlasName, typeof(SpriteAtlas), cachePrefab) as SpriteAtlas;
     }
 
     public static Sprite getSprite(string atlasName, string spriteName)
@@ -1704,6 +1720,11 @@ public class LuaHelper
             nMessageList.Add(message);
             lastIndexList.Add(0);
         }
+        else if (_integ > 0)
+        {
+            nMessageList.Add(message.Substring(0, _integ));
+            lastIndexList.Add(-1);
+        }
         while (_integ >= 0)
         {
             integ = message.IndexOf('>', _integ);
@@ -1712,6 +1733,11 @@ public class LuaHelper
                 break;
             }
             _integ = message.IndexOf('<', integ);
+            if (_integ < 0 && integ + 1 < message.Length)
+            {
+                nMessageList.Add(message.Substring(integ + 1));
+                lastIndexList.Add(integ);
+            }
             if (integ + 1 < _integ)
             {
                 nMessageList.Add(message.Substring(integ + 1, _integ - integ - 1));

@@ -210,7 +210,11 @@ public class BindingsTests
         Assert.Same(main._uiRoot, box.transform.parent);
         Assert.NotNull(box.transform.Find("m_GO_Go/Panel/m_Ensure_Btn").GetComponent<GUIButton>());
         Assert.Equal(new object[] { 1.0, 0.5, 5.0, -1.0 }, Run("local c = LuaHelper.defineColor('80ff0000') return c.r, math.floor(c.a * 10) / 10, LuaHelper.NameToLayer('UI'), LuaHelper.NameToLayer('none')"));
-        Assert.Contains("FormatException", Error("LuaHelper.defineColor('#ff0000')"));
+        Assert.Equal(new object[] { 1.0, 0.5 }, Run("local c = LuaHelper.defineColor('#80ff0000') return c.r, math.floor(c.a * 10) / 10"));
+        var options = new System.Collections.Generic.List<Dropdown.OptionData> { new Dropdown.OptionData("a"), new Dropdown.OptionData("b") };
+        Run("function dropOption(list, od) LuaHelper.listOptionDataRemove(list, od) end");
+        Call("dropOption", options, options[0]);
+        Assert.Equal("b", Assert.Single(options).text);
 
         LuaState before = LuaScriptMgr.lua;
         Run("LuaHelper.ClientReset()");

@@ -7,13 +7,17 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         internal readonly string className;
 
         public AndroidJavaObject(string className, params object[] args)
         {
             this.className = className;
+        }
+
+        public void Dispose()
+        {
         }
 
         public void Call(string methodName, params object[] args)
