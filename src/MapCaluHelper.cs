@@ -17,7 +17,7 @@ public class MapCaluHelper
 
          int listRow = GetRow(listCount, group.constraintCount);
          int itemIndexRow = GetRow(itemIndex + 1, group.constraintCount);
-         int lastPageMinCount = GetRow((listCount - onePageCount), group.constraintCount);
+         int lastPageMinCount = (int) Math.Ceiling((double) (listCount - onePageCount) / (double) group.constraintCount);
 
          if (itemIndex < onePageCount) //向上偏移理专门项
          {
@@ -116,7 +116,7 @@ public class MapCaluHelper
          if (buffer[0] == 0xef && buffer[1] == 0xbb && buffer[2] == 0xbf) return Encoding.UTF8;
          if (buffer[0] == 0xff && buffer[1] == 0xfe) return Encoding.Unicode; //UCS-2Little Endian
          if (buffer[0] == 0xfe && buffer[1] == 0xff) return Encoding.BigEndianUnicode; //UCS-2Big Endian
-         if (buffer[0] == 0 && buffer[1] == 0 && buffer[2] == 0xfe && buffer[3] == 0xff) return Encoding.UTF32;
+         if (buffer[0] == 0 && buffer[1] == 0 && buffer[2] == 0xfe && buffer[3] == 0xff) return new UTF32Encoding(true, true);
          else return Encoding.ASCII;
      }
 
@@ -145,9 +145,9 @@ public class MapCaluHelper
      public static Vector3 CaluCirclePoint(Vector3 circleCenterVec, float radius, float angle = -1)
      {
          float xPoint = float.Parse(
-             (circleCenterVec.x + (float) (radius * Math.Cos(angle * 3.14f / 180))).ToString("0.00"));
+             (circleCenterVec.x + (float) (radius * Math.Cos(angle * Math.PI / 180))).ToString("0.00"));
          float yPoint = float.Parse(
-             (circleCenterVec.y + (float) (radius * Math.Sin(angle * 3.14f / 180))).ToString("0.00"));
+             (circleCenterVec.y + (float) (radius * Math.Sin(angle * Math.PI / 180))).ToString("0.00"));
 
          return new Vector3(xPoint, yPoint, 0);
      }
