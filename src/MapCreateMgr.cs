@@ -588,7 +588,6 @@ public class MapCreateMgr : MonoBehaviour
                     {
                         AssetBundle ab = AssetBundle.LoadFromMemory(result1);
                         Texture2D t1 = null ;
-                        isok = true;
                         if (ab)
                         {
 
@@ -598,6 +597,7 @@ public class MapCreateMgr : MonoBehaviour
                         if (t1)
                         {
                             miniMap = t1;
+                            isok = true;
                             ResourceManager.SaveFileToCachePath(file, result1);
                         }
                         else if (tryCount > 0)
@@ -858,9 +858,9 @@ public class MapCreateMgr : MonoBehaviour
         {
             coreX = 2;
         }
-        else if (coreX > row - 2)
+        else if (coreX > row - 4)
         {
-            coreX = row - 2;
+            coreX = row - 4;
         }
         if (coreY < 2)
         {

@@ -111,10 +111,17 @@ function LuaLateOverUpdate() lateCalls = lateCalls + 1 end
     public void Lua_shows_a_map_from_its_pack_with_tiles_from_the_server_then_from_the_cache()
     {
         using TileServer server = ServeTiles();
+        byte[] mini = server.Files["test1/mini_test1"];
+        server.Files["test1/mini_test1"] = Bundle("", ("other.png", Png(24)));
         MapCreateMgr map = ShowTestMap(server, Vector3.zero, lua: "GameConfig.LocalMode = false");
         Assert.Equal(true, Lua("shown"));
         Assert.Equal(52.8f, map.mapWidth, 3);
         Assert.Equal(39.6f, map.mapHeight, 3);
+
+        // A first minimap bundle without the minimap is asked for once more.
+        TestGame.RunUntil(() => server.Asked().Contains("test1/mini_test1"), 5);
+        lock (server.Files)
+            server.Files["test1/mini_test1"] = mini;
 
         // The window around the role at the origin: columns 0-5 of rows 2-5. Tiles 17 and 18 are
         // black; tile 20 is missing on the server and keeps the placeholder art.
@@ -241,10 +248,12 @@ map.lateUpdateCallLua = true
         // 16:9), the minimap camera (size 5) 5 from the sides and 1 from the top.
         Assert.Equal(new Vector3(52.8f - 6.5f * 16 / 9, 0, 39.6f - 6.5f), map.cameraParent.transform.position);
         Assert.Equal(new Vector3(52.8f - 5, 0, 39.6f - 1), map.miniMapParent.transform.position);
-        // The window's core stays two tiles from the top edge: rows 0-3, columns 3-8.
+        // The window stays on the map: rows 0-3, columns 2-7, none past the row's end.
         Assert.Equal("test1_8", TileAt(map, 7, 0).name);
         Assert.Equal("test1_28", TileAt(map, 3, 3).name);
-        Assert.Null(TileAt(map, 2, 0));
+        Assert.Equal("test1_3", TileAt(map, 2, 0).name);
+        Assert.Null(TileAt(map, 1, 0));
+        Assert.Null(TileAt(map, 8, 0));
         Assert.Null(TileAt(map, 4, 4));
 
         // The role at the near corner: rows 2-5, columns 0-5; black tiles stay black.
