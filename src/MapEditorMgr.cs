@@ -252,7 +252,10 @@ public class MapEditorMgr : MonoBehaviour
             S_OperationMsgBox("警告", "输入内容不能为空");
             return;
         }
-        polyCount = int.Parse(inputNum);
+        if (int.TryParse(inputNum, out int count))
+        {
+            polyCount = count;
+        }
     }
 
 
@@ -263,7 +266,10 @@ public class MapEditorMgr : MonoBehaviour
             S_OperationMsgBox("警告", "输入内容不能为空");
             return;
         }
-        polyRange = float.Parse(inputRange);
+        if (float.TryParse(inputRange, out float range))
+        {
+            polyRange = range;
+        }
     }
 
     void OnPolyEditorCancleBtnClick()
@@ -380,13 +386,30 @@ public class MapEditorMgr : MonoBehaviour
 
     void MapInfoSaveBtn()
     {
+        if (!int.TryParse(inputRow.text, out int row) || !int.TryParse(inputCol.text, out int col))
+        {
+            S_OperationMsgBox("警告", "行列必须为整数");
+            return;
+        }
         oldResName = currentMapNode.resName;
         currentMapNode.resName = inputResName.text;
         currentMapNode.desc = inputResDesc.text;
-        currentMapNode.rowCount = int.Parse(inputRow.text);
-        currentMapNode.colCount = int.Parse(inputCol.text);
+        currentMapNode.rowCount = row;
+        currentMapNode.colCount = col;
+        if (oldResName != currentMapNode.resName && allTempMaps.TryGetValue(oldResName, out MapTemplate oldTemp))
+        {
+            allTempMaps.Remove(oldResName);
+            oldTemp.resName = currentMapNode.resName;
+            allTempMaps[currentMapNode.resName] = oldTemp;
+        }
         uiMapInfo.SetActive(false);
         SaveCurrSceneToFile2();
+        var oldPath = Application.dataPath + "/Resources/" + jsonPath + string.Format("map_{0}.json", oldResName);
+        var newPath = Application.dataPath + "/Resources/" + jsonPath + string.Format("map_{0}.json", currentMapNode.resName);
+        if (oldResName != currentMapNode.resName && File.Exists(newPath))
+        {
+            File.Delete(oldPath);
+        }
     }
 
     void MapInfoCancleBtn()

@@ -437,6 +437,7 @@ ok = agent:SetDestination({x = 16, y = 10}, LuaHelper.ActionBool({}, function(se
     public void The_map_editor_lists_the_maps_lays_out_tiles_adds_a_polygon_and_a_corner_and_saves()
     {
         string file = Path.Combine(TestGame.DataPath, "Resources/mapdata/map_101.json");
+        string renamed = Path.Combine(TestGame.DataPath, "Resources/mapdata/map_101b.json");
         string original = File.ReadAllText(file);
         try
         {
@@ -496,9 +497,18 @@ ok = agent:SetDestination({x = 16, y = 10}, LuaHelper.ActionBool({}, function(se
             Assert.True(new Vector2(5.4f, 6.6f) == saved.collisionDatas[0].areaData[3].pointPos);
             Assert.Equal(3, saved.collisionDatas[0].areaData[3].orderIndex);
             Assert.Empty(saved.halfTransparentDatas);
+
+            // Renamed in the map info box, it is kept and saved under the new name only.
+            Click(editor.showMapInfoBtn);
+            editor.inputResName.text = "101b";
+            Click(editor.mapInfoSaveBtn);
+            Assert.StartsWith("保存路径: ", Answer("ClostBtn"));
+            Assert.Equal(new[] { "101b", "3" }, editor.allTempMaps.Keys.OrderBy(n => n));
+            Assert.True(File.Exists(renamed) && !File.Exists(file));
         }
         finally
         {
+            File.Delete(renamed);
             File.WriteAllText(file, original);
         }
     }
