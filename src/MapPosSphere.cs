@@ -98,8 +98,9 @@ public class MapPosSphere : MonoBehaviour
         currData.pointPos = nn.currData.pointPos;
     }
 
-    void Destroy()
+    void OnDestroy()
     {
-        sphereDic.Remove(currData);
+        if (currData != null)
+            sphereDic.Remove(currData);
     }
 }
