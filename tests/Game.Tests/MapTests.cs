@@ -342,6 +342,15 @@ map.lateUpdateCallLua = true
         TestGame.RunUntil(() => { mover.S_Update(); return reached; }, 5);
         // The last stage ends on time, within a frame's step of the target.
         Assert.True(Vector3.Distance(hero.position, new Vector3(16, -300, 10)) < 2f);
+        // Held still for longer than a stage takes, it goes on with that stage when let go.
+        reached = false;
+        mover.S_StartSeekPath(new Vector3(16, -300, 16));
+        mover.parameter.isCanMove = false;
+        DateTime resume = DateTime.Now.AddSeconds(0.3);
+        TestGame.RunUntil(() => { mover.S_Update(); return DateTime.Now > resume; }, 1);
+        mover.parameter.isCanMove = true;
+        mover.S_Update();
+        Assert.True(mover.IsRuning && !reached);
 
         // PolyNav: the map's polygon minus the wall; Lua moves the agent over frames.
         Polygon("PolyNav", new Vector2(0, 0), new Vector2(20, 0), new Vector2(20, 20), new Vector2(0, 20)).AddComponent<PolyNav2D>();

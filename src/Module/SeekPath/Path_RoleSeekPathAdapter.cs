@@ -140,6 +140,7 @@ namespace Module.SeekPath {
                 return;
             }
             if (!parameter.isCanMove) {
+                this.stageStartTime += Time.deltaTime;
                 return;
             }
 
