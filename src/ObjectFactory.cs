@@ -77,7 +77,7 @@ public class ObjectFactory : MonoBehaviour
 
         foreach (var item in prefabNames.Keys)
         {
-            Spawn(prefabNames[item], PoolResType.Model, 5).gameObject.SetActive(false);
+            Spawn(prefabNames[item], PoolResType.Effect, 5).gameObject.SetActive(false);
             index++;
 
             yield return 0;
