@@ -29,6 +29,7 @@ public class PackageFile {
 
 	public void Load(MemoryStream input) {
 		files.Clear();
+		fileMap.Clear();
 
 		MyBinaryReader br = new MyBinaryReader(input);
 		name = br.readUTF();
@@ -48,8 +49,11 @@ public class PackageFile {
 	public void Save(string f)
 	{
 		Stream os = new FileStream(f, FileMode.Create);
-		Save(os);
-		os.Close ();
+		try {
+			Save(os);
+		} finally {
+			os.Close ();
+		}
 	}
 
 	public void Save(Stream os)
