@@ -77,8 +77,11 @@ public class PatchAtlas {
         for (int i = 0; i < atlasList.Count; i++)
         {
             Sprite[] sprites = new Sprite[atlasList[i].spriteCount];
-            atlasList[i].GetSprites(sprites);
-            spList.AddRange(sprites);
+            int count = atlasList[i].GetSprites(sprites, name);
+            for (int j = 0; j < count; j++)
+            {
+                spList.Add(sprites[j]);
+            }
         }
         return spList.ToArray();
     }

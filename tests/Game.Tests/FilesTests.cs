@@ -493,7 +493,7 @@ end
         Run("PatchResUpdator.loadAtlas()");
         TestGame.RunUntil(() => PatchResUpdator.updateStatus != 0, 5);
         Assert.Equal(100, PatchResUpdator.updateStatus);
-        Assert.Equal(3, PatchAtlas.GetSprites("").Length);
+        Assert.Equal(48f, Assert.Single(PatchAtlas.GetSprites("hero_2")).rect.height);
         Run("icon = LuaHelper.getSprite('common', 'icon_a') hero = LuaHelper.getSprite('common', 'hero_2') item = LuaHelper.getSprite('common', 'item_1')");
         Assert.Equal(32f, ((Sprite)Lua("icon")).rect.width);
         Assert.Equal(48f, ((Sprite)Lua("hero")).rect.height);
