@@ -163,7 +163,7 @@ public class PatchResUpdator {
 				Debug.Log("patch fileUrl=" + url);
 			}
 
-			UnityWebRequest req = UnityWebRequest.Get(url);
+			using (UnityWebRequest req = UnityWebRequest.Get(url)) {
 			yield return req.SendWebRequest();
 			if (req.isDone && req.downloadHandler.isDone && string.IsNullOrEmpty(req.error)) {
 				byte[] data = req.downloadHandler.data;
@@ -192,18 +192,20 @@ public class PatchResUpdator {
 					}
 				}
 			} else {
-				if (downloadUrl == downloadUrl_2) {
-					if (!string.IsNullOrEmpty(req.error)) {
-						updateStatus = -3;
-						errorMsg = req.error;
-						yield break;
-					}
-					yield return DoDownload2(downloadUrl_2);
+				if (downloadUrl != downloadUrl_2 && !string.IsNullOrEmpty(downloadUrl_2)) {
+					downloadUrl = downloadUrl_2;
+					i--;
+					continue;
+				}
+				if (!string.IsNullOrEmpty(req.error)) {
+					updateStatus = -3;
+					errorMsg = req.error;
 				} else {
 					updateStatus = -4;
 					errorMsg = "";
-					yield break;
 				}
+				yield break;
+			}
 			}
 		}
 		if (updateStatus == 0) {
@@ -227,6 +229,8 @@ public class PatchResUpdator {
 		errorMsg = "";
 		if (needLoadAtlas.Count > 0) {
 			GameMain.instance.StartCoroutine(PatchAtlas.loadAtlas(needLoadAtlas, complete));
+		} else {
+			updateStatus = 100;
 		}
 	}
 

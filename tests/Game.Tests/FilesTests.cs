@@ -510,6 +510,21 @@ end
         Assert.Equal(-2, PatchResUpdator.updateStatus);
         Assert.StartsWith("verify failed:  name=heroes", PatchResUpdator.errorMsg);
         Assert.Contains($"heroes|{Util.md5(heroes)}", File.ReadAllText(Cache + "patches/patches.txt"));
+
+        // A patch missing on the first URL is fetched from the second.
+        byte[] items2 = Bundle(("items.spriteatlas", "item_1 16 16\nitem_2 8 8"));
+        server.Put("p2/Windows/patch_Windows.txt", Encoding.UTF8.GetBytes($"items|{Util.md5(items2)}|{items2.Length}\n"));
+        server.Put("p2/Windows/res/items.unz", items2);
+        Run("PatchResUpdator.CheckUpdate('items')");
+        TestGame.RunUntil(() => PatchResUpdator.updateStatus != 0, 5);
+        Run("PatchResUpdator.DoDownload()");
+        TestGame.RunUntil(() => PatchResUpdator.updateStatus != 0, 5);
+        Assert.Equal(100, PatchResUpdator.updateStatus);
+        Assert.Equal(items2, File.ReadAllBytes(Cache + "patches/res/items.unz"));
+
+        // With no patch named there are no atlases to load: the load ends at once.
+        Run("PatchResUpdator.CheckUpdate('') PatchResUpdator.loadAtlas()");
+        Assert.Equal(100, PatchResUpdator.updateStatus);
     }
 
     [Fact]
