@@ -188,7 +188,8 @@ public class PatchResUpdator2
             PatchStruct ps = downloadFiles[i];
             string url = downloadUrl + ps.name;
 
-            UnityWebRequest req = UnityWebRequest.Get(url);
+            using (UnityWebRequest req = UnityWebRequest.Get(url))
+            {
             yield return req.SendWebRequest();
             if (req.isDone && req.downloadHandler.isDone && string.IsNullOrEmpty(req.error))
             {
@@ -206,7 +207,7 @@ public class PatchResUpdator2
                 {
                 	downloadSize += data.Length;
                 	
-                    string dir = AssetFileManager.downloadPath + "patches/"+ps.tag;
+                    string dir = Path.GetDirectoryName(AssetFileManager.downloadPath + "patches/" + ps.name);
                     string filePath = AssetFileManager.downloadPath + "patches/" + ps.name;
                     if (!isInsidePatchDir(filePath))
                     {
@@ -234,7 +235,7 @@ public class PatchResUpdator2
             }
             else
             {
-                if (downloadUrl == downloadUrl_2)
+                if (downloadUrl == downloadUrl_2 || string.IsNullOrEmpty(downloadUrl_2))
                 {
                     if (!string.IsNullOrEmpty(req.error))
                     {
@@ -244,19 +245,23 @@ public class PatchResUpdator2
                     }
                     else
                     {
-                        yield return DoDownload2(downloadUrl_2);
+                        updateStatus = -4;
+                        errorMsg = "";
+                        yield return 0;
                     }
                 }
                 else
                 {
-                    updateStatus = -4;
-                    errorMsg = "";
-                    yield return 0;
+                    downloadUrl = downloadUrl_2;
+                    i--;
+                    continue;
                 }
+            }
             }
         }
         saveVersion();
-        updateStatus = 100;
+        if (updateStatus == 0)
+            updateStatus = 100;
     }
 
     private static bool isInsidePatchDir(string path)

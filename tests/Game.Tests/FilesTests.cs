@@ -546,8 +546,10 @@ end
         Run($"PatchResUpdator2.versionName = 'radar' PatchResUpdator2.downloadUrl_1 = '{server.Url}' PatchResUpdator2.downloadUrl_2 = '{server.Url}'"
             + $" PatchResUpdator2.CheckUpdate('{server.Url}')");
         TestGame.RunUntil(() => PatchResUpdator2.updateStatus != 0, 5);
+        // bad.png's MD5 differs from the list: it is refused and the download ends with -2.
         Run("PatchResUpdator2.DoDownload()");
-        TestGame.RunUntil(() => PatchResUpdator2.updateStatus == 100, 5);
+        TestGame.RunUntil(() => File.ReadAllLines(Cache + "patches/radar.txt").Length == 3, 5);
+        Assert.Equal(-2, PatchResUpdator2.updateStatus);
         Assert.Equal(0, server.Count("icons/coin.png"));
         Assert.Equal(hero, File.ReadAllBytes(Cache + "patches/radar/hero.png"));
         Assert.False(File.Exists(Cache + "patches/radar/bad.png"));
@@ -565,6 +567,16 @@ end
         Assert.Equal(Color.red, heroSprite.texture.GetPixel((int)heroSprite.rect.x + 7, 7));
         Assert.Equal(2f, ((Sprite)Lua("packer:GetSprite('coin')")).rect.width);
         Assert.Null(Lua("packer:GetSprite('bad')"));
+
+        // A picture named without a folder is saved in the patches folder itself.
+        server.Put("desc/radar.txt", Encoding.UTF8.GetBytes($"top.png|{Util.md5(coin)}\n"));
+        server.Put("top.png", coin);
+        Run($"PatchResUpdator2.CheckUpdate('{server.Url}')");
+        TestGame.RunUntil(() => PatchResUpdator2.updateStatus != 0, 5);
+        Run("PatchResUpdator2.DoDownload()");
+        TestGame.RunUntil(() => PatchResUpdator2.updateStatus != 0, 5);
+        Assert.Equal(100, PatchResUpdator2.updateStatus);
+        Assert.Equal(coin, File.ReadAllBytes(Cache + "patches/top.png"));
     }
 
     [Fact]
