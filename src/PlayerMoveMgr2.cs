@@ -37,6 +37,8 @@ public class PlayerMoveMgr2 : MonoBehaviour
     private void MoveEnd()
     {
         isMove = false;
+        ani.SetInteger("Speed", 0);
+        ani.SetInteger("Run", 0);
     }
     private void MoveStay()
     {
