@@ -1289,7 +1289,7 @@ public class PolyNavAgentWrap
     {
         int count = LuaDLL.lua_gettop(L);
 
-        if (count == 1 && LuaScriptMgr.CheckTypes(L, 1, typeof(LuaTable)))
+        if (count == 1 && LuaScriptMgr.CheckTypes(L, 1, typeof(LuaTable)) && !HasZField(L, 1))
         {
             UnityEngine.Vector2 arg0 = LuaScriptMgr.GetVector2(L, 1);
             UnityEngine.Vector3 o = PolyNavAgent.GetVector3_300(arg0);
@@ -1306,6 +1306,14 @@ public class PolyNavAgentWrap
 
         LuaDLL.luaL_error(L, "invalid arguments to method: PolyNavAgent.GetVector3_300");
         return 0;
+    }
+
+    static bool HasZField(IntPtr L, int pos)
+    {
+        LuaDLL.lua_getfield(L, pos, "z");
+        bool has = LuaDLL.lua_type(L, -1) != LuaTypes.LUA_TNIL;
+        LuaDLL.lua_pop(L, 1);
+        return has;
     }
 
     [MonoPInvokeCallback(typeof(LuaCSFunction))]

@@ -380,6 +380,10 @@ ok = agent:SetDestination({x = 16, y = 10}, LuaHelper.ActionBool({}, function(se
         LuaScriptMgr.lua.DoString("ok = PolyNavAgent.instance:SetDestination({x = 10, y = 10}, nil, 0, false)", "=test");
         Assert.Equal(false, Lua("ok"));
         Assert.Equal(true, Lua("invalid"));
+
+        // A map point (x, y) or a world point (x, z) goes to the NavMesh copy of the map.
+        Assert.Equal(2.0, Lua("PolyNavAgent.GetVector3_300({x = 1, y = 2}).z"));
+        Assert.Equal(3.0, Lua("PolyNavAgent.GetVector3_300({x = 1, y = 2, z = 3}).z"));
     }
 
     [Fact]
