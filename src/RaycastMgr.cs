@@ -132,6 +132,11 @@ public class RaycastMgr // RaycastManager
                 touchPos = (Vector3)Input.touches[1].position;
             }
         }
+        else
+        {
+            hit = null;
+            return false;
+        }
 
         Ray ray = camera.ScreenPointToRay(touchPos);
         bool mHit = raycast(ray, out hit);
