@@ -413,7 +413,7 @@ public class ResourceManager
 
         GameObject prefab = AssetBundleManager.LoadResourceSync(path)as GameObject;
 
-        if (cachePrefab)
+        if (cachePrefab && prefab)
         {
             prefabCache[path] = prefab;
         }
@@ -580,7 +580,8 @@ public class ResourceManager
                 {
                     if (retryCount == 0)
                     {
-                        yield return requestRes(resName, saveFileName, 1);
+                        yield return requestRes(resName, fileName, 1);
+                        yield break;
                     }
                     else
                     {
@@ -593,7 +594,8 @@ public class ResourceManager
                 {
                     if (retryCount == 0)
                     {
-                        yield return requestRes(resName, saveFileName, 1);
+                        yield return requestRes(resName, fileName, 1);
+                        yield break;
                     }
                     else
                     {
