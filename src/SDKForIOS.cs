@@ -49,7 +49,7 @@ public class SDKForIOS : SDKBase
         if (useSpe == true) { str += "!\"#$%&'()*+,-./:;<=>?@[\\]^_`{|}~"; }
         for (int i = 0; i < length; i++)
         {
-            s += str.Substring(r.Next(0, str.Length - 1), 1);
+            s += str.Substring(r.Next(0, str.Length), 1);
         }
         return s;
     }
