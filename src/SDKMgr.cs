@@ -115,8 +115,11 @@ public class SDKMgr : MonoBehaviour
             //如果小于0说明下载有错误,可能是断网了
             else if (dbf.state < 0)
             {
-                Debug.LogErrorFormat("下载更新软件.download dbf.state < 0");
-                UpdateGame();
+                if (Application.internetReachability != NetworkReachability.NotReachable && Time.realtimeSinceStartup - printTime > 1)
+                {
+                    Debug.LogErrorFormat("下载更新软件.download dbf.state < 0");
+                    UpdateGame();
+                }
             }
         }
 		
@@ -440,6 +443,12 @@ public class SDKMgr : MonoBehaviour
                     Dictionary<string, object> data = Jsontext.ReadeData(text) as Dictionary<string, object>;
 
                     string access_token = JsonParseUtil.TryGetString(data, "access_token");
+                    int errcode = JsonParseUtil.TryGetInt(data, "errcode", 0);
+                    if (errcode != 0)
+                    {
+                        Debug.LogError("getRefreshTocken   errcode == " + errcode);
+                        yield break;
+                    }
                     string refreshToken =JsonParseUtil.TryGetString(data, "refresh_token");
                     string openid = JsonParseUtil.TryGetString(data, "openid");
 					string tockenandopenid = access_token+"|"+openid;
