@@ -68,10 +68,6 @@ public class SLog
 
     public static void sendClientLog(string log, HttpCallback callback = null)
     {
-        if (lastLog != null && lastLog.Equals(log))
-        {
-            return;
-        }
         if (GameConfig.catrack == null)
         {
             return;
@@ -90,6 +86,10 @@ public class SLog
         url.Append("&log=");
         url.Append(UnityWebRequest.EscapeURL(log.ToString(), System.Text.Encoding.UTF8));
         string msg = url.ToString();
+        if (lastLog != null && lastLog.Equals(msg))
+        {
+            return;
+        }
         if (GameMain.instance != null)
         {
             GameMain.instance.StartCoroutine(httpGet(msg, callback));
