@@ -16,7 +16,7 @@ public class ShihuaEffect : MonoBehaviour
 	Material weaponMat;
 	float rate;
 	float weaponRate;
-	float startTime;
+	float startTime = float.NegativeInfinity;
 	public static float stoneDensityMonster = 1.6f;
 	public static float stonePowerMonster = 0.2f;
 	public static float stoneBrightnessMonster = -0.2f;
@@ -27,7 +27,7 @@ public class ShihuaEffect : MonoBehaviour
     public static float flashPowerPlayer = 0f;
 	public static float flashPowerMonster = 0.6f;
 	public float time = 1f;
-	float startTimeWeapon;
+	float startTimeWeapon = float.NegativeInfinity;
 	float weaponTime = 0.1f;
 
 
@@ -79,6 +79,10 @@ public class ShihuaEffect : MonoBehaviour
 			go = tf.gameObject;
 		}
 
+		if (duplicateFiliterDic.Count > 0 && !duplicateFiliterDic.ContainsValue(Time.frameCount))
+		{
+			duplicateFiliterDic.Clear();
+		}
 		if (duplicateFiliterDic.ContainsKey(go.transform))
 		{
 			if (duplicateFiliterDic[go.transform] == Time.frameCount)
@@ -139,6 +143,11 @@ public class ShihuaEffect : MonoBehaviour
 			
 			bodyMat.SetFloat("_Changing", rate);
 		}
+		else if (rate != (_isStone ? 1f : 0f))
+		{
+			rate = _isStone ? 1f : 0f;
+			bodyMat.SetFloat("_Changing", rate);
+		}
 
 		if (weaponDeltaTime > 0 && weaponDeltaTime < weaponTime)
 		{
@@ -154,6 +163,11 @@ public class ShihuaEffect : MonoBehaviour
 			{
 				weaponMat.SetFloat("_Changing", weaponRate);
 			}
+		}
+		else if (weaponDeltaTime >= weaponTime && weaponRate != (_isStone ? 1f : 0f))
+		{
+			weaponRate = _isStone ? 1f : 0f;
+			weaponMat.SetFloat("_Changing", weaponRate);
 		}
 
 	}

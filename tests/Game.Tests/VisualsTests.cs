@@ -424,6 +424,7 @@ end
             System.Threading.Thread.Sleep(5);
         }
         Assert.True(weapon.GetFloat("_Changing") > 0f);
+        Assert.Equal(new[] { 1f, 1f }, new[] { body.GetFloat("_Changing"), weapon.GetFloat("_Changing") });
         LuaScriptMgr.lua.DoString("fx.isStone = false", "=test");
         Assert.Equal(1f, body.GetFloat("_Changing"));
         Assert.True(role.GetComponent<Animator>().enabled);
