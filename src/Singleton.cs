@@ -27,7 +27,8 @@ public class Singleton<T> : IDisposable where T : new()
             {
                 lock (sync)
                 {
-                    mInstance = new T();
+                    if (mInstance == null)
+                        mInstance = new T();
                 }
             }
 
