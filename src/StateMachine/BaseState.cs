@@ -106,7 +106,7 @@ namespace StateMachine
             }
             else
             {
-                Exception ex = new Exception("the state type (" + state + ") is not found !!!");
+                throw new Exception("the state type (" + state + ") is not found !!!");
             }
         }
 

@@ -582,7 +582,7 @@ translated = GameConfig.translate('开始')
         machine.onUpdate();
         machine.walk.Go("run");
         machine.onUpdate();
-        machine.changeState("fly");
+        Assert.Throws<Exception>(() => machine.changeState("fly"));
         Assert.Equal("run", machine.getCurrentState());
         Assert.Equal(new[] { "enter walk 3", "update walk", "exit walk", "enter run", "update run" }, Machine.Log);
         Assert.Equal("none", new BaseStateMachineMgr().getCurrentState());
