@@ -3,8 +3,7 @@
  * run once with the Lua state and translator. It queues each callback with its Lua name in two
  * parallel lists, builds the table from them, then empties the lists. Every callback follows the
  * Lua C-function contract: it reads arguments from stack slots starting at 1, pushes its results
- * and returns how many it pushed. Many callbacks push onto the state saved at registration rather
- * than the one passed in, so registration must come before any script call. The file loaders hand
+ * and returns how many it pushed, on the state passed in. The file loaders hand
  * out pinned byte buffers together with a handle that scripts release through FreeGCHandle.
  */
 using System.Runtime.InteropServices;
@@ -19,7 +18,7 @@ using DG.Tweening;
 using UnityEngine.UI;
 
 /// <summary>
-/// All members are static, so every callback shares one saved Lua state and one translator.
+/// All members are static, so every callback shares one translator.
 /// </summary>
 public class SysCall {
 
@@ -29,8 +28,7 @@ public class SysCall {
     /// </summary>
     static LuaInterface.ObjectTranslator translator = null;
     /// <summary>
-    /// Lua state captured at registration. Most callbacks push their results here rather than onto
-    /// their luaState argument, so the two must be the same state.
+    /// Lua state captured at registration, where the cs table is built.
     /// </summary>
     static IntPtr L = IntPtr.Zero;
     /// <summary>
@@ -200,22 +198,22 @@ public class SysCall {
         List<LuaObjArgs> list = component.argObjs;
         int resultCount = 2 + list.Count * 2;
 
-        LuaScriptMgr.Push(L, resultCount);
+        LuaScriptMgr.Push(luaState, resultCount);
 
         int count = list.Count;
-        LuaScriptMgr.Push(L, count);
+        LuaScriptMgr.Push(luaState, count);
         for (int i = 0; i < count; i++)
         {
-            LuaScriptMgr.Push(L, list[i].name);
+            LuaScriptMgr.Push(luaState, list[i].name);
             // A value that tests false is replaced by nil, so each name keeps a partner and the
             // count stays at 2 + 2n.
             if (list[i].value)
             {
-                LuaScriptMgr.Push(L, list[i].value);
+                LuaScriptMgr.Push(luaState, list[i].value);
             }
             else
             {
-                LuaScriptMgr.Push(L, null);
+                LuaScriptMgr.Push(luaState, null);
             }
         }
         return resultCount;
@@ -238,7 +236,7 @@ public class SysCall {
             pushCount = iArray.Length;
             for (int i = 0; i < pushCount; i++)
             {
-                LuaScriptMgr.Push(L, iArray[i]);
+                LuaScriptMgr.Push(luaState, iArray[i]);
             }
         }
         else if (tableType == typeof(string[]))
@@ -247,7 +245,7 @@ public class SysCall {
             pushCount = sArray.Length;
             for (int i = 0; i < pushCount; i++)
             {
-                LuaScriptMgr.Push(L, sArray[i]);
+                LuaScriptMgr.Push(luaState, sArray[i]);
             }
         }
         else if (tableType == typeof(Vector2[]))
@@ -257,7 +255,7 @@ public class SysCall {
             for (int i = 0; i < pushCount; i++)
             {
                 Vector2 newVector2 = new Vector2(srcVector2[i].x, srcVector2[i].y);
-                LuaScriptMgr.Push(L, newVector2);
+                LuaScriptMgr.Push(luaState, newVector2);
             }
         }
         else if (tableType == typeof(Vector3[]))
@@ -267,7 +265,7 @@ public class SysCall {
             for (int i = 0; i < pushCount; i++)
             {
                 Vector3 newVector3 = new Vector3(srcVector3[i].x, srcVector3[i].y, srcVector3[i].z);
-                LuaScriptMgr.Push(L, newVector3);
+                LuaScriptMgr.Push(luaState, newVector3);
             }
         }
         else if (tableType == typeof(float[]))
@@ -276,7 +274,7 @@ public class SysCall {
             pushCount = fArray.Length;
             for (int i = 0; i < pushCount; i++)
             {
-                LuaScriptMgr.Push(L, fArray[i]);
+                LuaScriptMgr.Push(luaState, fArray[i]);
             }
         }
         else if (tableType == typeof(AnimatorClipInfo[]))
@@ -285,7 +283,7 @@ public class SysCall {
             pushCount = infoArray.Length;
             for (int i = 0; i < pushCount; i++)
             {
-                LuaScriptMgr.PushObject(L, infoArray[i]);
+                LuaScriptMgr.PushObject(luaState, infoArray[i]);
             }
         }
         else if (tableType == typeof(AnimatorControllerParameter[]))
@@ -294,7 +292,7 @@ public class SysCall {
             pushCount = infoArray.Length;
             for (int i = 0; i < pushCount; i++)
             {
-                LuaScriptMgr.PushObject(L, infoArray[i]);
+                LuaScriptMgr.PushObject(luaState, infoArray[i]);
             }
         }
         else if (tableType == typeof(Component[]))
@@ -303,7 +301,7 @@ public class SysCall {
             pushCount = srcComponentArray.Length;
             for (int i = 0; i < pushCount; i++)
             {
-                LuaScriptMgr.Push(L, srcComponentArray[i]);
+                LuaScriptMgr.Push(luaState, srcComponentArray[i]);
             }
         }
         else if (tableType == typeof(UnityEngine.Object[]))
@@ -312,7 +310,7 @@ public class SysCall {
             pushCount = srcObjArray.Length;
             for (int i = 0; i < pushCount; i++)
             {
-                LuaScriptMgr.Push(L, srcObjArray[i]);
+                LuaScriptMgr.Push(luaState, srcObjArray[i]);
             }
         }
         else
@@ -334,7 +332,7 @@ public class SysCall {
                 pushCount = srcObjArray.Length;
                 for (int i = 0; i < pushCount; i++)
                 {
-                    LuaScriptMgr.Push(L, srcObjArray[i]);
+                    LuaScriptMgr.Push(luaState, srcObjArray[i]);
                 }
             }
         }
@@ -353,16 +351,16 @@ public class SysCall {
         if (render != null)
         {
             Vector3 result = render.bounds.size;
-            LuaScriptMgr.Push(L, result.x);
-            LuaScriptMgr.Push(L, result.y);
-            LuaScriptMgr.Push(L, result.z);
+            LuaScriptMgr.Push(luaState, result.x);
+            LuaScriptMgr.Push(luaState, result.y);
+            LuaScriptMgr.Push(luaState, result.z);
             return 3;
         }
         else
         {
-            LuaScriptMgr.Push(L, -1000);
-            LuaScriptMgr.Push(L, -1000);
-            LuaScriptMgr.Push(L, -1000);
+            LuaScriptMgr.Push(luaState, -1000);
+            LuaScriptMgr.Push(luaState, -1000);
+            LuaScriptMgr.Push(luaState, -1000);
             return 3;
         }
     }
@@ -374,9 +372,9 @@ public class SysCall {
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     static int CS_Raycast(IntPtr luaState)
     {
-        string layerName = LuaScriptMgr.GetString(L, 1);
-        Camera m_NavCam = LuaScriptMgr.GetNetObject<Camera>(L, 2);
-        float distance = (float)LuaScriptMgr.GetNumber(L, 3);
+        string layerName = LuaScriptMgr.GetString(luaState, 1);
+        Camera m_NavCam = LuaScriptMgr.GetNetObject<Camera>(luaState, 2);
+        float distance = (float)LuaScriptMgr.GetNumber(luaState, 3);
         RaycastHit hit;
         bool hitResult = false;
         // Turns the layer name into a one-bit mask; for example, layer 8 gives 256. An unknown
@@ -387,8 +385,8 @@ public class SysCall {
         {
             hitResult = true;
         }
-        LuaScriptMgr.Push(L, hitResult);
-        LuaScriptMgr.PushObject(L, hit);
+        LuaScriptMgr.Push(luaState, hitResult);
+        LuaScriptMgr.PushObject(luaState, hit);
         return 2;
     }
 
@@ -400,18 +398,18 @@ public class SysCall {
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     static int CS_Raycast2(IntPtr luaState)
     {
-        int layerIndex = (int)LuaScriptMgr.GetNumber(L, 1);
-        Camera m_NavCam = LuaScriptMgr.GetNetObject<Camera>(L, 2);
-        Vector2 pos = LuaScriptMgr.GetVector2(L, 3);
-        float distance = (float)LuaScriptMgr.GetNumber(L, 4);
+        int layerIndex = (int)LuaScriptMgr.GetNumber(luaState, 1);
+        Camera m_NavCam = LuaScriptMgr.GetNetObject<Camera>(luaState, 2);
+        Vector2 pos = LuaScriptMgr.GetVector2(luaState, 3);
+        float distance = (float)LuaScriptMgr.GetNumber(luaState, 4);
         RaycastHit hit;
         bool hitResult = false;
         if (Physics.Raycast(m_NavCam.ScreenPointToRay(pos), out hit, distance, layerIndex))
         {
             hitResult = true;
         }
-        LuaScriptMgr.Push(L, hitResult);
-        LuaScriptMgr.PushObject(L, hit);
+        LuaScriptMgr.Push(luaState, hitResult);
+        LuaScriptMgr.PushObject(luaState, hit);
         return 2;
     }
 
@@ -715,7 +713,7 @@ public class SysCall {
         // Unity calls Awake during AddComponent when the object is active, so this explicit call
         // can be a second one.
         mComponent.Awake();
-        LuaScriptMgr.Push(L, mComponent.luaComponentObject);
+        LuaScriptMgr.Push(luaState, mComponent.luaComponentObject);
         return 1;
     }
 
@@ -729,11 +727,11 @@ public class SysCall {
     {
         GameObject obj = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
         CSLuaComponent component = obj.GetComponentInChildren<CSLuaComponent>();
-        string type = LuaScriptMgr.GetString(L, 2);
-        if (component.luaFullTypeName != null && component.luaFullTypeName.StartsWith(type))
+        string type = LuaScriptMgr.GetString(luaState, 2);
+        if (component != null && component.luaFullTypeName != null && component.luaFullTypeName.StartsWith(type))
         {
             component.Awake();
-            LuaScriptMgr.Push(L, component.luaComponentObject);
+            LuaScriptMgr.Push(luaState, component.luaComponentObject);
             return 1;
         }
         else
@@ -753,7 +751,7 @@ public class SysCall {
         GameObject obj = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
         CSLuaComponent[] comps = obj.GetComponentsInChildren<CSLuaComponent>(true);
         CSLuaComponent componentParent = obj.GetComponent<CSLuaComponent>();
-        string type = LuaScriptMgr.GetString(L, 2);
+        string type = LuaScriptMgr.GetString(luaState, 2);
         List<double> finals = new List<double>();
         for (int i = 0; i < comps.Length; i++)
         {
@@ -776,7 +774,7 @@ public class SysCall {
         int length = finals.Count;
         for (int i = 0; i < length; i++)
         {
-            LuaScriptMgr.Push(L, finals[i]);
+            LuaScriptMgr.Push(luaState, finals[i]);
         }
         return length;
     }
@@ -790,7 +788,7 @@ public class SysCall {
     {
         GameObject obj = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
         CSLuaComponent[] comps = obj.GetComponents<CSLuaComponent>();
-        string type = LuaScriptMgr.GetString(L, 2);
+        string type = LuaScriptMgr.GetString(luaState, 2);
 
         List<double> finals = new List<double>();
         for (int i = 0; i < comps.Length; i++)
@@ -807,7 +805,7 @@ public class SysCall {
         int length = finals.Count;
         for (int i = 0; i < length; i++)
         {
-            LuaScriptMgr.Push(L, finals[i]);
+            LuaScriptMgr.Push(luaState, finals[i]);
         }
         return length;
     }
@@ -821,7 +819,7 @@ public class SysCall {
     public static int CS_GetLuaComponent(IntPtr luaState)
     {
         GameObject obj = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
-        string type = LuaScriptMgr.GetString(L, 2);
+        string type = LuaScriptMgr.GetString(luaState, 2);
         CSLuaComponent component = null;
         if (type.Length > 0)
         {
@@ -854,7 +852,7 @@ public class SysCall {
         if (component != null)
         {
             component.Awake();
-            LuaScriptMgr.Push(L, component.luaComponentObject);
+            LuaScriptMgr.Push(luaState, component.luaComponentObject);
             return 1;
         }
         else
@@ -872,7 +870,7 @@ public class SysCall {
     public static int CS_GetCsComponent(IntPtr luaState)
     {
         GameObject obj = LuaScriptMgr.GetNetObject<GameObject>(luaState, 1);
-        string type = LuaScriptMgr.GetString(L, 2);
+        string type = LuaScriptMgr.GetString(luaState, 2);
         CSLuaComponent component = null;
         if (type.Length > 0)
         {
@@ -896,7 +894,7 @@ public class SysCall {
         if (component != null)
         {
             component.Awake();
-            LuaScriptMgr.Push(L, component);
+            LuaScriptMgr.Push(luaState, component);
             return 1;
         }
         else
@@ -915,18 +913,18 @@ public class SysCall {
     public static int CS_PackageFileFindFile(IntPtr luaState)
     {
         PackageFile pBase = LuaScriptMgr.GetNetObject<PackageFile>(luaState, 1);
-        string fileName = LuaScriptMgr.GetString(L, 2);      
+        string fileName = LuaScriptMgr.GetString(luaState, 2);      
         byte[] buffer = pBase.FindFile(fileName);
 
         if (buffer != null)
         {
             GCHandle addrHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             IntPtr addrPtr = addrHandle.AddrOfPinnedObject();
-            LuaScriptMgr.Push(L, addrPtr);
-            LuaScriptMgr.Push(L, buffer.Length);
+            LuaScriptMgr.Push(luaState, addrPtr);
+            LuaScriptMgr.Push(luaState, buffer.Length);
             // The handle is pushed as an object so the script can later pass it back to
             // FreeGCHandle.
-            LuaScriptMgr.PushObject(L, addrHandle);
+            LuaScriptMgr.PushObject(luaState, addrHandle);
             return 3;
         }
         else
@@ -958,7 +956,7 @@ public class SysCall {
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     public static int CS_LoadFile(IntPtr luaState)
     {
-        string fileName = LuaScriptMgr.GetString(L, 1);
+        string fileName = LuaScriptMgr.GetString(luaState, 1);
         string lastPath = GameConfig.cachePath + fileName;
         byte[] buffer = null;
 
@@ -992,9 +990,9 @@ public class SysCall {
         {
             GCHandle addrHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             IntPtr addrPtr = addrHandle.AddrOfPinnedObject();
-            LuaScriptMgr.Push(L, addrPtr);
-            LuaScriptMgr.Push(L, buffer.Length);
-            LuaScriptMgr.PushObject(L, addrHandle);
+            LuaScriptMgr.Push(luaState, addrPtr);
+            LuaScriptMgr.Push(luaState, buffer.Length);
+            LuaScriptMgr.PushObject(luaState, addrHandle);
             return 3;
         }
         else
@@ -1011,7 +1009,7 @@ public class SysCall {
     [LuaInterface.MonoPInvokeCallback(typeof(LuaInterface.LuaCSFunction))]
     public static int CS_GetScreenMapPos(IntPtr luaState)
     {
-        float y = (float)LuaScriptMgr.GetNumber(L, 1);
+        float y = (float)LuaScriptMgr.GetNumber(luaState, 1);
 
         Vector3 w0 = Util.GetScreenPointWithRayAndPlane(Vector3.zero, y);
         Vector3 w1 = Util.GetScreenPointWithRayAndPlane(tp1, y);

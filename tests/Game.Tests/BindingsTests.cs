@@ -163,6 +163,9 @@ public class BindingsTests
         Call("j9", panel);
         Assert.Equal(comp.luaComponentObject, (double)Eval("id"));
         Assert.Equal("Awake Panel Window,OnEnable,Start,say hi", Eval("table.concat(log, ',')"));
+        // From a coroutine the cs functions answer on the coroutine's own stack; no component gives nil.
+        Run("function j9co(p, other) return coroutine.wrap(function() return cs.GetLuaComponentInChildren(other, 'pan'), cs.GetLuaComponentInChildren(p, 'pan'), cs.GetLuaComponentArgs(LuaComponents[id].csComponent) end)() end");
+        Assert.Equal(new object[] { null, comp.luaComponentObject, 4.0, 1.0, "window", window }, Call("j9co", panel, item));
 
         Vector2 from = main._uiCamera.WorldToScreenPoint(item.transform.position);
         Vector2 to = main._uiCamera.WorldToScreenPoint(panel.transform.position);
