@@ -177,13 +177,7 @@ namespace UI00
 
                 // 初始化界面上的操作
                 S_Init();
-                GallaVan.C_MonoMonitor.GetInstance().S_UpdateEventAdd(0, () =>
-                {
-                    if (rectTransform != null && rectTransform.gameObject.activeInHierarchy)
-                    {
-                        S_Update();
-                    }
-                });
+                GallaVan.C_MonoMonitor.GetInstance().S_UpdateEventAdd(0, S_UpdateIfActive);
             }
             Debug.LogFormat("打开UI__{0}_____", base.GetType().FullName);
 
@@ -218,6 +212,14 @@ namespace UI00
         {
         }
 
+        private void S_UpdateIfActive()
+        {
+            if (rectTransform != null && rectTransform.gameObject.activeInHierarchy)
+            {
+                S_Update();
+            }
+        }
+
         public virtual void S_Destroy()
         {
             if (uI_BasesList.Contains(this))
@@ -225,7 +227,7 @@ namespace UI00
                 uI_BasesList.Remove(this);
             }
             GameObject.Destroy(rectTransform.gameObject);
-            GallaVan.C_MonoMonitor.GetInstance().S_UpdateEventRemove(S_Update);
+            GallaVan.C_MonoMonitor.GetInstance().S_UpdateEventRemove(S_UpdateIfActive);
         }
 
         #endregion
@@ -250,7 +252,7 @@ namespace UI00
         /// </summary>
         public static void S_DestroyAll()
         {
-            for (int i = 0; i < uI_BasesList.Count; i++)
+            for (int i = uI_BasesList.Count - 1; i >= 0; i--)
             {
                 if (uI_BasesList[i] != null)
                 {
