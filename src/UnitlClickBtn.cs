@@ -62,9 +62,10 @@ public class UnitlClickBtn : MonoBehaviour
                     return true;
                 }
             }
-            catch
+            catch (Exception e)
             {
                 Debug.LogErrorFormat("点击事件.处理事件崩溃.__________________");
+                Debug.LogException(e);
             }
         }
         return false;
