@@ -67,9 +67,9 @@ public class UtilButtonScaler : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        // Scale returns to 1 only if the release happens over this object. A release elsewhere
-        // keeps whatever scale was set before.
-        if (btnTf != null && eventData.hovered.Contains(this.gameObject))
+        // In child-scale mode the child always returns to 1. Otherwise scale returns to 1 only if
+        // the release happens over this object, and a release elsewhere keeps the earlier scale.
+        if (btnTf != null && (isChildScale || eventData.hovered.Contains(this.gameObject)))
         {
             btnTf.localScale = Vector3.one;
         }
