@@ -18,7 +18,7 @@ public class UtilImageAgr : MonoBehaviour
             return vector3;
         }
 
-        if (dir.x < 0 && dir.z > 0)
+        if (dir.x < 0 && dir.z >= 0)
         {
             vector3.x = 0;
             vector3.y = 0;
