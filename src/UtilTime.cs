@@ -121,7 +121,7 @@ public class UtilTime {
     {
         // The fractional part is cut off by splitting the text at '.', so 90.7 becomes 90 and -3.5
         // becomes -3; a value beyond the int range throws OverflowException.
-        return int.Parse(getTimeSpanBySystem(showTime).TotalSeconds.ToString().Split('.')[0]);
+        return int.Parse(getTimeSpanBySystem(showTime).TotalSeconds.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.')[0]);
     }
 
     /// <summary>
