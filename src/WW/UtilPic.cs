@@ -11,7 +11,8 @@ namespace WW
 
         public static Sprite GetGUISpriteByAtlas(string loadName)
         {
-            Sprite sprite = Resources.Load<SpriteAtlas>("Atlas/prop Sprite Atlas").GetSprite(loadName);
+            uiSpri = Resources.Load<SpriteAtlas>("Atlas/prop Sprite Atlas");
+            Sprite sprite = uiSpri.GetSprite(loadName);
             return sprite;
         }
 
