@@ -163,6 +163,9 @@ public class BindingsTests
         Call("j9", panel);
         Assert.Equal(comp.luaComponentObject, (double)Eval("id"));
         Assert.Equal("Awake Panel Window,OnEnable,Start,say hi", Eval("table.concat(log, ',')"));
+        // From a coroutine the cs functions answer on the coroutine's own stack; no component gives nil.
+        Run("function j9co(p, other) return coroutine.wrap(function() return cs.GetLuaComponentInChildren(other, 'pan'), cs.GetLuaComponentInChildren(p, 'pan'), cs.GetLuaComponentArgs(LuaComponents[id].csComponent) end)() end");
+        Assert.Equal(new object[] { null, comp.luaComponentObject, 4.0, 1.0, "window", window }, Call("j9co", panel, item));
 
         Vector2 from = main._uiCamera.WorldToScreenPoint(item.transform.position);
         Vector2 to = main._uiCamera.WorldToScreenPoint(panel.transform.position);
@@ -210,7 +213,11 @@ public class BindingsTests
         Assert.Same(main._uiRoot, box.transform.parent);
         Assert.NotNull(box.transform.Find("m_GO_Go/Panel/m_Ensure_Btn").GetComponent<GUIButton>());
         Assert.Equal(new object[] { 1.0, 0.5, 5.0, -1.0 }, Run("local c = LuaHelper.defineColor('80ff0000') return c.r, math.floor(c.a * 10) / 10, LuaHelper.NameToLayer('UI'), LuaHelper.NameToLayer('none')"));
-        Assert.Contains("FormatException", Error("LuaHelper.defineColor('#ff0000')"));
+        Assert.Equal(new object[] { 1.0, 0.5 }, Run("local c = LuaHelper.defineColor('#80ff0000') return c.r, math.floor(c.a * 10) / 10"));
+        var options = new System.Collections.Generic.List<Dropdown.OptionData> { new Dropdown.OptionData("a"), new Dropdown.OptionData("b") };
+        Run("function dropOption(list, od) LuaHelper.listOptionDataRemove(list, od) end");
+        Call("dropOption", options, options[0]);
+        Assert.Equal("b", Assert.Single(options).text);
 
         LuaState before = LuaScriptMgr.lua;
         Run("LuaHelper.ClientReset()");

@@ -407,6 +407,11 @@ end
         Assert.Equal(-2, AssetBundleUpdator.updateStatus);
         Assert.Equal(-211.0, Lua("events[1][1]"));
         Assert.StartsWith("check failed: HTTP/1.1 404", (string)Lua("events[1][2]"));
+
+        // With no second server the failure reaches Lua too.
+        Run($"events = {{}} AssetBundleUpdator.CheckUpdateAsync2('{main.Url}', '', 'none', 'm')");
+        TestGame.RunUntil(() => (double)Lua("#events") > 0, 5);
+        Assert.Equal(-2, AssetBundleUpdator.updateStatus);
     }
 
     [Fact]
@@ -488,7 +493,7 @@ end
         Run("PatchResUpdator.loadAtlas()");
         TestGame.RunUntil(() => PatchResUpdator.updateStatus != 0, 5);
         Assert.Equal(100, PatchResUpdator.updateStatus);
-        Assert.Equal(3, PatchAtlas.GetSprites("").Length);
+        Assert.Equal(48f, Assert.Single(PatchAtlas.GetSprites("hero_2")).rect.height);
         Run("icon = LuaHelper.getSprite('common', 'icon_a') hero = LuaHelper.getSprite('common', 'hero_2') item = LuaHelper.getSprite('common', 'item_1')");
         Assert.Equal(32f, ((Sprite)Lua("icon")).rect.width);
         Assert.Equal(48f, ((Sprite)Lua("hero")).rect.height);
@@ -505,6 +510,21 @@ end
         Assert.Equal(-2, PatchResUpdator.updateStatus);
         Assert.StartsWith("verify failed:  name=heroes", PatchResUpdator.errorMsg);
         Assert.Contains($"heroes|{Util.md5(heroes)}", File.ReadAllText(Cache + "patches/patches.txt"));
+
+        // A patch missing on the first URL is fetched from the second.
+        byte[] items2 = Bundle(("items.spriteatlas", "item_1 16 16\nitem_2 8 8"));
+        server.Put("p2/Windows/patch_Windows.txt", Encoding.UTF8.GetBytes($"items|{Util.md5(items2)}|{items2.Length}\n"));
+        server.Put("p2/Windows/res/items.unz", items2);
+        Run("PatchResUpdator.CheckUpdate('items')");
+        TestGame.RunUntil(() => PatchResUpdator.updateStatus != 0, 5);
+        Run("PatchResUpdator.DoDownload()");
+        TestGame.RunUntil(() => PatchResUpdator.updateStatus != 0, 5);
+        Assert.Equal(100, PatchResUpdator.updateStatus);
+        Assert.Equal(items2, File.ReadAllBytes(Cache + "patches/res/items.unz"));
+
+        // With no patch named there are no atlases to load: the load ends at once.
+        Run("PatchResUpdator.CheckUpdate('') PatchResUpdator.loadAtlas()");
+        Assert.Equal(100, PatchResUpdator.updateStatus);
     }
 
     [Fact]
@@ -526,8 +546,10 @@ end
         Run($"PatchResUpdator2.versionName = 'radar' PatchResUpdator2.downloadUrl_1 = '{server.Url}' PatchResUpdator2.downloadUrl_2 = '{server.Url}'"
             + $" PatchResUpdator2.CheckUpdate('{server.Url}')");
         TestGame.RunUntil(() => PatchResUpdator2.updateStatus != 0, 5);
+        // bad.png's MD5 differs from the list: it is refused and the download ends with -2.
         Run("PatchResUpdator2.DoDownload()");
-        TestGame.RunUntil(() => PatchResUpdator2.updateStatus == 100, 5);
+        TestGame.RunUntil(() => File.ReadAllLines(Cache + "patches/radar.txt").Length == 3, 5);
+        Assert.Equal(-2, PatchResUpdator2.updateStatus);
         Assert.Equal(0, server.Count("icons/coin.png"));
         Assert.Equal(hero, File.ReadAllBytes(Cache + "patches/radar/hero.png"));
         Assert.False(File.Exists(Cache + "patches/radar/bad.png"));
@@ -545,6 +567,16 @@ end
         Assert.Equal(Color.red, heroSprite.texture.GetPixel((int)heroSprite.rect.x + 7, 7));
         Assert.Equal(2f, ((Sprite)Lua("packer:GetSprite('coin')")).rect.width);
         Assert.Null(Lua("packer:GetSprite('bad')"));
+
+        // A picture named without a folder is saved in the patches folder itself.
+        server.Put("desc/radar.txt", Encoding.UTF8.GetBytes($"top.png|{Util.md5(coin)}\n"));
+        server.Put("top.png", coin);
+        Run($"PatchResUpdator2.CheckUpdate('{server.Url}')");
+        TestGame.RunUntil(() => PatchResUpdator2.updateStatus != 0, 5);
+        Run("PatchResUpdator2.DoDownload()");
+        TestGame.RunUntil(() => PatchResUpdator2.updateStatus != 0, 5);
+        Assert.Equal(100, PatchResUpdator2.updateStatus);
+        Assert.Equal(coin, File.ReadAllBytes(Cache + "patches/top.png"));
     }
 
     [Fact]

@@ -111,10 +111,17 @@ function LuaLateOverUpdate() lateCalls = lateCalls + 1 end
     public void Lua_shows_a_map_from_its_pack_with_tiles_from_the_server_then_from_the_cache()
     {
         using TileServer server = ServeTiles();
+        byte[] mini = server.Files["test1/mini_test1"];
+        server.Files["test1/mini_test1"] = Bundle("", ("other.png", Png(24)));
         MapCreateMgr map = ShowTestMap(server, Vector3.zero, lua: "GameConfig.LocalMode = false");
         Assert.Equal(true, Lua("shown"));
         Assert.Equal(52.8f, map.mapWidth, 3);
         Assert.Equal(39.6f, map.mapHeight, 3);
+
+        // A first minimap bundle without the minimap is asked for once more.
+        TestGame.RunUntil(() => server.Asked().Contains("test1/mini_test1"), 5);
+        lock (server.Files)
+            server.Files["test1/mini_test1"] = mini;
 
         // The window around the role at the origin: columns 0-5 of rows 2-5. Tiles 17 and 18 are
         // black; tile 20 is missing on the server and keeps the placeholder art.
@@ -241,10 +248,12 @@ map.lateUpdateCallLua = true
         // 16:9), the minimap camera (size 5) 5 from the sides and 1 from the top.
         Assert.Equal(new Vector3(52.8f - 6.5f * 16 / 9, 0, 39.6f - 6.5f), map.cameraParent.transform.position);
         Assert.Equal(new Vector3(52.8f - 5, 0, 39.6f - 1), map.miniMapParent.transform.position);
-        // The window's core stays two tiles from the top edge: rows 0-3, columns 3-8.
+        // The window stays on the map: rows 0-3, columns 2-7, none past the row's end.
         Assert.Equal("test1_8", TileAt(map, 7, 0).name);
         Assert.Equal("test1_28", TileAt(map, 3, 3).name);
-        Assert.Null(TileAt(map, 2, 0));
+        Assert.Equal("test1_3", TileAt(map, 2, 0).name);
+        Assert.Null(TileAt(map, 1, 0));
+        Assert.Null(TileAt(map, 8, 0));
         Assert.Null(TileAt(map, 4, 4));
 
         // The role at the near corner: rows 2-5, columns 0-5; black tiles stay black.
@@ -333,6 +342,15 @@ map.lateUpdateCallLua = true
         TestGame.RunUntil(() => { mover.S_Update(); return reached; }, 5);
         // The last stage ends on time, within a frame's step of the target.
         Assert.True(Vector3.Distance(hero.position, new Vector3(16, -300, 10)) < 2f);
+        // Held still for longer than a stage takes, it goes on with that stage when let go.
+        reached = false;
+        mover.S_StartSeekPath(new Vector3(16, -300, 16));
+        mover.parameter.isCanMove = false;
+        DateTime resume = DateTime.Now.AddSeconds(0.3);
+        TestGame.RunUntil(() => { mover.S_Update(); return DateTime.Now > resume; }, 1);
+        mover.parameter.isCanMove = true;
+        mover.S_Update();
+        Assert.True(mover.IsRuning && !reached);
 
         // PolyNav: the map's polygon minus the wall; Lua moves the agent over frames.
         Polygon("PolyNav", new Vector2(0, 0), new Vector2(20, 0), new Vector2(20, 20), new Vector2(0, 20)).AddComponent<PolyNav2D>();
@@ -362,6 +380,10 @@ ok = agent:SetDestination({x = 16, y = 10}, LuaHelper.ActionBool({}, function(se
         LuaScriptMgr.lua.DoString("ok = PolyNavAgent.instance:SetDestination({x = 10, y = 10}, nil, 0, false)", "=test");
         Assert.Equal(false, Lua("ok"));
         Assert.Equal(true, Lua("invalid"));
+
+        // A map point (x, y) or a world point (x, z) goes to the NavMesh copy of the map.
+        Assert.Equal(2.0, Lua("PolyNavAgent.GetVector3_300({x = 1, y = 2}).z"));
+        Assert.Equal(3.0, Lua("PolyNavAgent.GetVector3_300({x = 1, y = 2, z = 3}).z"));
     }
 
     [Fact]
@@ -428,6 +450,7 @@ ok = agent:SetDestination({x = 16, y = 10}, LuaHelper.ActionBool({}, function(se
     public void The_map_editor_lists_the_maps_lays_out_tiles_adds_a_polygon_and_a_corner_and_saves()
     {
         string file = Path.Combine(TestGame.DataPath, "Resources/mapdata/map_101.json");
+        string renamed = Path.Combine(TestGame.DataPath, "Resources/mapdata/map_101b.json");
         string original = File.ReadAllText(file);
         try
         {
@@ -487,9 +510,18 @@ ok = agent:SetDestination({x = 16, y = 10}, LuaHelper.ActionBool({}, function(se
             Assert.True(new Vector2(5.4f, 6.6f) == saved.collisionDatas[0].areaData[3].pointPos);
             Assert.Equal(3, saved.collisionDatas[0].areaData[3].orderIndex);
             Assert.Empty(saved.halfTransparentDatas);
+
+            // Renamed in the map info box, it is kept and saved under the new name only.
+            Click(editor.showMapInfoBtn);
+            editor.inputResName.text = "101b";
+            Click(editor.mapInfoSaveBtn);
+            Assert.StartsWith("保存路径: ", Answer("ClostBtn"));
+            Assert.Equal(new[] { "101b", "3" }, editor.allTempMaps.Keys.OrderBy(n => n));
+            Assert.True(File.Exists(renamed) && !File.Exists(file));
         }
         finally
         {
+            File.Delete(renamed);
             File.WriteAllText(file, original);
         }
     }

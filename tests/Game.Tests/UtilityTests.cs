@@ -383,7 +383,7 @@ translated = GameConfig.translate('开始')
         Assert.False("a_b".S_是否合格());
         Assert.Equal("900150983cd24fb0d6963f7d28e17f72", "abc".S_GetMD5());
         Assert.Equal("<size=20><color=#ff0000>x</color></size>", "x".S_SetColor("ff0000", 20));
-        Assert.Equal(new Color(0.5f, 0.25f, 0.125f, 1), new Color().S_SetColor("804020"));
+        Assert.Equal(new Color(128 / 255f, 64 / 255f, 32 / 255f, 1), new Color().S_SetColor("804020"));
 
         Dictionary<int, string[]> table = new Dictionary<int, string[]>();
         "1\ta\tb\rbad\tx\r2\tc".S_解析表格数据(table);
@@ -504,6 +504,10 @@ translated = GameConfig.translate('开始')
 
         monitor.S_UpdateEventRemove(quarter);
         monitor.S_UpdateEventRemove(() => { });
+        // Removed in the frame it was added, an event never runs.
+        Action late = () => timed++;
+        monitor.S_UpdateEventAdd(0, late);
+        monitor.S_UpdateEventRemove(late);
         float start = Time.time;
         TestGame.RunUntil(() => Time.time > start + 0.6f, 5);
         Assert.Equal(4, timed);
@@ -578,7 +582,7 @@ translated = GameConfig.translate('开始')
         machine.onUpdate();
         machine.walk.Go("run");
         machine.onUpdate();
-        machine.changeState("fly");
+        Assert.Throws<Exception>(() => machine.changeState("fly"));
         Assert.Equal("run", machine.getCurrentState());
         Assert.Equal(new[] { "enter walk 3", "update walk", "exit walk", "enter run", "update run" }, Machine.Log);
         Assert.Equal("none", new BaseStateMachineMgr().getCurrentState());
