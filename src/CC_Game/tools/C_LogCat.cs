@@ -2,7 +2,7 @@
  * Collects the application's log messages. Every message goes into the local HTML log
  * (C_LogTxtSave under the persistent data path); when Application.absoluteURL names a collector,
  * each line is also sent over a C_TcpConnectT2L4 connection to that host and port. Old log files
- * are deleted by S_BackDelectLogFile, which C_LogCatMono22 calls every two minutes.
+ * are deleted by S_BackDelectLogFile, which C_LogCatMono calls every two minutes.
  */
 using CS_Module.Socket;
 using CS_Util;
@@ -40,7 +40,7 @@ namespace CC_Game.tools
             if (localLog != null)
                 return;
             localLog = new C_LogTxtSave(SystemInfo.deviceModel, Application.persistentDataPath);
-            C_LogCatMono22.GetInstance();
+            C_LogCatMono.GetInstance();
 
             if (!string.IsNullOrEmpty(Application.absoluteURL))
             {

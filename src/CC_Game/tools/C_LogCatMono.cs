@@ -9,18 +9,18 @@ using UnityEngine;
 
 namespace CC_Game.tools
 {
-    internal class C_LogCatMono22 : MonoBehaviour
+    internal class C_LogCatMono : MonoBehaviour
     {
-        private static C_LogCatMono22 instance;
+        private static C_LogCatMono instance;
 
 
-        internal static C_LogCatMono22 GetInstance()
+        internal static C_LogCatMono GetInstance()
         {
             if (instance == null)
             {
                 var go = new GameObject("C_LogCatMono");
                 DontDestroyOnLoad(go);
-                instance = go.AddComponent<C_LogCatMono22>();
+                instance = go.AddComponent<C_LogCatMono>();
             }
             return instance;
         }
