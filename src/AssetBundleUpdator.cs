@@ -353,7 +353,7 @@ public class AssetBundleUpdator
 				if(callback != null){
 					callback.Call();
 				} else if(LuaScriptMgr.LuaSendEvent != null){
-					LuaScriptMgr.SendEventToLua(-211, "ok");
+					LuaScriptMgr.SendEventToLua(EventCode.EVENT_CHECK_UPDATE_CALLBACK, "ok");
 				}
 			}else{
 
@@ -371,7 +371,7 @@ public class AssetBundleUpdator
 					if(callback != null){
 						callback.Call();
 					} else if(LuaScriptMgr.LuaSendEvent != null){
-						LuaScriptMgr.SendEventToLua(-211, updateErrorMessage);
+						LuaScriptMgr.SendEventToLua(EventCode.EVENT_CHECK_UPDATE_CALLBACK, updateErrorMessage);
 					}
 				}
 				else if (!glutreq.isDone)
@@ -382,7 +382,7 @@ public class AssetBundleUpdator
 					if(callback != null){
 						callback.Call();
 					} else if(LuaScriptMgr.LuaSendEvent != null){
-						LuaScriptMgr.SendEventToLua(-211, updateErrorMessage);
+						LuaScriptMgr.SendEventToLua(EventCode.EVENT_CHECK_UPDATE_CALLBACK, updateErrorMessage);
 					}
 				}
 				else
@@ -393,7 +393,7 @@ public class AssetBundleUpdator
 					if(callback != null){
 						callback.Call();
 					} else if(LuaScriptMgr.LuaSendEvent != null){
-						LuaScriptMgr.SendEventToLua(-211, updateErrorMessage);
+						LuaScriptMgr.SendEventToLua(EventCode.EVENT_CHECK_UPDATE_CALLBACK, updateErrorMessage);
 					}
 				}
 			}
@@ -767,14 +767,14 @@ public class AssetBundleUpdator
 					}
 				}
                 r.Close();
-				LuaScriptMgr.SendEventToLua(-112, "");
+				LuaScriptMgr.SendEventToLua(EventCode.EVENT_REQUEST_OPT_DESC, "");
 			}
 			else
 			{
 				if (retryCount == 0)
 					yield return requestOptionalDesc(optUrl, prefix, 1);
 				else
-					LuaScriptMgr.SendEventToLua(-112, optUrl);
+					LuaScriptMgr.SendEventToLua(EventCode.EVENT_REQUEST_OPT_DESC, optUrl);
 			}
 		}
 	}

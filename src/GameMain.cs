@@ -543,7 +543,7 @@ public class GameMain : MonoBehaviour
             {
                 var objList = new List<object>();
                 Transform[] objs = new Transform[hits.Length];
-                objList.Add(-31);
+                objList.Add(EventCode.EVENT_CLICK_OBJ_ARRAY);
                 objList.Add(Vector3.zero);
                 for (int i = 0; i < hits.Length; i++)
                 {
@@ -572,11 +572,11 @@ public class GameMain : MonoBehaviour
                     {
                         if (hit.transform.parent != null && hit.transform.parent.tag == "Map")
                         {
-                            LuaScriptMgr.SendEventToLua(-30, hit.transform, hit.point);
+                            LuaScriptMgr.SendEventToLua(EventCode.EVENT_CLICK_OBJ, hit.transform, hit.point);
                         }
                         else
                         {
-                            LuaScriptMgr.SendEventToLua(-30, hit.transform);
+                            LuaScriptMgr.SendEventToLua(EventCode.EVENT_CLICK_OBJ, hit.transform);
                         }
                     }
                 }
@@ -591,7 +591,7 @@ public class GameMain : MonoBehaviour
         // event 1230 with the pause flag.
         if(Time.time > 5)
         {
-            LuaScriptMgr.SendEventToLua(1230, pause);
+            LuaScriptMgr.SendEventToLua(EventCode.EVENT_OnApplicationPause, pause);
         }
     }
 

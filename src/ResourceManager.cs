@@ -550,7 +550,7 @@ public class ResourceManager
                     saveFileName = saveFileName.Substring(1);
                 if (!AssetFileManager.optionalsTable.ContainsKey(saveFileName))
                 {
-                    LuaScriptMgr.SendEventToLua(-111, "is not a optional file", resName);
+                    LuaScriptMgr.SendEventToLua(EventCode.EVENT_REQUEST_RES_FAILED, "is not a optional file", resName);
                     yield break;
                 }
 
@@ -585,7 +585,7 @@ public class ResourceManager
                     }
                     else
                     {
-                        LuaScriptMgr.SendEventToLua(-111, "optional file save failed2", resName);
+                        LuaScriptMgr.SendEventToLua(EventCode.EVENT_REQUEST_RES_FAILED, "optional file save failed2", resName);
                         yield break;
                     }
                 }
@@ -599,7 +599,7 @@ public class ResourceManager
                     }
                     else
                     {
-                        LuaScriptMgr.SendEventToLua(-111, "optional file save failed", resName);
+                        LuaScriptMgr.SendEventToLua(EventCode.EVENT_REQUEST_RES_FAILED, "optional file save failed", resName);
                         yield break;
                     }
                 }
@@ -617,7 +617,7 @@ public class ResourceManager
                 {
                     optCache.Add(subfile, obj);
                 }
-                LuaScriptMgr.SendEventToLua(-110, resName);
+                LuaScriptMgr.SendEventToLua(EventCode.EVENT_REQUEST_RES_OK, resName);
             }
             else
             {
@@ -627,7 +627,7 @@ public class ResourceManager
                 }
                 else
                 {
-                    LuaScriptMgr.SendEventToLua(-111, "optional file download failed", resName);
+                    LuaScriptMgr.SendEventToLua(EventCode.EVENT_REQUEST_RES_FAILED, "optional file download failed", resName);
                 }
             }
         }
