@@ -187,7 +187,7 @@ public class AssetFileManager
         MyBinaryReader br = new MyBinaryReader(new System.IO.MemoryStream(req.data));
         
         int iVersion = br.readInt();
-        int count = (int)br.readInt();
+        int count = br.readInt();
         for (int i = 0; i < count; i++)
         {
             string name = br.readUTF();
@@ -305,7 +305,7 @@ public class AssetFileManager
             return;
         
         MyBinaryReader br = new MyBinaryReader(new MemoryStream(File.ReadAllBytes(optfile)));
-        int count = (int)br.readInt();
+        int count = br.readInt();
         for (int i = 0; i < count; i++)
         {
             string name = br.readUTF();

@@ -561,7 +561,7 @@ public class C_Animator2D : MonoBehaviour
             anim2d = transform.Find(e_anim2d);
         }
 
-        MeshFilter mesh = (MeshFilter)anim2d.GetComponent<MeshFilter>();
+        MeshFilter mesh = anim2d.GetComponent<MeshFilter>();
         if (o_animator.anim2dUseId == 0 && o_animator.anim2dPlane0 != null)
         {
             mesh.mesh = o_animator.anim2dPlane0;
@@ -585,15 +585,15 @@ public class C_Animator2D : MonoBehaviour
         anim2d.localScale = Vector3.one * 0.3f;
         anim2d.Translate(Vector3.forward * -1.77f);
 
-        material = ((MeshRenderer)anim2d.GetComponent<MeshRenderer>()).material;
+        material = anim2d.GetComponent<MeshRenderer>().material;
         if (material == null ||
             (material != null && material.shader.name != "Custom/Role2D"))
         {
             Shader _shader = Shader.Find("Custom/Role2D");
             material = new Material(_shader);
             material.color = Color.white;
-            ((MeshRenderer)anim2d.GetComponent<MeshRenderer>()).material = material;
-            ((MeshRenderer)anim2d.GetComponent<MeshRenderer>()).material = material;
+            anim2d.GetComponent<MeshRenderer>().material = material;
+            anim2d.GetComponent<MeshRenderer>().material = material;
         }
 
         material.SetFloat("_IsClearBlackBack", o_animator.o_isClearBlackBack ? 1 : 0);

@@ -612,11 +612,11 @@ public class GameMain : MonoBehaviour
 
         if(results.Count > 0)
         {
-            if (((RaycastResult)results[0]).gameObject.name == "UI_DragItem")
+            if (results[0].gameObject.name == "UI_DragItem")
             {
                 if(results.Count > 1)
                 {
-                    string tag = ((RaycastResult)results[1]).gameObject.tag;
+                    string tag = results[1].gameObject.tag;
                     if (tag == "Item" || tag == "Monster" || tag == "NPC" || tag == "Map" || tag == "UI")
                     {
                         return false;
@@ -629,7 +629,7 @@ public class GameMain : MonoBehaviour
             }
             else if(results.Count == 1)
             {
-                string tag = ((RaycastResult)results[0]).gameObject.tag;
+                string tag = results[0].gameObject.tag;
                 if (tag == "Item" || tag == "Monster" || tag == "NPC" || tag == "Map")
                 {
                     return false;

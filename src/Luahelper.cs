@@ -424,11 +424,11 @@ public class LuaHelper
         GameObject go = null;
         if (parent)
         {
-            go = GameObject.Instantiate(prefab, parent.transform, false) as GameObject;
+            go = GameObject.Instantiate(prefab, parent.transform, false);
         }
         else
         {
-            go = GameObject.Instantiate(prefab) as GameObject;
+            go = GameObject.Instantiate(prefab);
         }
 
         go.transform.localPosition = Vector3.zero;
@@ -441,7 +441,7 @@ public class LuaHelper
 
     public static Object Instantiate(GameObject prefab, GameObject parent)
     {
-        GameObject go = GameObject.Instantiate(prefab) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
         if (parent)
         {
             go.transform.SetParent(parent.transform);
@@ -1062,7 +1062,7 @@ public class LuaHelper
 
     public static int IntToObject(int param)
     {
-        return (int)param;
+        return param;
     }
 
     public static Component AddMissingComponent(GameObject go, Type t)

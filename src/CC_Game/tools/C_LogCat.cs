@@ -66,7 +66,7 @@ namespace CC_Game.tools
             var tcp = o_tcpConnect2T4L;
             if (tcp != null)
             {
-                tcp.S_SendMessage((byte)1, (byte)type, time + " " + condition + "\n" + stackTrace);
+                tcp.S_SendMessage(1, (byte)type, time + " " + condition + "\n" + stackTrace);
             }
         }
 
