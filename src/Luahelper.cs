@@ -1618,8 +1618,7 @@ public class LuaHelper
         texture.LoadImage(data, true);
         //生成sprite对象
         Rect rect = new Rect(new Vector2(0, 0), new Vector2(widht, height));
-        Sprite sprite = Sprite.Create(texture, rect, new Vector2(0.5f, 0.5f));
-        return sprite;
+        return Sprite.Create(texture, rect, new Vector2(0.5f, 0.5f));
     }
 
     public static void StartUpdateGame(string url)

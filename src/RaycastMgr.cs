@@ -139,8 +139,7 @@ public class RaycastMgr // RaycastManager
         }
 
         Ray ray = camera.ScreenPointToRay(touchPos);
-        bool mHit = raycast(ray, out hit);
-        return mHit;
+        return raycast(ray, out hit);
     }
 
     /// <summary>

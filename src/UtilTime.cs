@@ -94,8 +94,7 @@ public class UtilTime {
     public static TimeSpan getTimeSpanBySystem(long showTime)
     {
         var time = ConvertIntDatetime(showTime);
-        var t = DateTime.Now - time;
-        return t;
+        return DateTime.Now - time;
     }
 
     /// <summary>
@@ -108,8 +107,7 @@ public class UtilTime {
     {
         var time1 = ConvertIntDatetime(showTime1);
         var time2 = ConvertIntDatetime(showTime2);
-        var t = time1 - time2;
-        return t;
+        return time1 - time2;
     }
 
     /// <summary>
@@ -202,8 +200,7 @@ public class UtilTime {
     {
         // Positive when the stamp is in the past.
         DateTime time = second2Datetime(showTime);
-        TimeSpan t = DateTime.Now - time;
-        return t;
+        return DateTime.Now - time;
     }
 
     /// <summary>

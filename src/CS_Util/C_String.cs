@@ -393,8 +393,7 @@ namespace CS_Util
 					}
 				}
 			}
-			var s = sb.ToString();
-			return s;
+			return sb.ToString();
 		}
 
 		public static string ToStringLog<T>(this List<T> list, Func<T, object> d_GetObj = null)
@@ -443,8 +442,7 @@ namespace CS_Util
 					}
 				}
 			}
-			var s = sb.ToString();
-			return s;
+			return sb.ToString();
 		}
 
 		public static string ToStringLog<T, V>(this Dictionary<T, V> dic0, Func<V, object> d_GetObj = null)

@@ -126,8 +126,7 @@ namespace GallaVan
         {
             var AB = z线上A点 - z线上B点;
             var projectPointCC = Vector3.Project(z顶点M - z线上B点, AB);
-            var result = projectPointCC + z线上B点;
-            return result;
+            return projectPointCC + z线上B点;
         }
 
         /// <summary>

@@ -414,8 +414,7 @@ namespace GallaVan
 
                 try
                 {
-                    uint id = uint.Parse(IdStr);
-                    return id;
+                    return uint.Parse(IdStr);
                 }
                 catch
                 {

@@ -12,8 +12,7 @@ namespace WW
         public static Sprite GetGUISpriteByAtlas(string loadName)
         {
             uiSpri = Resources.Load<SpriteAtlas>("Atlas/prop Sprite Atlas");
-            Sprite sprite = uiSpri.GetSprite(loadName);
-            return sprite;
+            return uiSpri.GetSprite(loadName);
         }
 
         public static void UnloadSprite()
