@@ -631,7 +631,7 @@ end
     static byte[] BsDiff(byte[] from, byte[] to)
     {
         int add = Math.Min(from.Length, to.Length);
-        byte[] ctrl = new[] { (long)add, to.Length - add, 0L }.SelectMany(BitConverter.GetBytes).ToArray();
+        byte[] ctrl = new[] { add, to.Length - add, 0L }.SelectMany(BitConverter.GetBytes).ToArray();
         byte[] diff = Enumerable.Range(0, add).Select(i => (byte)(to[i] - from[i])).ToArray();
         byte[] c = Bz2(ctrl), d = Bz2(diff), e = Bz2(to.Skip(add).ToArray());
         return Encoding.ASCII.GetBytes("BSDIFF40").Concat(BitConverter.GetBytes((long)c.Length)).Concat(BitConverter.GetBytes((long)d.Length))

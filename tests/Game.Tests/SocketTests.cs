@@ -105,7 +105,7 @@ public class SocketTests
         Assert.Equal(port, connection.RemotePort);
 
         Assert.True(connection.S_SendMessage(1, 2, "hello"));
-        Assert.True(connection.S_SendMessage((ushort)0x0403, "wörld"));
+        Assert.True(connection.S_SendMessage(0x0403, "wörld"));
         int bigger = connection.m_tcp.ReceiveBufferSize * 3;
         Assert.True(connection.S_SendMessage(5, 6, new byte[bigger]));
         TestGame.RunUntil(() => client.Messages.Count == 3, 5);

@@ -230,8 +230,8 @@ public class UtilityTests
         TestGame.Reset();
         Assert.Equal(new[] { 1.23f, -2.34f, 4f }, new Vector3(1.234f, -2.345f, 3.999f).S_ToArray());
         Assert.Equal(new short[] { 125, -200, 350 }, new Vector3(1.25f, -2, 3.5f).S_ToArray((short)100));
-        Assert.Equal(new Vector3(1, 2, 3.5f), new byte[] { 10, 20, 35 }.S_ToVector3((byte)10));
-        Assert.Equal(Vector3.zero, new short[] { 1 }.S_ToVector3((short)10));
+        Assert.Equal(new Vector3(1, 2, 3.5f), new byte[] { 10, 20, 35 }.S_ToVector3(10));
+        Assert.Equal(Vector3.zero, new short[] { 1 }.S_ToVector3(10));
         Assert.Equal(Vector3Int.zero, ((int[])null).S_ToVector3());
         Assert.Equal(new Vector2(1, 3), new Vector3(1, 2, 3).S_ToVector2D());
         Assert.Equal(new Vector3(1, 0, 2), new Vector2(1, 2).S_ToVector3D());

@@ -223,7 +223,7 @@ return wrap, MARK, index, newindex, handler, setmetatable({}, {__mode = 'v'})";
             {
                 ids[o] = id;
             }
-            Marshal.WriteInt32(LuaDLL.lua_newuserdatauv(L, (UIntPtr)4, 0), id);
+            Marshal.WriteInt32(LuaDLL.lua_newuserdatauv(L, 4, 0), id);
             LuaDLL.lua_getref(L, MetaRef(L, o.GetType()));
             LuaDLL.lua_setmetatable(L, -2);
             LuaDLL.lua_getref(L, cacheRef);

@@ -416,7 +416,7 @@ namespace UnityEngine
                 links.Add(() =>
                 {
                     Transform found = path.Length == 0 ? root : root.Find(path);
-                    set(found == null ? null : type == typeof(GameObject) ? found.gameObject : (object)found.GetComponent(type));
+                    set(found == null ? null : type == typeof(GameObject) ? found.gameObject : found.GetComponent(type));
                 });
                 return;
             }
@@ -476,7 +476,7 @@ namespace UnityEngine
                 {
                     return new Vector3(v[0], v[1], v[2]);
                 }
-                return t == typeof(Vector4) ? (object)new Vector4(v[0], v[1], v[2], v[3]) : new Color(v[0], v[1], v[2], parts.Length > 3 ? v[3] : 1f);
+                return t == typeof(Vector4) ? new Vector4(v[0], v[1], v[2], v[3]) : new Color(v[0], v[1], v[2], parts.Length > 3 ? v[3] : 1f);
             }
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
