@@ -91,8 +91,8 @@ namespace CC_NavMesh {
         }
 
         public Vector3 S_GetWallReboundOffect(Vector3 startPoint, Vector3 targetPoint, float safetyDistance, float roleSpeed) {
-            startPoint = GallaVan.C_Vector3_44.S_FixHigh(startPoint, this.roleRoot.position.y);
-            targetPoint = GallaVan.C_Vector3_44.S_FixHigh(targetPoint, this.roleRoot.position.y);
+            startPoint = GallaVan.C_Vector3_Fix.S_FixHigh(startPoint, this.roleRoot.position.y);
+            targetPoint = GallaVan.C_Vector3_Fix.S_FixHigh(targetPoint, this.roleRoot.position.y);
 
             navMeshAgent.gameObject.SetActive(false);
             navMeshAgent.transform.position = startPoint;

@@ -681,7 +681,7 @@ namespace GallaVan
     }
 
 
-    public static class C_Vector3_44
+    public static class C_Vector3_Fix
     {
         public static Vector3 S_FixHigh(this Vector3 vv, float ff)
         {
