@@ -49,26 +49,12 @@ namespace DG.Tweening
         // Fast mode: each Euler axis turns the short way round.
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            Vector3 from = Vector3.zero, delta = Vector3.zero;
-            return DOTweenDriver.Add(new Tweener(target, duration,
-                () =>
-                {
-                    from = target.eulerAngles;
-                    delta = new Vector3(Mathf.DeltaAngle(from.x, endValue.x), Mathf.DeltaAngle(from.y, endValue.y), Mathf.DeltaAngle(from.z, endValue.z));
-                },
-                e => target.rotation = Quaternion.Euler(from + delta * e)));
+            return Tw.Euler(target, () => target.rotation, q => target.rotation = q, endValue, duration);
         }
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            Vector3 from = Vector3.zero, delta = Vector3.zero;
-            return DOTweenDriver.Add(new Tweener(target, duration,
-                () =>
-                {
-                    from = target.localRotation.eulerAngles;
-                    delta = new Vector3(Mathf.DeltaAngle(from.x, endValue.x), Mathf.DeltaAngle(from.y, endValue.y), Mathf.DeltaAngle(from.z, endValue.z));
-                },
-                e => target.localRotation = Quaternion.Euler(from + delta * e)));
+            return Tw.Euler(target, () => target.localRotation, q => target.localRotation = q, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -112,6 +98,18 @@ namespace DG.Tweening
                     Vector3 v = from * (1f - e) + end * e;
                     set(snap ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v);
                 }));
+        }
+
+        internal static Tweener Euler(object target, Func<Quaternion> get, Action<Quaternion> set, Vector3 end, float duration)
+        {
+            Vector3 from = Vector3.zero, delta = Vector3.zero;
+            return DOTweenDriver.Add(new Tweener(target, duration,
+                () =>
+                {
+                    from = get().eulerAngles;
+                    delta = new Vector3(Mathf.DeltaAngle(from.x, end.x), Mathf.DeltaAngle(from.y, end.y), Mathf.DeltaAngle(from.z, end.z));
+                },
+                e => set(Quaternion.Euler(from + delta * e))));
         }
 
         internal static Tweener Color(object target, Func<Color> get, Action<Color> set, Color end, float duration)
