@@ -55,6 +55,7 @@ public class AssetBundleManager
     {
         ready = false;
         loadError = false;
+        low2OriRes.Clear();
 
         if(GameConfig.apiVersion <= 10)
         {
@@ -147,7 +148,7 @@ public class AssetBundleManager
                 {
                     break;
                 }
-                low2OriRes.Add(name.ToLower(), name);
+                low2OriRes[name.ToLower()] = name;
                 if (localResources.ContainsKey(name))
                 {
                     Debug.LogError("Fatal Error: duplicate resource name '" + name + "'.path=" + path + ", " + localResources[name]);
@@ -169,6 +170,10 @@ public class AssetBundleManager
         }
 
         yield return GameMain.instance.StartCoroutine(ExtractLuaScripts(false));
+        if (loadError)
+        {
+            yield break;
+        }
 
         ready = true;
     }
@@ -341,6 +346,10 @@ public class AssetBundleManager
         if (isNeedExtract || force)
         {
             yield return GameMain.instance.StartCoroutine(ExtractLuaScriptsImpl());
+            if (loadError)
+            {
+                yield break;
+            }
             data = Encoding.ASCII.GetBytes(pkgVersion);
             File.WriteAllBytes(AssetFileManager.downloadPath + "luaversion", data);
         }
@@ -505,13 +514,13 @@ public class AssetBundleManager
     public static IEnumerator LoadScene(string name)
     {
         loadingScene = true;
-        if (assetTable.ContainsKey(name))
+        if (assetTable.ContainsKey(name.ToLower()))
         {
             asyncOpt = null;
-            yield return GameMain.instance.StartCoroutine(LoadAssetBundle(assetTable[name]));
+            yield return GameMain.instance.StartCoroutine(LoadAssetBundle(assetTable[name.ToLower()]));
             asyncOpt = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(name);
             yield return asyncOpt;
-            UnloadAssetBundle(assetTable[name], false);
+            UnloadAssetBundle(assetTable[name.ToLower()], false);
         }
         else
         {

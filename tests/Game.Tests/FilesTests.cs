@@ -238,7 +238,7 @@ end
 
         // A scene from its bundle; the bundle is let go once the scene is in.
         UnityEngine.Object.DontDestroyOnLoad(main.gameObject);
-        main.StartCoroutine(AssetBundleManager.LoadScene("town"));
+        main.StartCoroutine(AssetBundleManager.LoadScene("Town"));
         TestGame.RunUntil(() => !AssetBundleManager.loadingScene, 5);
         Assert.NotNull(GameObject.Find("Town/House").GetComponent<BoxCollider>());
         Assert.Null(GameObject.Find("UIRoot"));
@@ -308,6 +308,13 @@ end
             Write(Cache + "versions.xml", LocalVersions(("Lua/luascripts.unz", "v2")));
             Boot("", null, false);
             Assert.Equal(42.0, Lua("util.answer"));
+            Assert.Equal("v2", File.ReadAllText(Cache + "luaversion"));
+
+            // A package that cannot be unpacked is not marked extracted, and the start is not ready.
+            Write(Cache + "Lua/luascripts.unz", pkg.Take(pkg.Length / 2).ToArray());
+            Write(Cache + "versions.xml", LocalVersions(("Lua/luascripts.unz", "v3")));
+            Boot("", null, false);
+            Assert.False(AssetBundleManager.ready);
             Assert.Equal("v2", File.ReadAllText(Cache + "luaversion"));
         }
         finally

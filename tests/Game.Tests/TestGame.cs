@@ -81,8 +81,6 @@ public static class TestGame
         LuaScriptMgr.lua = null;
         LuaScriptMgr.Instance = null;
         LuaScriptMgr.LuaSendEvent = LuaScriptMgr.LuaError = LuaScriptMgr.LuaApplicationQuit = null;
-        // AssetBundleManager.Init runs once in a game's process; each boot of a test runs it again.
-        AssetBundleManager.low2OriRes.Clear();
         // config.txt's LocalMode=1, which a test may have changed.
         GameConfig.LocalMode = true;
     }
