@@ -68,7 +68,7 @@ namespace CS_Module.Socket
 					try
 					{
 						parameter.ip = Application.absoluteURL;
-						parameter.ip = parameter.ip.Remove(0, 7);
+						parameter.ip = parameter.ip.Substring(parameter.ip.IndexOf("//") + 2);
 						parameter.ip = parameter.ip.Split('/')[0];
 					}
 					catch
