@@ -38,8 +38,8 @@ namespace GallaVan
                     try
                     {
                         Material ss = meshRenderers[i].materials[j];
-                        shaders.Add(ss);
                         shaderNames.Add(ss.shader.name);
+                        shaders.Add(ss);
                     }
                     catch
                     {
@@ -58,8 +58,8 @@ namespace GallaVan
                     try
                     {
                         Material ss = skinnedMeshRenderers[i].materials[j];
-                        shaders.Add(ss);
                         shaderNames.Add(ss.shader.name);
+                        shaders.Add(ss);
                     }
                     catch
                     {
@@ -79,8 +79,8 @@ namespace GallaVan
                     try
                     {
                         Material ss = m[j];
-                        shaders.Add(ss);
                         shaderNames.Add(ss.shader.name);
+                        shaders.Add(ss);
                     }
                     catch
                     {
@@ -99,8 +99,8 @@ namespace GallaVan
                     try
                     {
                         Material ss = m[j];
-                        shaders.Add(ss);
                         shaderNames.Add(ss.shader.name);
+                        shaders.Add(ss);
                     }
                     catch
                     {
@@ -111,8 +111,8 @@ namespace GallaVan
             Material skyMaterial = RenderSettings.skybox;
             try
             {
-                shaders.Add(skyMaterial);
                 shaderNames.Add(skyMaterial.shader.name);
+                shaders.Add(skyMaterial);
             }
             catch (Exception ee)
             {
