@@ -335,9 +335,11 @@ public class PUtils
         var exist = S_GetIntersection(a01, a02, b01, b02, out hitPoint);
         if(exist == 1)
         {
-            // v1 runs from a01 to the hit point, and project is its component along the wall.
+            // The hit point takes a01's height, so v1, from a01 to the hit point, lies in the x–z
+            // plane, and project is its component along the wall.
             // normal is the negated perpendicular part, pointing from the wall line back toward
             // a01, with length equal to a01's distance from that line.
+            hitPoint.y = a01.y;
             var v1 = hitPoint - a01;
             var v2 = b02 - b01;
             project = Vector3.Project(v1, v2);
@@ -417,7 +419,9 @@ public class PUtils
                     - (b.x - a.x) * (c.z - d.z));
         // Both coordinates are solved by Cramer's rule. Example: a=(0,0,0), b=(2,0,2), c=(0,0,2),
         // d=(2,0,0) gives x=-8/-8=1 and z=8/8=1. In the range test that follows, a product ≤ 0
-        // means the value lies between two endpoints inclusive, so touching an endpoint returns 1.
+        // means the value lies between two endpoints inclusive, so touching an endpoint returns 1;
+        // up to 1e-6 is allowed for rounding, as a coordinate solved on an axis-parallel segment
+        // may differ from the segment's constant one in its last bit.
         hitPoint.z = ((b.z - a.z) * (c.z - d.z) * (c.x - a.x)
                     - c.z * (b.z - a.z) * (c.x - d.x)
                     + a.z * (b.x - a.x) * (c.z - d.z))
@@ -427,9 +431,9 @@ public class PUtils
         // 判断交点是否在两条线段上
         if (
             // 交点在线段1上
-            (hitPoint.x - a.x) * (hitPoint.x - b.x) <= 0 && (hitPoint.x - c.x) * (hitPoint.x - d.x) <= 0
+            (hitPoint.x - a.x) * (hitPoint.x - b.x) <= 1e-6f && (hitPoint.x - c.x) * (hitPoint.x - d.x) <= 1e-6f
             // 且交点也在线段2上
-            && (hitPoint.z - a.z) * (hitPoint.z - b.z) <= 0 && (hitPoint.z - c.z) * (hitPoint.z - d.z) <= 0
+            && (hitPoint.z - a.z) * (hitPoint.z - b.z) <= 1e-6f && (hitPoint.z - c.z) * (hitPoint.z - d.z) <= 1e-6f
         )
         {
             // 返回交点p

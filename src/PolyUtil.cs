@@ -71,7 +71,7 @@ public class PolyUtil
     /// <param name="b">Vector2线段一终点</param>
     /// <param name="c">Vector2线段二起点</param>
     /// <param name="d">Vector2线段二终点</param>
-    public static bool segcross (Vector2 a, Vector2 b, Vector2 c, Vector2 d, Vector2 intersectionPoint)
+    public static bool segcross (Vector2 a, Vector2 b, Vector2 c, Vector2 d, out Vector2 intersectionPoint)
     {
         // Passes only when c and d lie strictly on opposite sides of ab and a and b lie strictly
         // on opposite sides of cd. For the signs 1 and -1, the XOR is -2.
@@ -90,6 +90,7 @@ public class PolyUtil
 			return true;
 		}
 
+		intersectionPoint = Vector2.zero;
 		return false;
     }
 

@@ -168,7 +168,7 @@ namespace GallaVan
         public static Vector3 S_角色_距离点(Vector3 z自身点, Vector3 z参考目标点, float z距离)
         {
             var distance = Vector3.Distance(z参考目标点, z自身点); //得到角度
-            return Vector3.Lerp(z自身点, z参考目标点, z距离 / distance);
+            return Vector3.LerpUnclamped(z自身点, z参考目标点, z距离 / distance);
         }
 
         /// <summary>
@@ -479,6 +479,7 @@ namespace GallaVan
             var result = S_GetIntersection(a01, a02, b01, b02, out hitPoint);
             if (result == 1)
             {
+                hitPoint.y = a01.y;
                 Vector3 AB = hitPoint - a01; //A1角色向量
                 Vector3 vv1 = b02 - b01; //B01=01线段
                 project = Vector3.Project(AB, vv1); //得到投影
@@ -539,9 +540,9 @@ namespace GallaVan
             hitPoint.z = ((b.z - a.z) * (c.z - d.z) * (c.x - a.x) - c.z * (b.z - a.z) * (c.x - d.x) +
                           a.z * (b.x - a.x) * (c.z - d.z)) / ((b.x - a.x) * (c.z - d.z) - (b.z - a.z) * (c.x - d.x));
 
-            if ((hitPoint.x - a.x) * (hitPoint.x - b.x) <= 0 && (hitPoint.x - c.x) * (hitPoint.x - d.x) <= 0
-                                                             && (hitPoint.z - a.z) * (hitPoint.z - b.z) <= 0 &&
-                                                             (hitPoint.z - c.z) * (hitPoint.z - d.z) <= 0)
+            if ((hitPoint.x - a.x) * (hitPoint.x - b.x) <= 1e-6f && (hitPoint.x - c.x) * (hitPoint.x - d.x) <= 1e-6f
+                                                             && (hitPoint.z - a.z) * (hitPoint.z - b.z) <= 1e-6f &&
+                                                             (hitPoint.z - c.z) * (hitPoint.z - d.z) <= 1e-6f)
                 return 1; //为1时，交点坐标为(ansX,ansZ)
             return -1;
         }

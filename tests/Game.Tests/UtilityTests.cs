@@ -81,6 +81,9 @@ public class UtilityTests
         Assert.Equal(-1, PUtils.S_GetIntersection(V(0, 0), V(1, 0), V(3, -1), V(3, 1), out hit));
         Assert.Equal(0, C_Vector3.S_GetIntersection(V(0, 0), V(1, 0), V(0, 1), V(1, 1), out hit));
         Assert.Equal(0, PUtils.S_GetIntersection(V(0, 0), V(0, 0), V(0, 1), V(1, 1), out hit));
+        // A wall along z = 1.3: the solved z rounds off the wall's own, and the crossing still counts.
+        Assert.Equal(1, PUtils.S_GetIntersection(V(6.6f, -1.3f), V(3.5f, 5.8f), V(-20, 1.3f), V(20, 1.3f), out hit));
+        Assert.Equal(1, C_Vector3.S_GetIntersection(V(6.6f, -1.3f), V(3.5f, 5.8f), V(-20, 1.3f), V(20, 1.3f), out hit));
 
         // 2D, strict: only a true crossing counts, touching or collinear ends do not.
         Vector2 a = new Vector2(0, 0), b = new Vector2(2, 2), c = new Vector2(0, 2), d = new Vector2(2, 0);
@@ -89,6 +92,8 @@ public class UtilityTests
         Assert.Equal(new Vector2(1, 1), PolyUtil.segcross(0, 0, 2, 2, 0, 2, 2, 0));
         Assert.True(PolyUtil.segcross(-1f, -3, 3, 5, 0, 4, 4, 0, out p));
         Assert.True((p - new Vector2(5 / 3f, 7 / 3f)).magnitude < 0.01f);
+        Assert.True(PolyUtil.segcross(a, b, new Vector2(0, 1), new Vector2(1, 0), out p));
+        Assert.Equal(new Vector2(0.5f, 0.5f), p);
         Assert.True(PUtils.hasFocus(0, 0, 2, 2, 0, 2, 2, 0) && PolyUtil.hasFocus(a, b, c, d));
         Assert.False(PUtils.hasFocus(a, d, d, new Vector2(3, 2)));
         Assert.False(PolyUtil.hasFocus(0, 0, 2, 0, 1, 0, 1, 2));
@@ -125,6 +130,7 @@ public class UtilityTests
         Near(V(0, 5), C_Vector3.S_扇形技能组(Vector3.zero, V(0, 5), 30, 1)[0]);
         Assert.Equal(3f, (V(1, 1).S_AroundPoint(3) - V(1, 1)).magnitude, 3);
         Near(V(3, 0), C_Vector3.S_角色_目标半径点(Vector3.zero, V(5, 0), 0, 2));
+        Near(V(3, 0), C_Vector3.S_角色_距离点(Vector3.zero, V(1, 0), 3));
 
         Assert.Equal(90f, C_Vector3.S_GetAngle(Vector3.forward, Vector3.right, true, out Vector3 side), 3);
         Near(Vector3.right, side);
@@ -146,6 +152,11 @@ public class UtilityTests
         Near(V(1, 3), target);
         Assert.Equal(1, PUtils.S_WallRebound(V(0, 1), V(0, -1), V(-5, 0), V(5, 0), 3, 1, out target));
         Near(V(0, 3), target);
+        // Above the ground the same: the target stays at the path's height.
+        Assert.Equal(1, PUtils.S_WallRebound(new Vector3(0, 2, 1), new Vector3(0, 2, -1), new Vector3(-5, 2, 0), new Vector3(5, 2, 0), 3, 1, out target));
+        Near(new Vector3(0, 2, 3), target);
+        Assert.Equal(1, C_Vector3.S_WallRebound(new Vector3(0, 2, 1), new Vector3(2, 2, -1), new Vector3(-5, 2, 0), new Vector3(5, 2, 0), 3, 1, out target));
+        Near(new Vector3(1, 2, 3), target);
         Assert.Equal(-1, PUtils.S_WallRebound(V(0, 1), V(2, 0.5f), V(-5, 0), V(5, 0), 3, 1, out target));
         Near(V(2, 0.5f), target);
         Assert.Equal(1, C_Vector3.S_GetIntersectionInfo(V(0, 1), V(2, -1), V(-5, 0), V(5, 0), out Vector3 hitPoint, out Vector3 normal, out Vector3 along));
