@@ -557,9 +557,9 @@ namespace CS_Util
 				return;
 			}
 
-			if (d_ObjCreateEvent == null)
+			if (d_ObjDeathEvent == null)
 			{
-				UnityEngine.Debug.LogError("错误_对象池死亡事件__d_ObjCreateEvent不能为null " + typeof(TObj));
+				UnityEngine.Debug.LogError("错误_对象池死亡事件__d_ObjDeathEvent不能为null " + typeof(TObj));
 				return;
 			}
 			if (d_ObjDestroyEvent == null)
@@ -618,11 +618,11 @@ namespace CS_Util
 		}
 		public virtual void Clear(params TCategory[] onlyIds)
 		{
-			this.useDic.Clear();
 			for (int i = 0; i < onlyIds.Length; i++)
 			{
 				var ss = onlyIds[i];
-				if (d_ObjDestroyEvent != null)
+				this.useDic.Remove(ss);
+				if (d_ObjDestroyEvent != null && deathDic.ContainsKey(ss))
 				{
 					var ssssss = deathDic[ss];
 					for (int i1 = 0; i1 < ssssss.Count; i1++)
@@ -693,12 +693,20 @@ namespace CS_Util
 				return;
 			}
 
+			if (!deathDic.ContainsKey(onlyId))
+			{
+				deathDic[onlyId] = new List<TValue>();
+			}
+
 			if (deathDic[onlyId].Contains(obj))
 			{
 				UnityEngine.Debug.LogErrorFormat("对象池__元素重复死亡_____{0}_______{1}___{2}_", obj.GetType().Name, onlyId, obj.GetHashCode());
 				return;
 			}
-			useDic[onlyId].Remove(obj);
+			if (useDic.ContainsKey(onlyId))
+			{
+				useDic[onlyId].Remove(obj);
+			}
 			deathDic[onlyId].Add(obj);
 		}
 		public virtual void Clear()

@@ -463,6 +463,11 @@ end");
         pool.SetScene("field");
         Assert.Equal(new[] { "<tree < 3 < 200", "<rock < 1 < 200" }, File.ReadAllLines(dir + "/town.txt"));
         Assert.False(File.Exists(dir + "/field.txt"));
+        // Clearing a kind never given back leaves the others in use; without a death event nothing is given back.
+        pool.Clear("stone");
+        Assert.Equal(2, pool.useDic["tree"].Count);
+        pool.d_ObjDeathEvent = null;
+        Assert.Contains(Errors(() => pool.S_SetToDeathList("tree", trees[2])), e => e.Contains("d_ObjDeathEvent"));
 
         // A new pool back in town reads the file; a new peak replaces its kind's number, the others stay.
         var again = NewPool();
@@ -487,5 +492,9 @@ end");
         Assert.Same(first, arrows.S_GetObj<Arrow>("fire", 2));
         Assert.Equal(2, Arrow.made);
         Assert.Equal("Arrow.ObjectPool.Father", arrows.ObjectPoolFather.name);
+        // An item given back after Clear is kept for reuse.
+        arrows.Clear();
+        arrows.S_SetToDeathList("fire", second);
+        Assert.Same(second, arrows.S_GetObj<Arrow>("fire", 2));
     }
 }
