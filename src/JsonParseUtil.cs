@@ -8,6 +8,7 @@
  */
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using Pathfinding.Serialization.JsonFx;
 using UnityEngine.Rendering;
 using System.Runtime.CompilerServices;
@@ -197,7 +198,7 @@ public static class JsonParseUtil
             object obj = dict[key];
             if (obj != null)
             {
-                if (!float.TryParse(obj.ToString(), out result))
+                if (!float.TryParse(Convert.ToString(obj, CultureInfo.InvariantCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
                 {
                     result = defaultValue;
                     if (obj is string && string.IsNullOrEmpty(obj.ToString()))
@@ -224,7 +225,7 @@ public static class JsonParseUtil
         if (dict != null && dict.ContainsKey(key))
         {
             object obj = dict[key];
-            if (!double.TryParse(Convert.ToString(obj), out result))
+            if (!double.TryParse(Convert.ToString(obj, CultureInfo.InvariantCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result))
             {
                 result = defaultValue;
                 if (obj is string && string.IsNullOrEmpty(obj.ToString()))
@@ -862,7 +863,7 @@ public static class JsonParseUtil
     public static float FloatTryParse(this string str, float defaultValue = 0.0f)
     {
         float result = 0;
-        if (!float.TryParse(str, out result)) result = defaultValue;
+        if (!float.TryParse(str, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result)) result = defaultValue;
         return result;
     }
 }

@@ -2,6 +2,7 @@
 // rest on: ease end values, pool limits, JSON arrays and nesting.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using DG.Tweening;
@@ -254,6 +255,18 @@ function bad(t) DOTweenModuleUI.DOFade(t, 0, 1) end");
         Assert.Null(row.TryGetStringArray("bag"));
         Assert.Equal(new[] { new[] { 1f }, null, new[] { 2f } }, row.TryGetFloatDyadicArr("rows"));
         Assert.Equal(7, "x".IntTryParse(7));
+        // Decimal text reads the same where the locale writes a decimal comma.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            row["text"] = "1.25";
+            Assert.Equal((1.25f, 1.25, 1.25f), (row.TryGetFloat("text"), row.TryGetDouble("text"), "1.25".FloatTryParse()));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         // Blank or broken text reads as null; "\n" written as two characters is a new line.
         Assert.Null(Jsontext.ReadeData(""));
         Assert.Null(Jsontext.ReadeData("{\"a\":"));
