@@ -34,7 +34,7 @@ public class DownLoadBigFile
     private static int blockSize = 1024 * 1024;
 
     private int requestCount;
-    private float time0;
+    private DateTime time0;
 
     public DownLoadBigFile(string fileURL, string savePath)
     {
@@ -149,6 +149,10 @@ public class DownLoadBigFile
                         currentLength += length;
                         localFileStream.Write(buffer, 0, length);
                     }
+                    else
+                    {
+                        throw new IOException("connection closed before the end of the file");
+                    }
                 }
                 else
                 {
@@ -191,8 +195,8 @@ public class DownLoadBigFile
 
     private void ReDownload()
     {
-        if (Time.time - time0 > 15.0f) {
-            time0 = Time.time;
+        if ((DateTime.Now - time0).TotalSeconds > 15.0f) {
+            time0 = DateTime.Now;
             requestCount = 0;
         }
         
