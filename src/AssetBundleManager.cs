@@ -514,13 +514,14 @@ public class AssetBundleManager
     public static IEnumerator LoadScene(string name)
     {
         loadingScene = true;
-        if (assetTable.ContainsKey(name.ToLower()))
+        string loweredName = name.ToLower();
+        if (assetTable.ContainsKey(loweredName))
         {
             asyncOpt = null;
-            yield return GameMain.instance.StartCoroutine(LoadAssetBundle(assetTable[name.ToLower()]));
+            yield return GameMain.instance.StartCoroutine(LoadAssetBundle(assetTable[loweredName]));
             asyncOpt = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(name);
             yield return asyncOpt;
-            UnloadAssetBundle(assetTable[name.ToLower()], false);
+            UnloadAssetBundle(assetTable[loweredName], false);
         }
         else
         {
